@@ -1,0 +1,10 @@
+namespace ElvaVia
+{
+
+    internal class Function
+    {
+
+
+
+    }
+}

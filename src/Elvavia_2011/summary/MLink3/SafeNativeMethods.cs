@@ -1,0 +1,9 @@
+using System.Security.Permissions;
+using System.Security;
+
+namespace ElvaVia.MLink3
+{
+    public partial class SafeNativeMethods
+    {
+    }
+}

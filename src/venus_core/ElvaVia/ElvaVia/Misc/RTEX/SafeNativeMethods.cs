@@ -1,0 +1,8 @@
+using System.Security;
+
+namespace ElvaVia.RTEX
+{
+    public partial class SafeNativeMethods
+    {
+    }
+}
