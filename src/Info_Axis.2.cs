@@ -351,7 +351,7 @@ namespace ElvaVia
                     switch (deviceType)
                     {
                         case DevType.EtherCAT:
-                            softLimit_StopMode = EtherCAT.SafeNativeMethods.ecmSxCfg_GetMioProp(motInfo.ID, ID, EtherCAT.SafeNativeMethods.EEcmMioPropId.ecmMPID_SWL_STOP_MODE, ref result);
+                            softLimit_StopMode = EtherCAT.SafeNativeMethods.ecmSxCfg_GetMioProp(motInfo.ID, ID, EtherCAT.SafeNativeMethods.EEcmMioPropId.ecmMPID_SWL_STOP_MODE, out result);
                             if (softLimit_StopMode_prv != softLimit_StopMode)
                                 Log.Add(new LogInfo(axisName, "ecmSxCfg_GetMioProp", string.Format("netID = {0}. propID = ecmMPID_SWL_STOP_MODE. propVal = {1} → {2}", motInfo.ID, softLimit_StopMode_prv, softLimit_StopMode), result, LogLevel.SETUPCHANGE));
                             break;
@@ -373,7 +373,7 @@ namespace ElvaVia
                     switch (deviceType)
                     {
                         case DevType.EtherCAT:
-                            EtherCAT.SafeNativeMethods.ecmSxCfg_SetMioProp(motInfo.ID, ID, EtherCAT.SafeNativeMethods.EEcmMioPropId.ecmMPID_SWL_STOP_MODE, value, ref result);
+                            EtherCAT.SafeNativeMethods.ecmSxCfg_SetMioProp(motInfo.ID, ID, EtherCAT.SafeNativeMethods.EEcmMioPropId.ecmMPID_SWL_STOP_MODE, value, out result);
                             Log.Add(new LogInfo(axisName, "ecmSxCfg_SetMioProp", string.Format("netID = {0}. propID = ecmMPID_SWL_STOP_MODE. propVal = {1}", motInfo.ID, value), result, LogLevel.ERROR));
                             break;
                     }

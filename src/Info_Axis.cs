@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
-using WelredexCoreXP;
 using ElvaVia.EtherCAT;
 using ElvaVia.EtherCAT.Slave;
 
@@ -338,7 +337,7 @@ namespace ElvaVia
 		SafeNativeMethods.TEcmSxSt_DI DI;
 		SafeNativeMethods.TEcmHomeSt_Flags homeFlag;
 
-		public object outPDO, inPDO;
+		public dynamic outPDO, inPDO;
 		public List<ParamData> paramList;
 		SafeNativeMethods.TEcLogicAddr sigAddr;
 

@@ -1,17 +1,7 @@
-using ElvaVia.QEn;
 using ElvaVia.IO;
 using System;
 using System.Collections.Generic;
-using ElvaVia.View;
-using ElvaVia.AI;
-using ElvaVia.AO;
-using ElvaVia.RTD;
-using ElvaVia.TC;
 using ElvaVia.CNet;
-using ElvaVia.EPOS;
-using ElvaVia.CiA402_JOG;
-using ElvaVia.Extension;
-using ElvaVia.SerialPort;
 
 namespace ElvaVia
 {

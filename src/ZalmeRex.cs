@@ -7,7 +7,6 @@ using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using ElvaVia.BFC;
 using ElvaVia.cEIP;
 using ElvaVia.CMM;
 using ElvaVia.EtherCAT;
@@ -15,7 +14,6 @@ using ElvaVia.MLink2;
 using ElvaVia.MLink3;
 using ElvaVia.RTEX;
 using ElvaVia.SSCNET3;
-using DxfLib;
 
 namespace ElvaVia
 {

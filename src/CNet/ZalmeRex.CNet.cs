@@ -1,17 +1,8 @@
 using ElvaVia.CNet;
 using ElvaVia.IO;
-using ElvaVia.Log;
 using System;
 using System.Linq;
-using ElvaVia.AI;
-using ElvaVia.TC;
-using ElvaVia.RTD;
-using ElvaVia.AO;
 using System.IO.Ports;
-using ElvaVia.ORG;
-using ElvaVia.EPOS;
-using ElvaVia.SerialPort;
-using ElvaVia.Extension;
 
 namespace ElvaVia
 {
@@ -82,7 +73,7 @@ namespace ElvaVia
                 int slaveBit = 0;
                 for (int slaveIndex = 0; slaveIndex < slaveInfoList.nTotalDevNumber; slaveIndex++)
                 {
-                    int devCode = (slaveInfoList.SlaveInfo[slaveIndex].nDevInfo >> 1) & 0x0F;
+                    int devCode = (slaveInfoList.SlaveInfo[slaveIndex].nDevInfo >> 1) & 0x3F;
                     string slaveType = CNetSlaveType.T[devCode];
                     name = string.Format("[{0}] {1}", slaveInfoList.SlaveInfo[slaveIndex].nDevNumber.ToString(), slaveType);
                     switch (slaveType)

@@ -16,14 +16,8 @@ using ElvaVia.DX;
 
 namespace ElvaVia
 {
-    public static class ZalmeRex
+    public static partial class ZalmeRex
     {
-        internal static List<Info_Dev> devices;
-        //Quick access to the list of devices to control by this instance
-        static public List<Info_Dev> Devices
-        {
-            get { return ZalmeRex.devices; }
-        }
 
         /// <summary>
         /// Use this Set S-Curve function for following devices :

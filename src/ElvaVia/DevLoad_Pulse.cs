@@ -84,7 +84,7 @@ namespace ElvaVia
                 Info_Dev device = new Info_Dev(string.Format("[{0}] {1}", i, module[1]), AppState.loadingDeviceType, i, true);
                 ZalmeRex.devices.Add(device);
                 device.GetVersion();
-                device.motionList.Add(new Info_Mot(device, TMotDevEnum.Dev[i].numAxes, TMotDevEnum.Dev[i].iniAxis, type: 0));
+                device.motionList.Add(new Info_Mot(device, TMotDevEnum.Dev[i].numAxes, TMotDevEnum.Dev[i].iniAxis, nodeID: 0));
 
                 int indexSub = 0;
                 for (indexSub = 0; indexSub < TDioDevEnum.numDevs; indexSub++)

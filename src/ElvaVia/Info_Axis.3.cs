@@ -2,17 +2,13 @@ using System;
 using ElvaVia;
 
 
-using ElvaVia.CIMM;
 using ElvaVia.CMM;
 using ElvaVia.cEIP;
-using ElvaVia.XMP;
 using ElvaVia.MLink2;
 using ElvaVia.MLink3;
 using ElvaVia.RTEX;
 using ElvaVia.SSCNET3;
 using ElvaVia.EtherCAT;
-using ElvaVia.UX100Linear;
-using ElvaVia.LN2;
 
 
 
@@ -36,27 +32,27 @@ namespace ElvaVia
                     switch (deviceType)
                     {
                         case DevType.PCI_Pulse:
-                            r = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, (int)CMM.SafeNativeMethods.EmmEioProp.cmm_MP_EL_LOGIC, out logic_PEL);
+                            r = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, (int)CMM.SafeNativeMethods.EmmEioProp.cmm_MP_EL_LOGIC, ref logic_PEL);
                             if (logic_PEL_prv != logic_PEL) ElvaVia.Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = EL_LOGIC. propVal = {0} → {1}", logic_PEL_prv, logic_PEL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.cEIP:
-                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_EL_LOGIC_LEVEL, out logic_PEL);
+                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_EL_LOGIC_LEVEL, ref logic_PEL);
                             if (logic_PEL_prv != logic_PEL) ElvaVia.Log.Add(new LogInfo(axisName, "cemCfgMioProperty_Get", string.Format("propID = EL_LOGIC. propVal = {0} → {1}", logic_PEL_prv, logic_PEL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.RTEX:
-                            r = RTEX.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)RTEX.SafeNativeMethods.McEioProp.MP_EL_LOGIC, out logic_PEL);
+                            r = RTEX.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)RTEX.SafeNativeMethods.McEioProp.MP_EL_LOGIC, ref logic_PEL);
                             if (logic_PEL_prv != logic_PEL) ElvaVia.Log.Add(new LogInfo(axisName, "CfgGetMioProperty", string.Format("deviceID = {0}. propID = PEL_LOGIC. propVal = {1} → {2}", motInfo.ID, logic_PEL_prv, logic_PEL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.MLink3:
-                            r = MLink3.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)MLink3.SafeNativeMethods.McMioProp.MP_EL_LOGIC, out logic_PEL);
+                            r = MLink3.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)MLink3.SafeNativeMethods.McMioProp.MP_EL_LOGIC, ref logic_PEL);
                             if (logic_PEL_prv != logic_PEL) ElvaVia.Log.Add(new LogInfo(axisName, "CfgGetMioProperty", string.Format("deviceID = {0}. propID = PEL_LOGIC. propVal = {1} → {2}", motInfo.ID, logic_PEL_prv, logic_PEL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.SSCNET3:
-                            r = SSCNET3.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)SSCNET3.EDiMMioProp.MP_EL_LOGIC, out logic_PEL);
+                            r = SSCNET3.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)SSCNET3.EDiMMioProp.MP_EL_LOGIC, ref logic_PEL);
                             if (logic_PEL_prv != logic_PEL) ElvaVia.Log.Add(new LogInfo(axisName, "CfgGetMioProperty", string.Format("deviceID = {0}. propID = PEL_LOGIC. propVal = {1} → {2}", motInfo.ID, logic_PEL_prv, logic_PEL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.MLink2:
-                            r = MLink2.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)MLink2.SafeNativeMethods.McMioProp.MP_EL_LOGIC, out logic_PEL);
+                            r = MLink2.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)MLink2.SafeNativeMethods.McMioProp.MP_EL_LOGIC, ref logic_PEL);
                             if (logic_PEL_prv != logic_PEL) ElvaVia.Log.Add(new LogInfo(axisName, "CfgGetMioProperty", string.Format("deviceID = {0}. propID = PEL_LOGIC. propVal = {1} → {2}", motInfo.ID, logic_PEL_prv, logic_PEL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.EtherCAT:
@@ -65,15 +61,15 @@ namespace ElvaVia
                             }
                             break;
                         case DevType.ML2_Slave:
-                            r = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink2.SafeNativeMethods.PmMioProp.PM_MP_EL_LOGIC, out logic_PEL);
+                            r = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink2.SafeNativeMethods.PmMioProp.PM_MP_EL_LOGIC, ref logic_PEL);
                             if (logic_PEL_prv != logic_PEL) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_EL_LOGIC. propVal = {2} → {3}", motInfo.ID, info.nodeID, logic_PEL_prv, logic_PEL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML3_Slave:
-                            r = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink3.SafeNativeMethods.PmMioProp.PM_MP_EL_LOGIC, out logic_PEL);
+                            r = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink3.SafeNativeMethods.PmMioProp.PM_MP_EL_LOGIC, ref logic_PEL);
                             if (logic_PEL_prv != logic_PEL) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_EL_LOGIC. propVal = {2} → {3}", motInfo.ID, info.nodeID, logic_PEL_prv, logic_PEL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.RT_Slave:
-                            r = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)RTEX.SafeNativeMethods.PmMioProp.PM_MP_EL_LOGIC, out logic_PEL);
+                            r = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)RTEX.SafeNativeMethods.PmMioProp.PM_MP_EL_LOGIC, ref logic_PEL);
                             if (logic_PEL_prv != logic_PEL) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_EL_LOGIC. propVal = {2} → {3}", motInfo.ID, info.nodeID, logic_PEL_prv, logic_PEL), r, LogLevel.SETUPCHANGE));
 
                             break;
@@ -173,27 +169,27 @@ namespace ElvaVia
                     switch (deviceType)
                     {
                         case DevType.PCI_Pulse:
-                            r = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, (int)CMM.SafeNativeMethods.EmmEioProp.cmm_MP_EL_MODE, out mode_EL);
+                            r = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, (int)CMM.SafeNativeMethods.EmmEioProp.cmm_MP_EL_MODE, ref mode_EL);
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = cmEL_MODE. propVal = {0} → {1}", mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.cEIP:
-                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_EL_MODE_LEVEL, out mode_EL);
+                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_EL_MODE_LEVEL, ref mode_EL);
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "cemCfgMioProperty_Get", string.Format("propID = cemEL_MODE. propVal = {0} → {1}", mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.RTEX:
-                            r = RTEX.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)RTEX.SafeNativeMethods.McEioProp.MP_EL_MODE, out mode_EL);
+                            r = RTEX.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)RTEX.SafeNativeMethods.McEioProp.MP_EL_MODE, ref mode_EL);
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "CfgGetMioProperty", string.Format("deviceID = {0}. propID = EL_MODE. propVal = {1} → {2}", motInfo.ID, mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.MLink3:
-                            r = MLink3.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)MLink3.SafeNativeMethods.McMioProp.MP_EL_MODE, out mode_EL);
+                            r = MLink3.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)MLink3.SafeNativeMethods.McMioProp.MP_EL_MODE, ref mode_EL);
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "CfgGetMioProperty", string.Format("deviceID = {0}. propID = EL_MODE. propVal = {1} → {2}", motInfo.ID, mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.SSCNET3:
-                            r = SSCNET3.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)SSCNET3.EDiMMioProp.MP_EL_MODE, out mode_EL);
+                            r = SSCNET3.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)SSCNET3.EDiMMioProp.MP_EL_MODE, ref mode_EL);
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "CfgGetMioProperty", string.Format("deviceID = {0}. propID = EL_MODE. propVal = {1} → {2}", motInfo.ID, mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.MLink2:
-                            r = MLink2.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)MLink2.SafeNativeMethods.McMioProp.MP_EL_MODE, out mode_EL);
+                            r = MLink2.SafeNativeMethods.CfgGetMioProperty(motInfo.ID, ID, (int)MLink2.SafeNativeMethods.McMioProp.MP_EL_MODE, ref mode_EL);
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "CfgGetMioProperty", string.Format("deviceID = {0}. propID = EL_MODE. propVal = {1} → {2}", motInfo.ID, mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.EtherCAT:
@@ -201,15 +197,15 @@ namespace ElvaVia
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "ecmSxCfg_GetMioProp", string.Format("netID = {0}. propID = ecmMPID_EL_STOP_MODE. propVal = {1} → {2}", motInfo.ID, mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML2_Slave:
-                            r = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink2.SafeNativeMethods.PmMioProp.PM_MP_EL_MODE, out mode_EL);
+                            r = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink2.SafeNativeMethods.PmMioProp.PM_MP_EL_MODE, ref mode_EL);
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_EL_MODE. propVal = {2} → {3}", motInfo.ID, info.nodeID, mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML3_Slave:
-                            r = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink3.SafeNativeMethods.PmMioProp.PM_MP_EL_MODE, out mode_EL);
+                            r = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink3.SafeNativeMethods.PmMioProp.PM_MP_EL_MODE, ref mode_EL);
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_EL_MODE. propVal = {2} → {3}", motInfo.ID, info.nodeID, mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.RT_Slave:
-                            r = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)RTEX.SafeNativeMethods.PmMioProp.PM_MP_EL_MODE, out mode_EL);
+                            r = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)RTEX.SafeNativeMethods.PmMioProp.PM_MP_EL_MODE, ref mode_EL);
                             if (mode_EL_prv != mode_EL) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_EL_MODE. propVal = {2} → {3}", motInfo.ID, info.nodeID, mode_EL_prv, mode_EL), r, LogLevel.SETUPCHANGE));
                             break;
                     }
@@ -294,7 +290,7 @@ namespace ElvaVia
                     switch (deviceType)
                     {
                         case DevType.PCI_Pulse:
-                            r = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, (int)CMM.SafeNativeMethods.EmmEioProp.cmm_MP_ERC_LOGIC, out logic_ERC);
+                            r = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, (int)CMM.SafeNativeMethods.EmmEioProp.cmm_MP_ERC_LOGIC, ref logic_ERC);
                             if (logic_ERC_prv != logic_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = cmERC_LOGIC. propVal = {0} → {1}", logic_ERC_prv, logic_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.cEIP:
@@ -302,15 +298,15 @@ namespace ElvaVia
                             if (logic_ERC_prv != logic_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = ERC_LOGIC. propVal = {0} → {1}", logic_ERC_prv, logic_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML2_Slave:
-                            r = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink2.SafeNativeMethods.PmMioProp.PM_MP_ERC_LOGIC, out logic_ERC);
+                            r = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink2.SafeNativeMethods.PmMioProp.PM_MP_ERC_LOGIC, ref logic_ERC);
                             if (logic_ERC_prv != logic_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_ERC_LOGIC. propVal = {2} → {3}", motInfo.ID, info.nodeID, logic_ERC_prv, logic_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML3_Slave:
-                            r = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink3.SafeNativeMethods.PmMioProp.PM_MP_ERC_LOGIC, out logic_ERC);
+                            r = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink3.SafeNativeMethods.PmMioProp.PM_MP_ERC_LOGIC, ref logic_ERC);
                             if (logic_ERC_prv != logic_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_ERC_LOGIC. propVal = {2} → {3}", motInfo.ID, info.nodeID, logic_ERC_prv, logic_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.RT_Slave:
-                            r = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)RTEX.SafeNativeMethods.PmMioProp.PM_MP_ERC_LOGIC, out logic_ERC);
+                            r = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)RTEX.SafeNativeMethods.PmMioProp.PM_MP_ERC_LOGIC, ref logic_ERC);
                             if (logic_ERC_prv != logic_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_ERC_LOGIC. propVal = {2} → {3}", motInfo.ID, info.nodeID, logic_ERC_prv, logic_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                     }
@@ -379,23 +375,23 @@ namespace ElvaVia
                     switch (deviceType)
                     {
                         case DevType.PCI_Pulse:
-                            r = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, (int)CMM.SafeNativeMethods.EmmEioProp.cmm_MP_ERC_OUT, out out_ERC);
+                            r = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, (int)CMM.SafeNativeMethods.EmmEioProp.cmm_MP_ERC_OUT, ref out_ERC);
                             if (out_ERC_prv != out_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = cmERC_OUT. propVal = {0} → {1}", out_ERC_prv, out_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.cEIP:
-                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_ERC_OUT, out out_ERC);
+                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_ERC_OUT, ref out_ERC);
                             if (out_ERC_prv != out_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = ERC_OUT. propVal = {0} → {1}", out_ERC_prv, out_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML2_Slave:
-                            r = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink2.SafeNativeMethods.PmMioProp.PM_MP_ERC_OUT, out out_ERC);
+                            r = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink2.SafeNativeMethods.PmMioProp.PM_MP_ERC_OUT, ref out_ERC);
                             if (out_ERC_prv != out_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_ERC_OUT. propVal = {2} → {3}", motInfo.ID, info.nodeID, out_ERC_prv, out_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML3_Slave:
-                            r = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink3.SafeNativeMethods.PmMioProp.PM_MP_ERC_OUT, out out_ERC);
+                            r = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)MLink3.SafeNativeMethods.PmMioProp.PM_MP_ERC_OUT, ref out_ERC);
                             if (out_ERC_prv != out_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_ERC_OUT. propVal = {2} → {3}", motInfo.ID, info.nodeID, out_ERC_prv, out_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.RT_Slave:
-                            r = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)RTEX.SafeNativeMethods.PmMioProp.PM_MP_ERC_OUT, out out_ERC);
+                            r = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, (int)RTEX.SafeNativeMethods.PmMioProp.PM_MP_ERC_OUT, ref out_ERC);
                             if (out_ERC_prv != out_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_ERC_OUT. propVal = {2} → {3}", motInfo.ID, info.nodeID, out_ERC_prv, out_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                     }

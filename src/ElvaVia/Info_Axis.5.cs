@@ -354,5 +354,52 @@ namespace ElvaVia
 			}
 		}
 		#endregion
+
+		#region MioState_Get / MioState_Set
+		/// <summary>
+		/// 축의 MIO 속성 값을 읽습니다. (reads one MIO property of this axis)
+		/// </summary>
+		public int MioState_Get(int propID)
+		{
+			int propVal = 0;
+			try
+			{
+				int iRet = 0;
+				switch (deviceType)
+				{
+					case DevType.PCI_Pulse: iRet = Driver_CMM.cmmCfgGetMioProperty(ID, propID, ref propVal); break;
+					case DevType.cEIP: iRet = Driver_cEIP.cemCfgMioProperty_Get(ID, propID, ref propVal); break;
+					case DevType.ML2_Slave: iRet = Driver_MLink2.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, propID, ref propVal); break;
+					case DevType.ML3_Slave: iRet = Driver_MLink3.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, propID, ref propVal); break;
+					case DevType.RT_Slave: iRet = Driver_RTEX.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, propID, ref propVal); break;
+				}
+				Log.Add(new LogInfo(axisName, nameof(MioState_Get), $"propID = {propID}. propVal = {propVal}", iRet, LogLevel.ALL));
+			}
+			catch (Exception ex) { Log.Add(new LogInfo(axisName, $"{nameof(MioState_Get)}({propID})", ex)); }
+			return propVal;
+		}
+
+		/// <summary>
+		/// 축의 MIO 속성 값을 설정합니다. (sets one MIO property of this axis)
+		/// </summary>
+		public bool MioState_Set(int propID, int propVal)
+		{
+			int iRet = -1;
+			try
+			{
+				switch (deviceType)
+				{
+					case DevType.PCI_Pulse: iRet = Driver_CMM.cmmCfgSetMioProperty(ID, propID, propVal); break;
+					case DevType.cEIP: iRet = Driver_cEIP.cemCfgMioProperty_Set(ID, propID, propVal); break;
+					case DevType.ML2_Slave: iRet = Driver_MLink2.PmCfgSetMioProperty(motInfo.ID, info.nodeID, ID, propID, propVal); break;
+					case DevType.ML3_Slave: iRet = Driver_MLink3.PmCfgSetMioProperty(motInfo.ID, info.nodeID, ID, propID, propVal); break;
+					case DevType.RT_Slave: iRet = Driver_RTEX.PmCfgSetMioProperty(motInfo.ID, info.nodeID, ID, propID, propVal); break;
+				}
+				Log.Add(new LogInfo(axisName, nameof(MioState_Set), $"propID = {propID}. propVal = {propVal}", iRet, LogLevel.ERROR));
+			}
+			catch (Exception ex) { Log.Add(new LogInfo(axisName, $"{nameof(MioState_Set)}({propID})", ex)); }
+			return iRet == 0;
+		}
+		#endregion
 	}
 }

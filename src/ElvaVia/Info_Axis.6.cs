@@ -288,7 +288,7 @@ namespace ElvaVia
 							if (info.isSlave)
 							{
 								int tempData = value;
-								EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(motInfo.ID, info.physAddr, 0x2000 + indexOnSlave * pdoIndexOffset, 0x07, 0x00, 1, ref tempData, out rv, LogLevel.CMD);
+								EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(motInfo.ID, info.physAddr, 0x2000 + indexOnSlave * pdoIndexOffset, 0x07, 0x00, 1, ref tempData, ref rv, LogLevel.CMD);
 								if (rv == -5020) connectState = 0;
 							}
 							break;
@@ -376,7 +376,7 @@ namespace ElvaVia
 							if (info.isSlave)
 							{
 								int tempData = value;
-								EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(motInfo.ID, info.physAddr, 0x2000 + indexOnSlave * pdoIndexOffset, 0x09, 0x00, 1, ref tempData, out rv, LogLevel.CMD);
+								EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(motInfo.ID, info.physAddr, 0x2000 + indexOnSlave * pdoIndexOffset, 0x09, 0x00, 1, ref tempData, ref rv, LogLevel.CMD);
 								if (rv == -5020) connectState = 0;
 							}
 							break;

@@ -9,7 +9,7 @@ namespace ElvaVia
     using MLink2;
     using SSCNET3;
     using EtherCAT;
-    using ElvaVia.Item;
+    using static ElvaVia.Item;
 
     /// <summary>
     /// 축의 정보를 저장한 클래스

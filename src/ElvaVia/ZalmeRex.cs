@@ -7,10 +7,6 @@ namespace ElvaVia
 {
     public static partial class ZalmeRex
     {
-        static Info_Dev currentDevice;
-        static Info_Dev prvDevice;
-
-        public static List<string[]> installedDevList;
 
         #region I/O
         //------------------------------------------------

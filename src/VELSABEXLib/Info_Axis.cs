@@ -5,7 +5,6 @@ using ElvaVia.MLink3;
 using ElvaVia.SSCNET3;
 using ElvaVia.MLink2;
 using ElvaVia.EtherCAT;
-using CommonClassLibrary.LogSystem;
 #endregion
 
 namespace ElvaVia

@@ -3,8 +3,6 @@ using System.Threading;
 
 #region ElvaVia import
 using CMM = ElvaVia.CMM;
-using SIO = ElvaVia.SIO;
-using EMIO = ElvaVia.EMIO;
 using cEIP = ElvaVia.cEIP;
 using RTEX = ElvaVia.RTEX;
 using MLink2 = ElvaVia.MLink2;

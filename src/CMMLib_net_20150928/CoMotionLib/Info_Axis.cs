@@ -105,46 +105,46 @@ namespace ElvaVia
                     switch (deviceType)
                     {
                         case DevType.PCI_Pulse:
-                            errCode = CMM.SafeNativeMethods.cmmCfgGetSoftLimit(ID, out softLimit_Enable, out softLimit_N, out softLimit_P);
+                            errCode = CMM.SafeNativeMethods.cmmCfgGetSoftLimit(ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P);
                             if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "cmmCfgGetSoftLimit", string.Format("softLimitEnable = {0} → {1}. softLimitN = {2}, softLimitP = {3}", softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P), errCode, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.cEIP:
-                            errCode = cEIP.SafeNativeMethods.cemCfgSoftLimit_Get(ID, out softLimit_Enable, out softLimit_N, out softLimit_P);
+                            errCode = cEIP.SafeNativeMethods.cemCfgSoftLimit_Get(ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P);
                             if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "cemCfgSoftLimit_Get", string.Format("softLimitEnable = {0} → {1}. softLimitN = {2}, softLimitP = {3}", softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P), errCode, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.RTEX:
-                            errCode = RTEX.SafeNativeMethods.CfgGetSoftLimit(motInfo.ID, ID, out softLimit_Enable, out softLimit_N, out softLimit_P);
+                            errCode = RTEX.SafeNativeMethods.CfgGetSoftLimit(motInfo.ID, ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P);
                             if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "CfgGetSoftLimit", string.Format("deviceID = {0}. softLimitEnable = {1} → {2}. softLimitN = {3}, softLimitP = {4}", motInfo.ID, softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P), errCode, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.MLink3:
-                            errCode = MLink3.SafeNativeMethods.CfgGetSoftLimit(motInfo.ID, ID, out softLimit_Enable, out softLimit_N, out softLimit_P);
+                            errCode = MLink3.SafeNativeMethods.CfgGetSoftLimit(motInfo.ID, ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P);
                             if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "CfgGetSoftLimit", string.Format("deviceID = {0}. softLimitEnable = {1} → {2}. softLimitN = {3}, softLimitP = {4}", motInfo.ID, softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P), errCode, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.SSCNET3:
-                            errCode = SSCNET3.SafeNativeMethods.CfgGetSoftLimit(motInfo.ID, ID, out softLimit_Enable, out softLimit_N, out softLimit_P);
+                            errCode = SSCNET3.SafeNativeMethods.CfgGetSoftLimit(motInfo.ID, ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P);
                             if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "CfgGetSoftLimit", string.Format("deviceID = {0}. softLimitEnable = {1} → {2}. softLimitN = {3}, softLimitP = {4}", motInfo.ID, softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P), errCode, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.MLink2:
-                            errCode = MLink2.SafeNativeMethods.CfgGetSoftLimit(motInfo.ID, ID, out softLimit_Enable, out softLimit_N, out softLimit_P);
+                            errCode = MLink2.SafeNativeMethods.CfgGetSoftLimit(motInfo.ID, ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P);
                             if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "CfgGetSoftLimit", string.Format("deviceID = {0}. softLimitEnable = {1} → {2}. softLimitN = {3}, softLimitP = {4}", motInfo.ID, softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P), errCode, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.EtherCAT:
                             if (!info.isSlave)
                             {
-                                EtherCAT.SafeNativeMethods.ecmSxCfg_GetSoftLimit(motInfo.ID, ID, out softLimit_Enable, out softLimit_N, out softLimit_P, out softLimit_StopMode, out errCode);
+                                EtherCAT.SafeNativeMethods.ecmSxCfg_GetSoftLimit(motInfo.ID, ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P, ref softLimit_StopMode, ref errCode);
                                 if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "ecmSxCfg_GetSoftLimit", string.Format("netID = {0}. isEnable = {1} → {2}. softLimitN = {3}, softLimitP = {4}. isDecelStop = {5}", motInfo.ID, softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P, softLimit_StopMode), errCode, LogLevel.SETUPCHANGE));
                             }
                             break;
                         case DevType.ML2_Slave:
-                            errCode = MLink2.SafeNativeMethods.PmCfgGetSoftLimit(motInfo.ID, info.nodeID, ID, out softLimit_Enable, out softLimit_N, out softLimit_P);
+                            errCode = MLink2.SafeNativeMethods.PmCfgGetSoftLimit(motInfo.ID, info.nodeID, ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P);
                             if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "PmCfgGetSoftLimit", string.Format("deviceID = {0}. nodeID = {1}. softLimitEnable = {2} → {3}. softLimitN = {4}, softLimitP = {5}", motInfo.ID, info.nodeID, softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P), errCode, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML3_Slave:
-                            errCode = MLink3.SafeNativeMethods.PmCfgGetSoftLimit(motInfo.ID, info.nodeID, ID, out softLimit_Enable, out softLimit_N, out softLimit_P);
+                            errCode = MLink3.SafeNativeMethods.PmCfgGetSoftLimit(motInfo.ID, info.nodeID, ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P);
                             if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "PmCfgGetSoftLimit", string.Format("deviceID = {0}. nodeID = {1}. softLimitEnable = {2} → {3}. softLimitN = {4}, softLimitP = {5}", motInfo.ID, info.nodeID, softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P), errCode, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.RT_Slave:
-                            errCode = RTEX.SafeNativeMethods.PmCfgGetSoftLimit(motInfo.ID, info.nodeID, ID, out softLimit_Enable, out softLimit_N, out softLimit_P);
+                            errCode = RTEX.SafeNativeMethods.PmCfgGetSoftLimit(motInfo.ID, info.nodeID, ID, ref softLimit_Enable, ref softLimit_N, ref softLimit_P);
                             if (softLimit_Enable_prv != softLimit_Enable) Log.Add(new LogInfo(axisName, "PmCfgGetSoftLimit", string.Format("deviceID = {0}. nodeID = {1}. softLimitEnable = {2} → {3}. softLimitN = {4}, softLimitP = {5}", motInfo.ID, info.nodeID, softLimit_Enable_prv, softLimit_Enable, softLimit_N, softLimit_P), errCode, LogLevel.SETUPCHANGE));
                             break;
                         default:
@@ -192,7 +192,7 @@ namespace ElvaVia
                         case DevType.EtherCAT:
                             if (!info.isSlave)
                             {
-                                EtherCAT.SafeNativeMethods.ecmSxCfg_SetSoftLimit(motInfo.ID, ID, value, softLimit_N, softLimit_P, softLimit_StopMode, out errCode);
+                                EtherCAT.SafeNativeMethods.ecmSxCfg_SetSoftLimit(motInfo.ID, ID, value, softLimit_N, softLimit_P, softLimit_StopMode, ref errCode);
                                 Log.Add(new LogInfo(axisName, "ecmSxCfg_SetSoftLimit", string.Format("netID = {0}. softLimitEnable = {1}. softLimitN = {2}, softLimitP = {3}, isDecelStop = {4}", motInfo.ID, value, softLimit_N, softLimit_P, softLimit_StopMode), errCode, LogLevel.ERROR));
                             }
                             else
@@ -202,7 +202,7 @@ namespace ElvaVia
                                     if (connectState == 0)
                                         break;
 
-                                    EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(motInfo.ID, info.physAddr, 0x2000 + indexOnSlave * pdoIndexOffset, 0x0a, AppState.isComptAccess, 0x0001, ref value, out errCode, LogLevel.SETUPCHANGE);
+                                    EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(motInfo.ID, info.physAddr, 0x2000 + indexOnSlave * pdoIndexOffset, 0x0a, AppState.isComptAccess, 0x0001, ref value, ref errCode, LogLevel.SETUPCHANGE);
                                     if (errCode == -5020)
                                     {
                                         connectState = 0;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using ElvaVia.cEIP;
-using Item;
+using static ElvaVia.Item;
 using System.Runtime.InteropServices;
 
 namespace ElvaVia
@@ -99,10 +99,10 @@ namespace ElvaVia
 
                 string devFullName = string.Format("[{0:00}] {1}", NodeInfo.Node[n].ID, nodePg);
                 Info_Dev devInfo = new Info_Dev(
-                    devName: devFullName,
-                    devType: AppState.loadingDeviceType,
-                    devIndex: NodeInfo.Node[n].ID,
-                    isBinded: true);
+                    deviceName: devFullName,
+                    deviceType: AppState.loadingDeviceType,
+                    deviceID: NodeInfo.Node[n].ID,
+                    isInstalled: true);
                 ZalmeRex.devices.Add(devInfo);
                 devInfo.GetVersion();
 
@@ -116,11 +116,11 @@ namespace ElvaVia
                         (functionType)NodeInfo.Node[n].MotModule[j].nModuleType,
                         motionChTotal));
                     Info_Mot motDevInfo = new Info_Mot(
-                        parent: devInfo,
-                        chCount: motionChTotal,
-                        chIndexOffset: motionChPerType,
-                        devName: str,
-                        seriesNumber: 0);
+                        info: devInfo,
+                        axisCount: motionChTotal,
+                        axisOffset: motionChPerType,
+                        name: str,
+                        nodeID: 0);
                     devInfo.motionList.Add(motDevInfo);
 
                     if (motionChTotal == 2)
@@ -284,10 +284,10 @@ namespace ElvaVia
                     int aoCh = 0;
 
                     Info_Dev devInfo2 = new Info_Dev(
-                        devName: devFullName,
-                        devType: DevType.ceCM01A,
-                        devIndex: n,
-                        isBinded: true);
+                        deviceName: devFullName,
+                        deviceType: DevType.ceCM01A,
+                        deviceID: n,
+                        isInstalled: true);
                     devInfo2.parent = devInfo;
                     ZalmeRex.devices.Add(devInfo2);
 

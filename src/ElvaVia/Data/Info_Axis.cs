@@ -1,6 +1,4 @@
 using System;
-using ElvaVia.Data.EtherCAT;
-using ElvaVia.Data.PIO;
 
 namespace ElvaVia
 {

@@ -1,7 +1,6 @@
 using ElvaVia.CPSD;
 using ElvaVia.IO;
 using ElvaVia.LX;
-using MnDep;
 using System;
 using System.Collections.Generic;
 using System.Linq;

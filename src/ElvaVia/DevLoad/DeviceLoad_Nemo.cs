@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElvaVia.NEMO_Def;
-using MnDep;
 using ElvaVia.IO;
 using ElvaVia.RTEX;
 using ElvaVia.MLink3;
@@ -129,8 +128,8 @@ namespace ElvaVia
                             int aiChannel = 0;
                             int aoChannel = 0;
 
-                            AppState.loadingDeviceType = (DevType)((int)deviceType + 20);
-                            Info_Dev _slaveInfo = new Info_Dev(slvName, AppState.loadingDeviceType, deviceID_Array[devIndex], true);
+                            DevType slaveDeviceType = (DevType)((int)deviceType + 20);
+                            Info_Dev _slaveInfo = new Info_Dev(slvName, slaveDeviceType, deviceID_Array[devIndex], true);
                             _slaveInfo.parent = info;
                             ZalmeRex.devices.Add(_slaveInfo);
 

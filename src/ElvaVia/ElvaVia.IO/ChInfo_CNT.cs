@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using ElvaVia.EtherCAT;
-using RSMath;
 
 namespace ElvaVia.IO
 {

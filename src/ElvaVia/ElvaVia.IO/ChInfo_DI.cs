@@ -1,5 +1,4 @@
 using System.Runtime;
-using RSMath;
 
 namespace ElvaVia.IO
 {

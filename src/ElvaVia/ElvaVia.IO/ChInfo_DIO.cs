@@ -1,4 +1,3 @@
-using RSMath;
 
 namespace ElvaVia.IO
 {

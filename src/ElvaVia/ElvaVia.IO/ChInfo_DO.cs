@@ -1,6 +1,5 @@
 using System.Runtime.InteropServices;
 using ElvaVia.EtherCAT;
-using RSMath;
 
 namespace ElvaVia.IO
 {

@@ -1,5 +1,4 @@
 using ElvaVia.DX;
-using RSMath;
 
 namespace ElvaVia.IO
 {

@@ -9,7 +9,6 @@ using ElvaVia.MLink3;
 using ElvaVia.SSCNET3;
 using ElvaVia.MLink2;
 using ElvaVia.EtherCAT;
-using System.Runtime.Serialization.Formatters.Soap;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Formatters;
 using System.Xml.Serialization;

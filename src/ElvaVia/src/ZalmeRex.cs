@@ -1,21 +1,10 @@
 using System;
 using ElvaVia.cEIP;
-using ElvaVia.PCI_Q;
 using ElvaVia.MLink2;
-using ElvaVia.PCI_Pulse;
 using ElvaVia.RTEX;
 using ElvaVia.EtherCAT;
 using ElvaVia.MLink3;
-using ElvaVia.CC_Link_IE_TSN;
-using ElvaVia.DeviceNetIF;
-using ElvaVia.ODVA_EIP;
-using ElvaVia.EtherCATCompo;
-using ElvaVia.EtherNetIF;
-using ElvaVia.PCI_Pulse_Linear;
-using ElvaVia.BACnet;
 using ElvaVia.SSCNET3;
-using SR_Motion.PlcDevice;
-using ElvaVia.PCIR_PULSE;
 
 namespace ElvaVia
 {

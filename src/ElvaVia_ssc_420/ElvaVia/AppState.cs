@@ -1,4 +1,3 @@
-using Framework.TLS;
 using System;
 
 namespace ElvaVia

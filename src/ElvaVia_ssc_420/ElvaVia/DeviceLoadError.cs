@@ -1,4 +1,3 @@
-using Welredex;
 
 namespace ElvaVia
 {

@@ -117,11 +117,11 @@ namespace ElvaVia {
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmMxStopEmg", string.Format("deviceIndex = {0}. nodeID = {1} numAxes = {2}. axisMask = {3}", Devices[deviceIndex].ID, nodeID, numAxes, axisMask), errorCode, LogLevel.CMD));
                         break;
                     case DevType.ML3_Slave:
-                        errorCode = ElvaVia.MLink2.SafeNativeMethods.PmMxStopEmg(Devices[deviceIndex].ID, nodeID, numAxes, axisMask);
+                        errorCode = ElvaVia.MLink3.SafeNativeMethods.PmMxStopEmg(Devices[deviceIndex].ID, nodeID, numAxes, axisMask);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmMxStopEmg", string.Format("deviceIndex = {0}. nodeID = {1} numAxes = {2}. axisMask = {3}", Devices[deviceIndex].ID, nodeID, numAxes, axisMask), errorCode, LogLevel.CMD));
                         break;
                     case DevType.RT_Slave:
-                        errorCode = ElvaVia.MLink2.SafeNativeMethods.PmMxStopEmg(Devices[deviceIndex].ID, nodeID, numAxes, axisMask);
+                        errorCode = ElvaVia.RTEX.SafeNativeMethods.PmMxStopEmg(Devices[deviceIndex].ID, nodeID, numAxes, axisMask);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmMxStopEmg", string.Format("deviceIndex = {0}. nodeID = {1} numAxes = {2}. axisMask = {3}", Devices[deviceIndex].ID, nodeID, numAxes, axisMask), errorCode, LogLevel.CMD));
                         break;
                 }
@@ -177,11 +177,11 @@ namespace ElvaVia {
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmMxIsDone", string.Format("deviceIndex = {0}. nodeID = {1} numAxes = {2}. axisMask = {3}, isDone = {4}", Devices[deviceIndex].ID, nodeID, numAxes, axisMask, isDone), errorCode, LogLevel.CMD));
                         break;
                     case DevType.ML3_Slave:
-                        errorCode = ElvaVia.MLink2.SafeNativeMethods.PmMxIsDone(Devices[deviceIndex].ID, nodeID, numAxes, axisMask, ref isDone);
+                        errorCode = ElvaVia.MLink3.SafeNativeMethods.PmMxIsDone(Devices[deviceIndex].ID, nodeID, numAxes, axisMask, ref isDone);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmMxIsDone", string.Format("deviceIndex = {0}. nodeID = {1} numAxes = {2}. axisMask = {3}, isDone = {4}", Devices[deviceIndex].ID, nodeID, numAxes, axisMask, isDone), errorCode, LogLevel.CMD));
                         break;
                     case DevType.RT_Slave:
-                        errorCode = ElvaVia.MLink2.SafeNativeMethods.PmMxIsDone(Devices[deviceIndex].ID, nodeID, numAxes, axisMask, ref isDone);
+                        errorCode = ElvaVia.RTEX.SafeNativeMethods.PmMxIsDone(Devices[deviceIndex].ID, nodeID, numAxes, axisMask, ref isDone);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmMxIsDone", string.Format("deviceIndex = {0}. nodeID = {1} numAxes = {2}. axisMask = {3}, isDone = {4}", Devices[deviceIndex].ID, nodeID, numAxes, axisMask, isDone), errorCode, LogLevel.CMD));
                         break;
                 }

@@ -52,7 +52,7 @@ namespace ElvaVia
                 }
                 catch (Exception ex)
                 {
-                    Log.Add(new LogInfo(this.axisName, funcname: "MioState_Get(SD_LATCH)", ex));
+                    Log.Add(new LogInfo(this.axisName, title: "MioState_Get(SD_LATCH)", ex));
                 }
 
                 return this.sd_Latch;
@@ -146,7 +146,7 @@ namespace ElvaVia
                 }
                 catch (Exception ex)
                 {
-                    Log.Add(new LogInfo(this.axisName, funcname: "MioState_Get(PM_SD_MODE)", ex));
+                    Log.Add(new LogInfo(this.axisName, title: "MioState_Get(PM_SD_MODE)", ex));
                 }
 
                 return this.sd_Mode;
@@ -824,7 +824,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
 
-                Log.Add(new LogInfo(this.axisName, funcname: "HomeMove", ex));
+                Log.Add(new LogInfo(this.axisName, title: "HomeMove", ex));
             }
         }
     }

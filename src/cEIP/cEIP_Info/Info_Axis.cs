@@ -14,7 +14,6 @@ using static ElvaVia.EtherCAT.EtherCAT_ref;
 #endregion
 #endregion
 #region ETC namespace
-using ElvaVia.ETC.FileIO;
 #endregion
 
 namespace ElvaVia {

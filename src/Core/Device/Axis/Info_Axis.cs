@@ -1,5 +1,4 @@
 using System;
-using DXFLib;
 using ElvaVia.CMM;
 using ElvaVia.cEIP;
 using ElvaVia.EtherCAT;

@@ -8,7 +8,7 @@ using System.Management;
 
 namespace ElvaVia
 {
-    public static class ZalmeRex
+    public static partial class ZalmeRex
     {
         internal static List<Info_Dev> devices = new List<Info_Dev>();
 
@@ -398,13 +398,13 @@ namespace ElvaVia
             if (installedDevList == null)
                 GetInstalledDeviceList();
 
-            diu = installedDevList.Find(x => x[2].Equals(deviceType.ToString()));
             if (installedDevList == null) 
             {
                 Stopwatch sw = new Stopwatch();
                 sw.Start();
                 installedDevList = new List<string[]>();
             }
+            diu = installedDevList.Find(x => x[2].Equals(deviceType.ToString()));
             if (deviceType != DevType.ALL && diu == null)
             {
                 if (deviceType == DevType.Soft_EtherCAT || deviceType == DevType.cEIP)

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Item = ElvaVia.Info_Axis.AInfo;
 
 namespace ElvaVia
 {

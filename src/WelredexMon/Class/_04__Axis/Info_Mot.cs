@@ -10,7 +10,7 @@ using ElvaVia.RTEX;
 using ElvaVia.MLink2;
 using ElvaVia.SSCNET3;
 using ElvaVia.CMM;
-using ElvaVia.Item;
+using static ElvaVia.Item;
 
 namespace ElvaVia
 {
@@ -319,7 +319,7 @@ namespace ElvaVia
                                 slaveCfg = new ElvaVia.EtherCAT.SafeNativeMethods.TEcSlaveCfg();
                                 int induplicated = 0;
                                 ElvaVia.EtherCAT.SafeNativeMethods.ecCfg_GetSlaveConfig(ID, i, ref slaveCfg, ref errorCode);
-                                if (slaveCfg.AxisType == 1)
+                                if ((int)slaveCfg.AxisType == 1)
                                 {
                                     switch (slaveCfg.VendId)
                                     {

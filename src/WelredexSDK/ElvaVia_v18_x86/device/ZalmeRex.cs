@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
-using OpenLogLib;
 using ElvaVia.CMM;
 using ElvaVia.cEIP;
 using ElvaVia.RTEX;
@@ -10,9 +9,6 @@ using ElvaVia.EtherCAT;
 using ElvaVia.MLink2;
 using ElvaVia.MLink3;
 using ElvaVia.SSCNET3;
-using ElvaVia.SercoS3;
-using ElvaVia.CANOpen;
-using ElvaVia.Slave;
 
 namespace ElvaVia
 {
@@ -20,30 +16,6 @@ namespace ElvaVia
     {
         #region property
 
-        internal static List<Info_Dev> devices = null;
-        /// <summary>
-        /// 연결된 모션 디바이스 정보
-        /// </summary>
-        public static List<Info_Dev> Devices
-        {
-            get { return devices; }
-        }
-
-        /// <summary>
-        /// 제어에 사용되는 디바이스. Device(t) 또는 Devices[int]를 이용하여 정보 설정
-        /// </summary>
-        public static Info_Dev Device { get; set; }
-
-        /// <summary>
-        /// 각 제어별 Motion 기능에 관한 용도
-        /// </summary>
-        public static Info_Mot Motion
-        {
-            get
-            {
-                return Device.Motion;
-            }
-        }
         #endregion
 
         #region move

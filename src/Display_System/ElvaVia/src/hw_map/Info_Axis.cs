@@ -35,7 +35,7 @@ namespace ElvaVia
                         case DevType.RT_Slave:
                             break;
                         case DevType.EtherCAT:
-                            mode_ServoOffMove = ElvaVia.EtherCAT.SafeNativeMethods.ecmSxCfg_GetMioProp(motInfo.ID, this.ID, ElvaVia.EtherCAT.SafeNativeMethods.EEcmMioPropId.ecmMPID_SVOFF_MOVE_MODE, ref ret);
+                            mode_ServoOffMove = ElvaVia.EtherCAT.SafeNativeMethods.ecmSxCfg_GetMioProp(motInfo.ID, this.ID, ElvaVia.EtherCAT.SafeNativeMethods.EEcmMioPropId.ecmMPID_SVOFF_MOVE_MODE, out ret);
                             if (mode_ServoOffMove_prv != mode_ServoOffMove) Log.Add(new LogInfo(this.axisName, "ecmSxCfg_GetMioProp", String.Format("netID = {0}. propID = ecmMPID_SVOFF_MOVE_MODE. propVal = {1} → {2}", motInfo.ID, mode_ServoOffMove_prv, mode_ServoOffMove), ret, LogLevel.SETUPCHANGE));
                             break;
                     }
@@ -66,7 +66,7 @@ namespace ElvaVia
                         case DevType.RT_Slave:
                             break;
                         case DevType.EtherCAT:
-                            ElvaVia.EtherCAT.SafeNativeMethods.ecmSxCfg_SetMioProp(motInfo.ID, this.ID, ElvaVia.EtherCAT.SafeNativeMethods.EEcmMioPropId.ecmMPID_SVOFF_MOVE_MODE, value, ref ret);
+                            ElvaVia.EtherCAT.SafeNativeMethods.ecmSxCfg_SetMioProp(motInfo.ID, this.ID, ElvaVia.EtherCAT.SafeNativeMethods.EEcmMioPropId.ecmMPID_SVOFF_MOVE_MODE, value, out ret);
                             Log.Add(new LogInfo(this.axisName, "ecmSxCfg_SetMioProp", String.Format("netID = {0}. propID = ecmMPID_SVOFF_MOVE_MODE. propVal = {1}", motInfo.ID, value), ret, LogLevel.ERROR));
                             break;
                     }

@@ -325,7 +325,7 @@ namespace ElvaVia
                                 if (connectState == 0) return;
 
                                 int setValue = value;
-                                EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(motInfo.ID, info.physAddr, 8192 + ((indexOnSlave * pdoIndexOffset)), 1, 0, 1, ref setValue, out retValue, LogLevel.CMD);
+                                EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(motInfo.ID, info.physAddr, 8192 + ((indexOnSlave * pdoIndexOffset)), 1, 0, 1, ref setValue, ref retValue, LogLevel.CMD);
                                 if (retValue == -5020)
                                 {
                                     connectState = 0;
@@ -359,23 +359,23 @@ namespace ElvaVia
                     switch (deviceType)
                     {
                         case DevType.PCI_Pulse:
-                            retValue = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, 1, out mode_Alarm);
+                            retValue = CMM.SafeNativeMethods.cmmCfgGetMioProperty(ID, 1, ref mode_Alarm);
                             if (mode_Alarm_prv != mode_Alarm) Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = cmALM_MODE. propVal = {0} → {1}", mode_Alarm_prv, mode_Alarm), retValue, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.cEIP:
-                            retValue = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, 1, out mode_Alarm);
+                            retValue = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, 1, ref mode_Alarm);
                             if (mode_Alarm_prv != mode_Alarm) Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = ALM_MODE. propVal = {0} → {1}", mode_Alarm_prv, mode_Alarm), retValue, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML2_Slave:
-                            retValue = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, 1, out mode_Alarm);
+                            retValue = MLink2.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, 1, ref mode_Alarm);
                             if (mode_Alarm_prv != mode_Alarm) Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_ALM_MODE. propVal = {2} → {3}", motInfo.ID, info.nodeID, mode_Alarm_prv, mode_Alarm), retValue, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML3_Slave:
-                            retValue = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, 1, out mode_Alarm);
+                            retValue = MLink3.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, 1, ref mode_Alarm);
                             if (mode_Alarm_prv != mode_Alarm) Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_ALM_MODE. propVal = {2} → {3}", motInfo.ID, info.nodeID, mode_Alarm_prv, mode_Alarm), retValue, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.RT_Slave:
-                            retValue = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, 1, out mode_Alarm);
+                            retValue = RTEX.SafeNativeMethods.PmCfgGetMioProperty(motInfo.ID, info.nodeID, ID, 1, ref mode_Alarm);
                             if (mode_Alarm_prv != mode_Alarm) Log.Add(new LogInfo(axisName, "PmCfgGetMioProperty", string.Format("deviceID = {0}. nodeID = {1}. propID = PM_ALM_MODE. propVal = {2} → {3}", motInfo.ID, info.nodeID, mode_Alarm_prv, mode_Alarm), retValue, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.EtherCAT:

@@ -21,7 +21,7 @@ namespace ElvaVia
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="title"></param>
-        private LogInfo(object sender, string title)
+        public LogInfo(object sender, string title)
         {
             this.time = DateTime.Now.ToString("HH:mm:ss.fff");
             this.sender = sender.ToString();

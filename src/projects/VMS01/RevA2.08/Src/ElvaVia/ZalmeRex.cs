@@ -329,6 +329,115 @@ namespace ElvaVia
             return (errorCode == 0);
         }
 
+        public static bool IxGetSpeedPattern(int deviceIndex, int nodeID, int mapIndex, ref int isVectorSpeed, ref int ixSpeedMode, ref double workSpeed, ref double accel, ref double decel, ref double initSpeed, ref double endSpeed, ref int errorCode)
+        {
+            try
+            {
+                switch (Devices[deviceIndex].DeviceType)
+                {
+                    case DevType.cEIP:
+                        errorCode = cEIP.SafeNativeMethods.cemIxSpeedPattern_Get(mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref workSpeed, ref accel, ref decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "cemIxSpeedPattern_Get", string.Format("isVectorSpeed = {0}. speedMode = {1}. workSpeed = {2}. accel = {3}. decel = {4}", isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.ALL));
+                        break;
+                    case DevType.PCI_Pulse:
+                        errorCode = CMM.SafeNativeMethods.cmmIxGetSpeedPattern(mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref workSpeed, ref accel, ref decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "cmmIxGetSpeedPattern", string.Format("isVectorSpeed = {0}. speedMode = {1}. workSpeed = {2}. accel = {3}. decel = {4}", isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.ALL));
+                        break;
+                    case DevType.RTEX:
+                        errorCode = RTEX.SafeNativeMethods.IxGetSpeedPattern(Devices[deviceIndex].ID, mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref workSpeed, ref accel, ref decel, ref initSpeed, ref endSpeed);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "IxGetSpeedPattern", string.Format("deviceIndex = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.ALL));
+                        break;
+                    case DevType.MLink3:
+                        errorCode = MLink3.SafeNativeMethods.IxGetSpeedPattern(Devices[deviceIndex].ID, mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref workSpeed, ref accel, ref decel, ref initSpeed, ref endSpeed);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "IxGetSpeedPattern", string.Format("deviceIndex = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.ALL));
+                        break;
+                    case DevType.SSCNET3:
+                        errorCode = SSCNET3.SafeNativeMethods.IxGetSpeedPattern(Devices[deviceIndex].ID, mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref workSpeed, ref accel, ref decel, ref initSpeed, ref endSpeed);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "IxGetSpeedPattern", string.Format("deviceIndex = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.ALL));
+                        break;
+                    case DevType.MLink2:
+                        errorCode = MLink2.SafeNativeMethods.IxGetSpeedPattern(Devices[deviceIndex].ID, mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref workSpeed, ref accel, ref decel, ref initSpeed, ref endSpeed);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "IxGetSpeedPattern", string.Format("deviceIndex = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.ALL));
+                        break;
+                    case DevType.EtherCAT:
+                        EtherCAT.SafeNativeMethods.ecmIxCfg_GetSpeedPatt(Devices[deviceIndex].ID, mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref initSpeed, ref endSpeed, ref workSpeed, ref accel, ref decel, ref errorCode);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "ecmIxCfg_GetSpeedPatt", string.Format("netID = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.ALL));
+                        break;
+                    case DevType.RT_Slave:
+                        errorCode = RTEX.SafeNativeMethods.PmIxGetSpeedPattern(Devices[deviceIndex].ID, nodeID, mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref workSpeed, ref accel, ref decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "PmIxGetSpeedPattern", string.Format("deviceIndex = {0}. nodeID = {1}. isVectorSpeed = {2}. speedMode = {3}. workSpeed = {4}. accel = {5}. decel = {6}", Devices[deviceIndex].ID, nodeID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.ALL));
+                        break;
+                    case DevType.ML2_Slave:
+                        errorCode = MLink2.SafeNativeMethods.PmIxGetSpeedPattern(Devices[deviceIndex].ID, nodeID, mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref workSpeed, ref accel, ref decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "PmIxGetSpeedPattern", string.Format("deviceIndex = {0}. nodeID = {1}. isVectorSpeed = {2}. speedMode = {3}. workSpeed = {4}. accel = {5}. decel = {6}", Devices[deviceIndex].ID, nodeID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.ALL));
+                        break;
+                    case DevType.ML3_Slave:
+                        errorCode = MLink3.SafeNativeMethods.PmIxGetSpeedPattern(Devices[deviceIndex].ID, nodeID, mapIndex, ref isVectorSpeed, ref ixSpeedMode, ref workSpeed, ref accel, ref decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "PmIxGetSpeedPattern", string.Format("deviceIndex = {0}. nodeID = {1}. isVectorSpeed = {2}. speedMode = {3}. workSpeed = {4}. accel = {5}. decel = {6}", Devices[deviceIndex].ID, nodeID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.ALL));
+                        break;
+                }
+            }
+            catch (Exception E)
+            { Log.Add(new LogInfo(mapIndex.ToString(), "IxGetSpeedPattern", E)); }
+            return (errorCode == 0);
+        }
+
+        public static bool IxSetSpeedPattern(int mapIndex, int isVectorSpeed, int ixSpeedMode, double workSpeed, double accel, double decel, double initSpeed, double endSpeed, ref int errorCode)
+        {
+            return IxSetSpeedPattern(Device.DeviceIndex, 0, mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed, ref errorCode);
+        }
+        public static bool IxSetSpeedPattern(int deviceIndex, int nodeID, int mapIndex, int isVectorSpeed, int ixSpeedMode, double workSpeed, double accel, double decel, double initSpeed, double endSpeed, ref int errorCode)
+        {
+            try
+            {
+                switch (Devices[deviceIndex].DeviceType)
+                {
+                    case DevType.cEIP:
+                        errorCode = cEIP.SafeNativeMethods.cemIxSpeedPattern_Set(mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "cemIxSpeedPattern_Set", string.Format("isVectorSpeed = {0}. speedMode = {1}. workSpeed = {2}. accel = {3}. decel = {4}", isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.CMD));
+                        break;
+                    case DevType.PCI_Pulse:
+                        errorCode = CMM.SafeNativeMethods.cmmIxSetSpeedPattern(mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "cmmIxSetSpeedPattern", string.Format("isVectorSpeed = {0}. speedMode = {1}. workSpeed = {2}. accel = {3}. decel = {4}", isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.CMD));
+                        break;
+                    case DevType.RTEX:
+                        errorCode = RTEX.SafeNativeMethods.IxSetSpeedPattern(Devices[deviceIndex].ID, mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "IxSetSpeedPattern", string.Format("deviceIndex = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.CMD));
+                        break;
+                    case DevType.MLink3:
+                        errorCode = MLink3.SafeNativeMethods.IxSetSpeedPattern(Devices[deviceIndex].ID, mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "IxSetSpeedPattern", string.Format("deviceIndex = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.CMD));
+                        break;
+                    case DevType.SSCNET3:
+                        errorCode = SSCNET3.SafeNativeMethods.IxSetSpeedPattern(Devices[deviceIndex].ID, mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "IxSetSpeedPattern", string.Format("deviceIndex = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.CMD));
+                        break;
+                    case DevType.MLink2:
+                        errorCode = MLink2.SafeNativeMethods.IxSetSpeedPattern(Devices[deviceIndex].ID, mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "IxSetSpeedPattern", string.Format("deviceIndex = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.CMD));
+                        break;
+                    case DevType.EtherCAT:
+                        EtherCAT.SafeNativeMethods.ecmIxCfg_SetSpeedPatt(Devices[deviceIndex].ID, mapIndex, isVectorSpeed, ixSpeedMode, initSpeed, endSpeed, workSpeed, accel, decel, ref errorCode);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "ecmIxCfg_SetSpeedPatt", string.Format("netID = {0}. isVectorSpeed = {1}. speedMode = {2}. workSpeed = {3}. accel = {4}. decel = {5}. initSpeed = {6}. endSpeed = {7}", Devices[deviceIndex].ID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel, initSpeed, endSpeed), errorCode, LogLevel.CMD));
+                        break;
+                    case DevType.RT_Slave:
+                        errorCode = RTEX.SafeNativeMethods.PmIxSetSpeedPattern(Devices[deviceIndex].ID, nodeID, mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "PmIxSetSpeedPattern", string.Format("deviceIndex = {0}. nodeID = {1}. isVectorSpeed = {2}. speedMode = {3}. workSpeed = {4}. accel = {5}. decel = {6}", Devices[deviceIndex].ID, nodeID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.CMD));
+                        break;
+                    case DevType.ML2_Slave:
+                        errorCode = MLink2.SafeNativeMethods.PmIxSetSpeedPattern(Devices[deviceIndex].ID, nodeID, mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "PmIxSetSpeedPattern", string.Format("deviceIndex = {0}. nodeID = {1}. isVectorSpeed = {2}. speedMode = {3}. workSpeed = {4}. accel = {5}. decel = {6}", Devices[deviceIndex].ID, nodeID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.CMD));
+                        break;
+                    case DevType.ML3_Slave:
+                        errorCode = MLink3.SafeNativeMethods.PmIxSetSpeedPattern(Devices[deviceIndex].ID, nodeID, mapIndex, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel);
+                        Log.Add(new LogInfo(mapIndex.ToString(), "PmIxSetSpeedPattern", string.Format("deviceIndex = {0}. nodeID = {1}. isVectorSpeed = {2}. speedMode = {3}. workSpeed = {4}. accel = {5}. decel = {6}", Devices[deviceIndex].ID, nodeID, isVectorSpeed, ixSpeedMode, workSpeed, accel, decel), errorCode, LogLevel.CMD));
+                        break;
+                }
+            }
+            catch (Exception E)
+            { Log.Add(new LogInfo(mapIndex.ToString(), "IxSetSpeedPattern", E)); }
+            return (errorCode == 0);
+        }
         public static bool IxGetSpeedPattern(int mapIndex, ref int isVectorSpeed, ref int ixSpeedMode, ref double workSpeed, ref double accel, ref double decel, ref int errorCode)
         {
             double initSpeed = 0, endSpeed = 0;

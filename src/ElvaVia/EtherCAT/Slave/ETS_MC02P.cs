@@ -1,0 +1,31 @@
+using System.Runtime.InteropServices;
+
+namespace ElvaVia.EtherCAT.Slave
+{
+    /// <summary>
+    /// ETS-MC02P (위치 단위: float) 슬레이브의 PDO 구조 (CiA 402). Info_Axis 가 ecSlv_In/OutPDO_GetBufPtr 버퍼를 이 구조로 읽고 쓴다.
+    /// </summary>
+    public class ETS_MC02P
+    {
+        /// <summary> 입력 PDO (slave -> master) </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        public struct InPDO
+        {
+            public ushort Status_Word;
+            public sbyte Modes_of_Operation_Display;
+            public float Position_Actual_Value;
+            public int Velocity_Actual_Value;
+            public uint Digital_Input;
+        }
+
+        /// <summary> 출력 PDO (master -> slave) </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        public struct OutPDO
+        {
+            public ushort Control_Word;
+            public sbyte Modes_of_Operation;
+            public float Target_Position;
+            public int Target_Velocity;
+        }
+    }
+}
