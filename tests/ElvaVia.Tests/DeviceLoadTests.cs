@@ -8,10 +8,8 @@ namespace ElvaVia.Tests
         [Fact]
         public void PciPulse_Loads()
         {
-            ZalmeRex.installedDevList = new List<string[]> { new[] { "A5045032", "WELREDEX-LX504", "PCI_Pulse" } };
-            Assert.True(ZalmeRex.DeviceLoad(DevType.PCI_Pulse));
-            Assert.NotEmpty(ZalmeRex.Devices);
-            Assert.Equal(4, ZalmeRex.Motion.AxisCount);
+            Info_Dev dev = Boards.Load(DevType.PCI_Pulse);
+            Assert.Equal(4, dev.Motion.AxisCount);
         }
     }
 }
