@@ -204,7 +204,7 @@ namespace ElvaVia
                     return;
                 prvDevice = currentDevice;
                 currentDevice = value;
-                if (devices.Count != 0)
+                if (devices.Count != 0 && currentDevice != null)
                 {
                     AppState.IsLoading = true;
                     isDevNumberChanging = true;
