@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ElvaVia;
 
 // Loads the stand-in boards (stubs/) as a user does, moves one axis and loops one DO back to its DI.
@@ -26,8 +27,9 @@ class Program
         ZalmeRex.DeviceLoad();
 
         foreach (Info_Dev dev in ZalmeRex.Devices)
-            Console.WriteLine("{0,-14} {1,-28} axes {2,2}  DI {3,3}  DO {4,3}", dev.DeviceType, dev.Name,
-                dev.HasMotion ? dev.Motion.AxisCount : 0, dev.DiChCount, dev.DoChCount);
+            Console.WriteLine("{0,-14} {1,-28} axes {2,2}  DI {3,3}  DO {4,3}  AI {5,2}  AO {6,2}", dev.DeviceType, dev.Name,
+                dev.HasMotion ? dev.Motion.AxisCount : 0, dev.diList.Sum(x => x.chCount), dev.doList.Sum(x => x.chCount),
+                dev.aiList.Sum(x => x.chCount), dev.aoList.Sum(x => x.chCount));
 
         // DeviceLoad made the first board (the LX504) the current device
         int err = 0;
@@ -38,6 +40,7 @@ class Program
         ZalmeRex.DoPutOne(0, true, ref err);
         Console.WriteLine("{0} DO 0 on, DI 0 reads {1} (error {2})", ZalmeRex.Device.Name, ZalmeRex.DiGetOne(0, ref err), err);
 
+        Console.WriteLine("load errors: {0}", ZalmeRex.devLoadErrorList.Count);
         foreach (DeviceLoadError e in ZalmeRex.devLoadErrorList)
             Console.WriteLine("load error: {0} {1} {2}", e.devType, e.errorCode, e.error);
     }
