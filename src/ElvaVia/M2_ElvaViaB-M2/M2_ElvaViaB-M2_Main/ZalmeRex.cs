@@ -204,7 +204,7 @@ namespace ElvaVia
                     return;
                 prvDevice = currentDevice;
                 currentDevice = value;
-                if (devices.Count != 0 && currentDevice != null)
+                if (devices.Count != 0)
                 {
                     AppState.IsLoading = true;
                     isDevNumberChanging = true;
