@@ -1,6 +1,8 @@
 /* Stand-in for the WELREDEX EtherCAT master SDK "WelredexEcatSdk.Dll" (built as libWelredexEcatSdk.Dll.so), which this
  * machine lacks. It describes one network: a WELREDEX-LX551 master board (ProdId 42320, moduleList "A5505032") with two
- * slaves: slave 0 (0x1001) a 4-axis servo/pulse drive (axes 0..3), slave 1 (0x1002) a 16 DI / 16 DO I/O module.
+ * slaves: slave 0 (0x1001) a 4-axis servo/pulse drive (axes 0..3), slave 1 (0x1002) a 16 DI / 16 DO I/O module; and a
+ * second network (a second LX551) with slave 0 (0x2001) a coupler without channels and slave 1 (0x2002) a CMC 6-axis
+ * step controller, whose axes Info_Mot makes PDO slave axes (Info_Mot counts those from slave 1).
  * Motion commands move the command and feedback positions of the axes they address and finish at once (a V-move runs
  * until a stop; list motion runs its recorded steps on ecmLmCtl_Run); Set/Get pairs store per axis (map, list, channel)
  * and read back; each DI reads the DO of the same global channel; each slave keeps a CoE object dictionary, an EEPROM and
@@ -9,7 +11,8 @@
 #include "ecat_shared.h"
 
 #define NAX    4
-#define NSLV   2
+#define NSLV   4                /* slaves 0..1 on network 0, 2..3 on network 1 */
+#define NSLV0  2
 #define NDI    16
 #define NDO    16
 #define NMAP   8
@@ -32,6 +35,8 @@ typedef struct { unsigned short AddrOfs, BitIdx; } TEcLogicAddr;
 static const TEcSlaveCfg slv[NSLV] = {
     { 1, VEND, 0x50324004u, 0x1001, NAX, 1 },   /* AxisType ServoOrPulse, 4 axes, alias = first axis + 1 */
     { 0, VEND, 0x5032D316u, 0x1002, 0, 0 },     /* AxisType NONE: I/O */
+    { 0, VEND, 0x5032A000u, 0x2001, 0, 0 },     /* network 1: coupler */
+    { 2, VEND, 0x50323766u, 0x2002, 6, 1 },     /* network 1: AxisType StepServo, CMC (6 axes) */
 };
 static const TEcSlvTypeInfo slvio[NSLV] = { { {0, 0}, {0, 0}, {0, 0}, {0, 0} }, { {NDI, 0}, {NDO, 0}, {0, 0}, {0, 0} } };
 static unsigned char in_pdo[NSLV][1024], out_pdo[NSLV][1024];
@@ -53,14 +58,16 @@ static void init(void)
     for (int s = 0; s < NSLV; s++) es_identity(s, slv[s].VendId, slv[s].ProdCode, 1, slv[s].PhysAddr);
 }
 static int phys2idx(unsigned short phys) { for (int s = 0; s < NSLV; s++) if (slv[s].PhysAddr == phys) return s; return -1; }
+/* slave s of network net -> index in slv[] */
+static int slot(int net, int s) { int n = net ? NSLV - NSLV0 : NSLV0; return s >= 0 && s < n ? (net ? NSLV0 : 0) + s : -1; }
 
 /* ---- general ----------------------------------------------------------------------------------------------- */
 API ecGn_LoadDevice(int *e) { init(); return es_ok(e); }
 API ecGn_UnloadDevices(int *e) { return es_ok(e); }
-API ecGn_GetNumNetworks(int *e) { es_ok(e); return 1; }
+API ecGn_GetNumNetworks(int *e) { es_ok(e); return 2; }
 API ecNet_GetDevIdx(int net) { return net; }
-API ecGn_GetDevInfo(int dev, TEcDevInfo *d, int *e) { if (dev != 0 || !d) return es_fail(e); d->ProdId = PRODID; return es_ok(e); }
-EXPORT unsigned ecNet_GetCfgSlaveCount(int net, int *e) { es_ok(e); return NSLV; }
+API ecGn_GetDevInfo(int dev, TEcDevInfo *d, int *e) { if (dev < 0 || dev > 1 || !d) return es_fail(e); d->ProdId = PRODID; return es_ok(e); }
+EXPORT unsigned ecNet_GetCfgSlaveCount(int net, int *e) { es_ok(e); return net ? NSLV - NSLV0 : NSLV0; }
 API ecNet_GetVerInfo(int net, TEcFileVerInfo_SDK *sdk, TEcFileVerInfo_WDM *wdm, TEcFileVerInfo_FW *fw, int *e)
 {
     TEcVerInfo fwv = { 1, 90, 0, 0 };            /* firmware 1.90.0.0 */
@@ -73,17 +80,17 @@ API ecNet_GetVerInfo(int net, TEcFileVerInfo_SDK *sdk, TEcFileVerInfo_WDM *wdm, 
 
 /* ---- slaves ------------------------------------------------------------------------------------------------ */
 API ecCfg_GetSlaveConfig(int net, int s, TEcSlaveCfg *cfg, int *e)
-{ if (s < 0 || s >= NSLV || !cfg) return es_fail(e); *cfg = slv[s]; return es_ok(e); }
+{ int k = slot(net, s); if (k < 0 || !cfg) return es_fail(e); *cfg = slv[k]; return es_ok(e); }
 API ecSlv_GetTypeInfo_A(int net, int s, TEcSlvTypeInfo *ti, int *e)
-{ if (s < 0 || s >= NSLV || !ti) return es_fail(e); *ti = slvio[s]; return es_ok(e); }
-API ecSlv_PhysAddr2SlvIdx(int net, unsigned short phys, int *e) { int s = phys2idx(phys); if (s < 0) es_fail(e); else es_ok(e); return s; }
+{ int k = slot(net, s); if (k < 0 || !ti) return es_fail(e); *ti = slvio[k]; return es_ok(e); }
+API ecSlv_PhysAddr2SlvIdx(int net, unsigned short phys, int *e) { int s = phys2idx(phys); if (s < 0) es_fail(e); else es_ok(e); return s < NSLV0 ? s : s - NSLV0; }
 EXPORT void *ecSlv_InPDO_GetBufPtr(int net, unsigned short phys, int pdo, int *e)
 { int s = phys2idx(phys); if (s < 0) { es_fail(e); return 0; } es_ok(e); return in_pdo[s]; }
 EXPORT void *ecSlv_OutPDO_GetBufPtr(int net, unsigned short phys, int pdo, int *e)
 { int s = phys2idx(phys); if (s < 0) { es_fail(e); return 0; } es_ok(e); return out_pdo[s]; }
 
 /* CoE SDO: _A by slave index, otherwise by physical address */
-#define SDO_A(FN, T, CAP, W) API FN(int net, int s, int idx, int sub, int ca, int size, T buf, int *e) { init(); return es_sdo(s, idx, sub, size, buf, CAP, W, e); }
+#define SDO_A(FN, T, CAP, W) API FN(int net, int s, int idx, int sub, int ca, int size, T buf, int *e) { init(); return es_sdo(slot(net, s), idx, sub, size, buf, CAP, W, e); }
 #define SDO_P(FN, T, CAP, W) API FN(int net, unsigned short phys, int idx, int sub, int ca, int size, T buf, int *e) { init(); return es_sdo(phys2idx(phys), idx, sub, size, buf, CAP, W, e); }
 SDO_A(ecSlv_ReadCoeSdo_A, int *, 4, 0)
 SDO_A(ecSlv_ReadCoeSdo_A_L, long long *, 8, 0)
@@ -101,7 +108,7 @@ SDO_P(ecSlv_WriteCoeSdo_Float, float *, 4, 1)
 SDO_P(ecSlv_WriteCoeSdo_Array, unsigned char *, size, 1)
 
 /* EEPROM and ESC registers */
-#define MEM_A(FN, F, W) API FN(int net, int s, int addr, int size, int *d, int *e) { init(); return F(s, addr, size, d, W, e); }
+#define MEM_A(FN, F, W) API FN(int net, int s, int addr, int size, int *d, int *e) { init(); return F(slot(net, s), addr, size, d, W, e); }
 #define MEM_P(FN, F, W) API FN(int net, unsigned short phys, int addr, int size, int *d, int *e) { init(); return F(phys2idx(phys), addr, size, d, W, e); }
 MEM_A(ecSlv_ReadEEPR_A, es_eeprom, 0)
 MEM_A(ecSlv_WriteEEPR_A, es_eeprom, 1)
@@ -157,9 +164,9 @@ ES_AIO_FUNCS
 
 /* ---- motion ------------------------------------------------------------------------------------------------ */
 API ecmGn_GetAxisList(int net, unsigned char *list, int size, int *e)
-{ for (int i = 0; list && i < NAX && i < size; i++) list[i] = (unsigned char)i; es_ok(e); return NAX; }
+{ for (int i = 0; !net && list && i < NAX && i < size; i++) list[i] = (unsigned char)i; es_ok(e); return net ? 0 : NAX; }
 API ecmGn_AxisToSlaveIndex(int net, int a, int *e) { if (!ax_ok(a)) return es_fail(e), -1; es_ok(e); return 0; }
-API ecmGn_SlaveIndexToAxis(int net, int s, int *e) { if (s < 0 || s >= NSLV || !slv[s].AxisCount) return es_fail(e), -1; es_ok(e); return slv[s].AliasILValue - 1; }
+API ecmGn_SlaveIndexToAxis(int net, int s, int *e) { int k = slot(net, s); if (k < 0 || !slv[k].AxisCount) return es_fail(e), -1; es_ok(e); return slv[k].AliasILValue - 1; }
 
 /* list motion: a motion command given while a list records (Begin..End) on one of its axes is one step; End puts
  * the axes back where Begin found them and Run moves them to where the steps ended */

@@ -9,7 +9,7 @@ namespace ElvaVia.EtherCAT.Slave
     {
         /// <summary> 입력 PDO (slave -> master) </summary>
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
-        public struct InPDO
+        public class InPDO
         {
             public ushort Status_Word;
             public sbyte Modes_of_Operation_Display;
@@ -20,7 +20,7 @@ namespace ElvaVia.EtherCAT.Slave
 
         /// <summary> 출력 PDO (master -> slave) </summary>
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
-        public struct OutPDO
+        public class OutPDO
         {
             public ushort Control_Word;
             public sbyte Modes_of_Operation;

@@ -21,7 +21,8 @@ namespace ElvaVia
 
         public enum IoType { NONE, DI, DO, AI, AO, COUNTER, PG, SERIAL }
         public enum AioMode { Volt, Current, Digit }
-        public enum ServoType { ETS_MC02P, ETS_OHT, CMC, EMS, OMRON, ORIENTAL, AXXD, CRDG }
+        // CMC = 6축 step slave 의 ProdCode (Device_Ecat): Info_Mot 가 slave 축의 ProdCode 를 ServoType 으로 변환한다
+        public enum ServoType { ETS_MC02P, ETS_OHT, CMC = 0x50323766, EMS = 3, OMRON, ORIENTAL, AXXD, CRDG }
         public enum IoChannelDisplayType { Custom, Dec_Global, Dec_Local, Dec_CustomCh, Hex_Global, Hex_Local, Hex_CustomCh }
         public enum GetValueType { INT, DOUBLE }
         public enum AxisNameType { Custom, Base_0, Base_1 }
