@@ -41,7 +41,7 @@ static axis_t ax[NAX];
 static unsigned sxdo[NAX];                      /* driver DO of each axis */
 static int map_n[NMAP], map_ax[NMAP][NAX];      /* interpolation maps */
 typedef struct { int rec, state, steps, rem, runIdx; unsigned mask; double c[NAX], f[NAX], targ[NAX]; } lm_t;
-static lm_t lm[NLM];                            /* list motion: state 0 idle, 1 built, 3 done */
+static lm_t lm[NLM];                            /* list motion: state 0 idle, 1 built, 2 running, 3 done, 4 stopped */
 
 #define SV(k, a, b, v) si_set(k, a, b, (double)(v))
 static int ax_ok(int a) { return a >= 0 && a < NAX; }
@@ -162,8 +162,17 @@ API ecmGn_AxisToSlaveIndex(int net, int a, int *e) { if (!ax_ok(a)) return es_fa
 API ecmGn_SlaveIndexToAxis(int net, int s, int *e) { if (s < 0 || s >= NSLV || !slv[s].AxisCount) return es_fail(e), -1; es_ok(e); return slv[s].AliasILValue - 1; }
 
 /* list motion: a motion command given while a list records (Begin..End) on one of its axes is one step; End puts
- * the axes back where Begin found them and Run moves them to where the steps ended */
-static void lm_note(unsigned mask) { for (int i = 0; i < NLM; i++) if (lm[i].rec && (lm[i].mask & mask)) lm[i].steps++; }
+ * the axes back where Begin found them and Run moves them to where the steps ended. A list Run while it records
+ * carries its steps out as they come (state 2 until the first, then 3); Stop holds it (state 4): the steps given then
+ * wait, the axes staying where they are, until Run moves them to where those steps end */
+static void lm_step(lm_t *l)
+{
+    l->steps++;
+    if (l->state == 2) l->state = 3;
+    if (l->state == 3) l->runIdx = l->steps - 1;
+    if (l->state == 4) { l->rem++; for (int a = 0; a < NAX; a++) if (l->mask >> a & 1) { l->targ[a] = ax[a].cmd; ax[a].cmd = l->c[a]; ax[a].fb = l->f[a]; } }
+}
+static void lm_note(unsigned mask) { for (int i = 0; i < NLM; i++) if (lm[i].rec && (lm[i].mask & mask)) lm_step(&lm[i]); }
 static void go(int a, double pos) { ax[a].cmd = ax[a].fb = pos; ax[a].moving = 0; ax[a].vdir = 0; }
 
 static int sx_move(int a, double v, int rel, int *e)
@@ -333,6 +342,7 @@ API ecmLmCtl_End(int net, int i, int *e)
 {
     lm_t *l = lm_get(i, e);
     if (!l) return ES_ERR;
+    if (l->rec && l->state >= 2) { l->rec = 0; return 0; }       /* it ran: its steps are carried out or dropped */
     l->rec = 0; l->rem = l->steps; l->state = 1;
     for (int a = 0; a < NAX; a++) if (l->mask >> a & 1) { l->targ[a] = ax[a].cmd; ax[a].cmd = l->c[a]; ax[a].fb = l->f[a]; }
     return 0;
@@ -341,13 +351,21 @@ API ecmLmCtl_Run(int net, int i, int *e)
 {
     lm_t *l = lm_get(i, e);
     if (!l) return ES_ERR;
-    if (l->state == 1) for (int a = 0; a < NAX; a++) if (l->mask >> a & 1) go(a, l->targ[a]);
-    l->runIdx = l->steps - 1; l->rem = 0; l->state = 3;
+    if (l->state == 1 || (l->state == 4 && l->rem)) for (int a = 0; a < NAX; a++) if (l->mask >> a & 1) go(a, l->targ[a]);
+    l->runIdx = l->steps - 1; l->rem = 0; l->state = l->rec && !l->steps ? 2 : 3;
     return 0;
 }
-API ecmLmCtl_Stop(int net, int i, int comptCurStep, int decelTime, int *e) { lm_t *l = lm_get(i, e); if (!l) return ES_ERR; l->rec = 0; l->rem = 0; l->state = 3; return 0; }
+API ecmLmCtl_Stop(int net, int i, int comptCurStep, int decelTime, int *e)
+{
+    lm_t *l = lm_get(i, e);
+    if (!l) return ES_ERR;
+    if (l->rec && l->state >= 2) { l->state = 4; for (int a = 0; a < NAX; a++) { l->c[a] = ax[a].cmd; l->f[a] = ax[a].fb; } }
+    else { l->rec = 0; l->state = 3; }
+    l->rem = 0;
+    return 0;
+}
 API ecmLmCtl_ClearQue(int net, int i, int *e) { lm_t *l = lm_get(i, e); if (!l) return ES_ERR; l->steps = l->rem = l->state = 0; return 0; }
-API ecmLmCmd_Delay(int net, int i, int ms, int *e) { lm_t *l = lm_get(i, e); if (!l) return ES_ERR; if (l->rec) l->steps++; return 0; }
+API ecmLmCmd_Delay(int net, int i, int ms, int *e) { lm_t *l = lm_get(i, e); if (!l) return ES_ERR; if (l->rec) lm_step(l); return 0; }
 API ecmLmResetAll(int net, int *e) { memset(lm, 0, sizeof lm); return es_ok(e); }
 API ecmLmSt_GetRemStepCount(int net, int i, int *e) { lm_t *l = lm_get(i, e); return l ? l->rem : 0; }
 API ecmLmSt_GetRunStepInfo(int net, int i, int *stepId, int *runIdx, int *state, int *e)

@@ -83,8 +83,8 @@ namespace ElvaVia.GCode
                     ZalmeRex.SetServoOn(axisList[i], true, ref errorCode);
 
                     double unit = project.machineInfo.usingInch ? project.machineInfo.axisSetup[i].unitDist_inch : project.machineInfo.axisSetup[i].unitDist_mm;
-                    ZalmeRex.Device.Motion.axisList[i].UnitDistance = unit;
-                    ZalmeRex.Device.Motion.axisList[i].UnitSpeed = unit;
+                    ZalmeRex.Device.Motion.axisList.Find(x => x.ID.Equals(axisList[i])).UnitDistance = unit;
+                    ZalmeRex.Device.Motion.axisList.Find(x => x.ID.Equals(axisList[i])).UnitSpeed = unit;
                     speedScale = (float)(unit / 60);
                     maxSpeed = project.machineInfo.axisSetup[i].maxSpeed;
                     ZalmeRex.SetSpeedPattern(axisList[i], 2, maxSpeed, maxSpeed, maxSpeed, 0, maxSpeed, ref errorCode);
@@ -380,7 +380,7 @@ namespace ElvaVia.GCode
 
                     for (int i = 0; i < axisList.Length; i++)
                     {
-                        busyFlag = ecmHomeSt_IsBusy(netID, ZalmeRex.Motion[i].ID, ref errorCode);
+                        busyFlag = ecmHomeSt_IsBusy(netID, axisList[i], ref errorCode);
                         if (busyFlag) break;
                     }
 
@@ -395,7 +395,7 @@ namespace ElvaVia.GCode
                         bool completeFlag = true;
                         for (int i = 0; i < axisList.Length; i++)
                         {
-                            flag.word = ecmHomeSt_GetFlags(netID, ZalmeRex.Motion[i].ID, ref errorCode);
+                            flag.word = ecmHomeSt_GetFlags(netID, axisList[i], ref errorCode);
                             completeFlag = ((flag.word >> 2) & 1) == 1;
 
                             if (!completeFlag)

@@ -38,9 +38,9 @@ namespace ElvaVia.GCode
             }
             set
             {
-                X.IsChanged = true;
-                Y.IsChanged = true;
-                Z.IsChanged = true;
+                X.IsChanged = value;
+                Y.IsChanged = value;
+                Z.IsChanged = value;
             }
         }
     }
