@@ -32,11 +32,11 @@ namespace ElvaVia.Tests
             return project;
         }
 
-        /// <summary>Lines to X = 1, 2, ... count (Y = Z = 0).</summary>
-        static GProject Steps(int count)
+        /// <summary>Lines to X = x0 + 1, x0 + 2, ... x0 + count (Y = Z = 0).</summary>
+        static GProject Steps(int count, double x0 = 0)
         {
             var blocks = new GMotionBlock[count];
-            for (int i = 0; i < count; i++) blocks[i] = Block(MotionType.LINE, i + 1, 0, 0, i + 1);
+            for (int i = 0; i < count; i++) blocks[i] = Block(MotionType.LINE, x0 + i + 1, 0, 0, i + 1);
             return Project(blocks);
         }
 
@@ -213,6 +213,7 @@ namespace ElvaVia.Tests
                 Assert.Equal(unit, ZalmeRex.Motion[i + 1].UnitSpeed);
             }
             Assert.Equal(1, ZalmeRex.Motion[0].UnitDistance);
+            interp.Stop();                                    // ends the list Init began
         }
 
         [Fact]
@@ -235,38 +236,41 @@ namespace ElvaVia.Tests
             Assert.Contains("There are no moveable blocks", noMove.errorList);
             noMove.Start();                                   // not initialised: nothing runs
             Assert.False(noMove.IsRun);
+            noMove.Stop();                                    // ends the list Init began
         }
 
         [Fact]
         public void Pause_HoldsTheRunUntilResume()
         {
             Boards.Load(DevType.EtherCAT);
-            GInterpreter interp = Started(Steps(30), MapXYZ);
-            Assert.True(WaitFor(() => Pos(0) >= 2));
+            double x0 = Pos(0);
+            GInterpreter interp = Started(Steps(30, x0), MapXYZ);
+            Assert.True(WaitFor(() => Pos(0) >= x0 + 2));
             interp.Pause();
             Thread.Sleep(600);                                // longer than the whole build takes
             double held = Pos(0);
             Assert.True(interp.IsRun);
-            Assert.True(held < 30, $"X = {held}");
+            Assert.True(held < x0 + 30, $"X = {held}");
             Thread.Sleep(100);
             Assert.Equal(held, Pos(0));
 
             interp.Resume();
             Assert.True(WaitFor(() => !interp.IsRun));
-            Assert.Equal(30, Pos(0), 6);
+            Assert.Equal(x0 + 30, Pos(0), 6);
         }
 
         [Fact]
         public void Stop_EndsTheRunMidway()
         {
             Boards.Load(DevType.EtherCAT);
-            GInterpreter interp = Started(Steps(30), MapXYZ);
-            Assert.True(WaitFor(() => Pos(0) >= 2));
+            double x0 = Pos(0);
+            GInterpreter interp = Started(Steps(30, x0), MapXYZ);
+            Assert.True(WaitFor(() => Pos(0) >= x0 + 2));
             interp.Stop();
             Assert.False(interp.IsRun);
             Thread.Sleep(600);
             double stopped = Pos(0);
-            Assert.True(stopped < 30, $"X = {stopped}");
+            Assert.True(stopped < x0 + 30, $"X = {stopped}");
             Thread.Sleep(100);
             Assert.Equal(stopped, Pos(0));
         }
@@ -275,7 +279,8 @@ namespace ElvaVia.Tests
         public void Debug_BreakThenStepThenContinue()
         {
             Boards.Load(DevType.EtherCAT);
-            GProject project = Steps(4);
+            double x0 = Pos(0);
+            GProject project = Steps(4, x0);
             project.motionBlockList[1].IsBreak = true;
             var interp = new GInterpreter(project, MapXYZ);
             var lines = new List<int>();
@@ -285,16 +290,16 @@ namespace ElvaVia.Tests
             interp.Start();
 
             Assert.True(WaitFor(() => shown(2)));             // stopped before line 2
-            Assert.True(interp.debugInfo.IsDebugMode);
-            Assert.Equal(1, Pos(0), 6);
+            Assert.True(WaitFor(() => interp.debugInfo.IsDebugMode));
+            Assert.Equal(x0 + 1, Pos(0), 6);
 
             interp.debugInfo.IsRunByStep = true;              // one step: line 2, then stops before line 3
             Assert.True(WaitFor(() => shown(3)));
-            Assert.Equal(2, Pos(0), 6);
+            Assert.Equal(x0 + 2, Pos(0), 6);
 
             interp.Start();                                   // continue to the end
             Assert.True(WaitFor(() => !interp.IsRun));
-            Assert.Equal(4, Pos(0), 6);
+            Assert.Equal(x0 + 4, Pos(0), 6);
             Assert.False(interp.debugInfo.IsDebugMode);
             lock (lines) Assert.Equal(-1, lines[lines.Count - 1]);
         }
@@ -318,6 +323,7 @@ namespace ElvaVia.Tests
             Assert.Equal(0, Pos(1), 6);
             Assert.Equal(0, Pos(2), 6);
             Assert.Equal(7, Pos(3), 6);
+            interp.Stop();                                    // ends the list Init began
         }
     }
 }
