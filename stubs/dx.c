@@ -76,7 +76,7 @@ static scan_t *scan_state(void)
     Dl_info di;
     if (p) return p;
     p = &scan_own;
-    const char *other = "libWelredexDxDll.so", *base;
+    const char *other = "libWelredexDxDll.dll.so", *base;
     if (dladdr((void *)scan_state, &di) && di.dli_fname && (base = strrchr(di.dli_fname, '/')) && !strcmp(base + 1, other)) {
         char path[4096];
         snprintf(path, sizeof path, "%.*slibWelredexDXDll.so", (int)(base + 1 - di.dli_fname), di.dli_fname);

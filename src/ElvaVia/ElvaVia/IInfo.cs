@@ -86,6 +86,9 @@ namespace ElvaVia {
             "F2015032,WELREDEX-DX201,DAQ_DX",
             "F3015032,WELREDEX-DX301,DAQ_DX",
             "F5015032,WELREDEX-DX501,DAQ_DX",
+            "5032D116,ETS-DI16,DI,16",
+            "5032D216,ETS-DO16,DO,16",
+            "5032D316,ETS-DIO16,DIO,16",
             #endregion
         };
         }

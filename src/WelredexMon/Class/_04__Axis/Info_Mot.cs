@@ -532,7 +532,7 @@ namespace ElvaVia
 
         bool GnGetNodeInfo(int nodeID, ref NEMO_Def.SafeNativeMethods.SlaveInfo slaveInfo)
         {
-            return ZalmeRex.GnGetNodeInfo(ID, nodeID, ref slaveInfo, ref errorCode);
+            return ZalmeRex.GnGetNodeInfo(devInfo.DeviceIndex, nodeID, ref slaveInfo, ref errorCode);
         }
 
         //-------------------- LMX의 AxesList를 StringBuilder List로 생성함 --------------------//
