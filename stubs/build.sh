@@ -18,7 +18,7 @@ for src in *.c; do
     softecat.c) cc libWelredexSWEcatSdk.so softecat.c ;;
     daq_sd.c)   cc libWelredexDll.so daq_sd.c ;;
     daq_lx.c)   cc libWelredexDasLx.so daq_lx.c ;;
-    dx.c)       cc libWelredexDXDll.so dx.c; cp "$OUT/libWelredexDXDll.so" "$OUT/libWelredexDxDll.so" ;;
+    dx.c)       cc libWelredexDXDll.so dx.c; cp "$OUT/libWelredexDXDll.so" "$OUT/libWelredexDxDll.dll.so" ;;
     cnet.c)     cc libCNETSDK.so cnet.c ;;
     kernel32.c) cc libkernel32.so kernel32.c ;;
   esac

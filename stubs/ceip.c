@@ -138,11 +138,16 @@ static int multi_put(const char *k, int off, int n, unsigned m)
     for (int i = 0; i < n && i < 32; i++) si_set(k, off + i, 0, (m >> i) & 1u);
     return 0;
 }
-/* DIO module */
+/* DIO module; counter channel n counts the edges of DIO channel n chosen by cecEdgeOne (0 falling, 1 rising) */
+static void cnt_edge(int ch, int v)
+{
+    if (ch < 0 || ch >= N_CNT || si_geti("dio", ch, 0, 0) == (v != 0)) return;
+    if ((v != 0) == si_geti("cecEdgeOne", ch, 0, 0)) si_set("cnt", ch, 0, si_get("cnt", ch, 0, 0) + 1);
+}
 EXPORT int cedioOne_Get(int ch, int *v) { return one_get("dio", ch, v); }
-EXPORT int cedioOne_Put(int ch, int v) { return one_put("dio", ch, v); }
+EXPORT int cedioOne_Put(int ch, int v) { cnt_edge(ch, v); return one_put("dio", ch, v); }
 EXPORT int cedioMulti_Get(int off, int n, unsigned *v) { return multi_get("dio", off, n, v); }
-EXPORT int cedioMulti_Put(int off, int n, unsigned m) { return multi_put("dio", off, n, m); }
+EXPORT int cedioMulti_Put(int off, int n, unsigned m) { for (int i = 0; i < n && i < 32; i++) cnt_edge(off + i, m >> i & 1); return multi_put("dio", off, n, m); }
 /* motion-module DIO */
 EXPORT int cemDiOne_Get(int ch, int *v) { return one_get("mdio", ch, v); }
 EXPORT int cemDiMulti_Get(int off, int n, unsigned *v) { return multi_get("mdio", off, n, v); }
@@ -174,7 +179,7 @@ EXPORT int cecnetLocalAiVolt_Get(int node, int ch, double *v) { *v = si_get("cna
 EXPORT int cecnetLocalAiCurrent_Get(int node, int ch, double *v) { *v = si_get("cnao.cur", node, ch, 0); return 0; }
 EXPORT int cecnetLocalAiDigit_Get(int node, int ch, int *v) { *v = si_geti("cnao.digit", node, ch, 0); return 0; }
 
-/* --- counters: the count is stored, cleared by cecClearOne --- */
+/* --- counters: the count (edges of the DIO channel, cnt_edge) is stored, cleared by cecClearOne --- */
 EXPORT int cec_Get(int ch, unsigned *v) { *v = (unsigned)si_get("cnt", ch, 0, 0); return 0; }
 EXPORT int cecClearOne(int ch) { si_set("cnt", ch, 0, 0); si_set("cnt.ovf", ch, 0, 0); return 0; }
 EXPORT int cecOverflowFlagGetOne(int ch, unsigned *v) { *v = (unsigned)si_get("cnt.ovf", ch, 0, 0); return 0; }

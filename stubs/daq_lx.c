@@ -35,15 +35,22 @@ EXPORT int COMILX_UnloadDevice(void *h) { if (!DEV_OK(h)) return -1; dev.loaded 
 /* DIO */
 EXPORT int COMILX_DIO_GetUsage(void *h) { (void)h; return si_geti("DioUsage", 0, 0, 0); }
 EXPORT int COMILX_DIO_SetUsage(void *h, int usage) { (void)h; si_set("DioUsage", 0, 0, usage); return 0; }
+/* each counter input is wired to the DO of the same channel: a rising edge counts one */
+static void dout_set(unsigned v)
+{
+    for (int c = 0; c < board.nNumCntrChan; c++)
+        if (!(dev.dout >> c & 1) && (v >> c & 1)) si_set("Cnt32", c, 0, si_get("Cnt32", c, 0, 0) + 1);
+    dev.dout = v;
+}
 EXPORT int COMILX_DI_GetOne(void *h, int ch) { return DEV_OK(h) && CH_OK(ch, NUM_DIO) ? (int)((dev.dout >> ch) & 1) : 0; }
 EXPORT unsigned COMILX_DI_GetAll(void *h) { return DEV_OK(h) ? dev.dout : 0; }
 EXPORT int COMILX_DO_PutOne(void *h, int ch, int state)
 {
     if (!DEV_OK(h) || !CH_OK(ch, NUM_DIO)) return -1;
-    if (state) dev.dout |= 1u << ch; else dev.dout &= ~(1u << ch);
+    dout_set(state ? dev.dout | 1u << ch : dev.dout & ~(1u << ch));
     return 0;
 }
-EXPORT int COMILX_DO_PutAll(void *h, unsigned states) { if (!DEV_OK(h)) return -1; dev.dout = states; return 0; }
+EXPORT int COMILX_DO_PutAll(void *h, unsigned states) { if (!DEV_OK(h)) return -1; dout_set(states); return 0; }
 EXPORT int COMILX_DO_GetOne(void *h, int ch) { return DEV_OK(h) && CH_OK(ch, NUM_DIO) ? (int)((dev.dout >> ch) & 1) : 0; }
 EXPORT unsigned COMILX_DO_GetAll(void *h) { return DEV_OK(h) ? dev.dout : 0; }
 
@@ -73,6 +80,6 @@ EXPORT int COMILX_DA_Out(void *h, int ch, float volt)   /* C# bool: 1 = done */
     return 1;
 }
 
-/* Counters: nothing drives the inputs here, so a counter holds what it was cleared to */
+/* Counters: counter n counts the rising edges of DO n (see dout_set) until cleared */
 EXPORT unsigned COMILX_ReadCounter32(void *h, int ch) { (void)h; return (unsigned)si_get("Cnt32", ch, 0, 0); }
 EXPORT int COMILX_ClearCounter32(void *h, int ch) { (void)h; si_set("Cnt32", ch, 0, 0); return 0; }

@@ -34,6 +34,14 @@ EXPORT int WELREDEX_UnloadDevice(void *h) { if (!DEV_OK(h)) return -1; dev.loade
 EXPORT int WELREDEX_DIO_GetUsage(void *h) { (void)h; return si_geti("DioUsage", 0, 0, 0); }
 EXPORT int WELREDEX_DIO_SetUsage(void *h, int usage) { (void)h; si_set("DioUsage", 0, 0, usage); return 0; }
 
+/* each counter input is wired to the DO of the same channel: a rising edge counts one */
+static void dout_set(unsigned long long v)
+{
+    for (int c = 0; c < board.nNumCntrChan; c++)
+        if (!(dev.dout >> c & 1) && (v >> c & 1)) si_set("Cnt32", c, 0, si_get("Cnt32", c, 0, 0) + 1);
+    dev.dout = v;
+}
+
 /* DI: loopback of the DO of the same channel */
 EXPORT int WELREDEX_DI_GetOne(void *h, int ch) { return DEV_OK(h) && CH_OK(ch, board.nNumDiChan) ? (int)((dev.dout >> ch) & 1) : 0; }
 EXPORT unsigned WELREDEX_DI_GetAll(void *h) { return DEV_OK(h) ? (unsigned)(dev.dout & ((1ull << board.nNumDiChan) - 1)) : 0; }
@@ -46,20 +54,20 @@ EXPORT int WELREDEX_DI_GetAllEx(void *h, int group)
 EXPORT int WELREDEX_DO_PutOne(void *h, int ch, int state)
 {
     if (!DEV_OK(h) || !CH_OK(ch, board.nNumDoChan)) return -1;
-    if (state) dev.dout |= 1ull << ch; else dev.dout &= ~(1ull << ch);
+    dout_set(state ? dev.dout | 1ull << ch : dev.dout & ~(1ull << ch));
     return 0;
 }
 EXPORT int WELREDEX_DO_PutAll(void *h, unsigned states)
 {
     if (!DEV_OK(h)) return -1;
-    dev.dout = (dev.dout & ~0xFFFFFFFFull) | (states & ((1ull << board.nNumDoChan) - 1));
+    dout_set((dev.dout & ~0xFFFFFFFFull) | (states & ((1ull << board.nNumDoChan) - 1)));
     return 0;
 }
 EXPORT int WELREDEX_DO_PutAllEx(void *h, int group, int states)
 {
     if (!DEV_OK(h) || !CH_OK(group, 2)) return -1;
     unsigned long long mask = 0xFFFFFFFFull << (32 * group), all = (1ull << board.nNumDoChan) - 1;
-    dev.dout = (dev.dout & ~mask) | (((unsigned long long)(unsigned)states << (32 * group)) & mask & all);
+    dout_set((dev.dout & ~mask) | (((unsigned long long)(unsigned)states << (32 * group)) & mask & all));
     return 0;
 }
 EXPORT int WELREDEX_DO_GetOne(void *h, int ch) { return DEV_OK(h) && CH_OK(ch, board.nNumDoChan) ? (int)((dev.dout >> ch) & 1) : 0; }
@@ -92,7 +100,7 @@ EXPORT int WELREDEX_DA_Out(void *h, int ch, float volt)
     return 1;
 }
 
-/* Counters: what was loaded is read back; clear sets 0 (nothing drives the inputs here) */
+/* Counters: what was loaded is read back; clear sets 0; a 32-bit counter counts the rising edges of its DO (dout_set) */
 EXPORT int WELREDEX_SetCounter(void *h, int ch, int mode, int isBcd, int clockSource, int count)
 {
     (void)h;

@@ -40,13 +40,20 @@ EXPORT int DX_GnGetDevInfo(H, DaqDevInfo *info) { CHK(h == &dev && dev.loaded); 
 /* ---- DIO: DI = DO of the same channel ---- */
 SETG(DX_DioSetUsage, "DioUsage")
 GETG(DX_DioGetUsage, "DioUsage")
+/* each counter input is wired to the DO of the same channel: a rising edge counts one */
+static void dout_set(unsigned v)
+{
+    for (int c = 0; c < board.nNumCntrChan; c++)
+        if (!(dev.dout >> c & 1) && (v >> c & 1)) si_set("CntCount", c, 0, si_get("CntCount", c, 0, 0) + 1);
+    dev.dout = v;
+}
 EXPORT int DX_DoPutOne(H, int ch, int state)
 {
     CHK(CH_OK(ch, board.nNumDoChan));
-    if (state) dev.dout |= 1u << ch; else dev.dout &= ~(1u << ch);
+    dout_set(state ? dev.dout | 1u << ch : dev.dout & ~(1u << ch));
     return 0;
 }
-EXPORT int DX_DoPutAll(H, int states) { (void)h; dev.dout = (unsigned)states & ((1u << board.nNumDoChan) - 1); return 0; }
+EXPORT int DX_DoPutAll(H, int states) { (void)h; dout_set((unsigned)states & ((1u << board.nNumDoChan) - 1)); return 0; }
 EXPORT int DX_DoGetOne(H, int ch, int *state) { CHK(CH_OK(ch, board.nNumDoChan)); *state = (dev.dout >> ch) & 1; return 0; }
 EXPORT int DX_DoGetAll(H, int *states) { (void)h; *states = (int)dev.dout; return 0; }
 EXPORT int DX_DiGetOne(H, int ch, int *state) { CHK(CH_OK(ch, board.nNumDiChan)); *state = (dev.dout >> ch) & 1; return 0; }
@@ -76,7 +83,7 @@ static scan_t *scan_state(void)
     Dl_info di;
     if (p) return p;
     p = &scan_own;
-    const char *other = "libWelredexDxDll.so", *base;
+    const char *other = "libWelredexDxDll.dll.so", *base;
     if (dladdr((void *)scan_state, &di) && di.dli_fname && (base = strrchr(di.dli_fname, '/')) && !strcmp(base + 1, other)) {
         char path[4096];
         snprintf(path, sizeof path, "%.*slibWelredexDXDll.so", (int)(base + 1 - di.dli_fname), di.dli_fname);
@@ -139,7 +146,7 @@ SETC(DX_DaSetRange, "DaRange")
 GETC(DX_DaGetRange, "DaRange")
 EXPORT int DX_DaOut(H, int ch, double volt) { CHK(CH_OK(ch, board.nNumDaChan)); si_set("DaVolt", ch, 0, volt); return 0; }
 
-/* ---- Counter: nothing drives the inputs here, so a counter holds what it was cleared to ---- */
+/* ---- Counter: counter n counts the rising edges of DO n (dout_set) until cleared ---- */
 EXPORT int DX_CntClear(H, int ch) { CHK(CH_OK(ch, board.nNumCntrChan)); si_set("CntCount", ch, 0, 0); return 0; }
 SETC(DX_CntSetClearMode, "CntClrMode")
 GETC(DX_CntGetClearMode, "CntClrMode")

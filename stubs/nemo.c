@@ -388,7 +388,8 @@ EXPORT int StSxReadMotionState(int nDevId, int nAxis, int *nMotionState) { if (n
 
 #ifdef HAS_SLAVE
 /* ==== 슬레이브 DIO (Slave digital I/O): DI channel n reads DO channel n ========================================= */
-EXPORT int DioSetIomode(int nDevId, int nNodeId, int nChannel, int nIoMode) { return put("iomode", nNodeId, nChannel, nIoMode); }
+EXPORT int DioSetIomode(int nDevId, int nNodeId, int nChannel, int nIoMode)
+{ if (nNodeId != SLAVE_NODE || nChannel < 0 || nChannel >= 16) return -1; return put("iomode", nNodeId, nChannel, nIoMode); }   /* DIO16: channels 0..15 */
 EXPORT int DioGetIomode(int nDevId, int nNodeId, int nChannel, int *nIoMode) { return geti("iomode", nNodeId, nChannel, nIoMode); }
 EXPORT int DioSetLogic(int nDevId, int nNodeId, int nChannel, int nLogic) { return put("dlogic", nNodeId, nChannel, nLogic); }
 EXPORT int DioGetLogic(int nDevId, int nNodeId, int nChannel, int *nLogic) { return geti("dlogic", nNodeId, nChannel, nLogic); }

@@ -27,8 +27,8 @@ namespace ElvaVia.Tests
 
         public static void Reset()
         {
-            ZalmeRex.Device = null;
             ZalmeRex.Devices.Clear();
+            ZalmeRex.Device = null;
             ZalmeRex.devLoadErrorList.Clear();
         }
 
@@ -38,7 +38,7 @@ namespace ElvaVia.Tests
             Reset();
             ZalmeRex.installedDevList = new List<string[]> { Rows[type] };
             ZalmeRex.DeviceLoad(type);
-            Info_Dev dev = ZalmeRex.Devices.First(d => d.DeviceType == type);
+            Info_Dev dev = ZalmeRex.Devices.First(d => d.DeviceType == type || type == DevType.DAQ_LX && (d.DeviceType == DevType.DAQ_LX1 || d.DeviceType == DevType.DAQ_LX2));
             ZalmeRex.Device = dev;
             return dev;
         }

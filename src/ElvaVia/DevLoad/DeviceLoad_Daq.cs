@@ -146,7 +146,7 @@ namespace ElvaVia
                             _property |= IoProperty.AioDigit | IoProperty.AioVolt | IoProperty.AioSetInputType;
                         break;
                 }
-                Info_Dev info = new Info_Dev(devName, AppState.loadingDeviceType, (int)_devList.DevInfo[devIndex].nInstance, true);
+                Info_Dev info = new Info_Dev(devName, devType, (int)_devList.DevInfo[devIndex].nInstance, true);
                 ZalmeRex.devices.Add(info);
                 info.deviceHandle = _deviceHandle;
                 info.GetVersion();

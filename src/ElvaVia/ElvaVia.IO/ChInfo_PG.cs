@@ -2,7 +2,7 @@ using ElvaVia.DX;
 
 namespace ElvaVia.IO
 {
-	class ChInfo_PG : iChInfo
+	public class ChInfo_PG : iChInfo
 	{
 		#region Instance Field
 		protected bool canRead;
@@ -30,11 +30,11 @@ namespace ElvaVia.IO
 		public bool IsVisible { get; set; }
 		public Item.IoType IoType { get; set; }
 
-		public double SetupFrequency { get; set; }
+		public double SetupFrequency { get { return setupFrequency; } set { setupFrequency = value; } }
 
-		public int Duty { get; set; }
+		public int Duty { get { return duty; } set { duty = value; } }
 
-		public int Number { get; set; }
+		public int Number { get { return number; } set { number = value; } }
 
 		public double ActualFrequency
 		{
