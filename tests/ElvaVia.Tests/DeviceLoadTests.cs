@@ -33,7 +33,7 @@ namespace ElvaVia.Tests
         [InlineData(DevType.MLink2, "MLink2 [0] WELREDEX-LX530S (MLink2) mot4", "ML2_Slave [4] MLink2 <MLink2> di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
         [InlineData(DevType.MLink3, "MLink3 [0] WELREDEX-LX530 (MLink3) mot4", "ML3_Slave [4] MLink3 <MLink3> di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
         [InlineData(DevType.SSCNET3, "SSCNET3 [0] WELREDEX-LX540 (SSCNET3) mot4")]
-        [InlineData(DevType.EtherCAT, "EtherCAT [0] WELREDEX-LX551 mot4 di16'[1002] Digital In' do16'[1002] Digital Out'")]
+        [InlineData(DevType.EtherCAT, "EtherCAT [0] WELREDEX-LX551 mot4 di16'[1002] Digital In' do16'[1002] Digital Out'", "EtherCAT [1] WELREDEX-LX551 mot6 di16'Digital In' do12'Digital Out' cnt3'Counter'")]
         [InlineData(DevType.Soft_EtherCAT, "Soft_EtherCAT [0] Soft EtherCAT di16'[00]  ETS-DI16' do16'[01]  ETS-DO16'")]
         [InlineData(DevType.DAQ_SD, "DAQ_SD [0] WELREDEX-SD101 di16'[0] WELREDEX-SD101' do16'[0] WELREDEX-SD101' ai8'[0] WELREDEX-SD101' ao2'[0] WELREDEX-SD101' cnt2'[0] WELREDEX-SD101'")]
         [InlineData(DevType.DAQ_LX, "DAQ_LX1 [0] WELREDEX-LX101 di32'[0] WELREDEX-LX101' do32'[0] WELREDEX-LX101' ai8'[0] WELREDEX-LX101' ao2'[0] WELREDEX-LX101' cnt2'[0] WELREDEX-LX101'")]
@@ -51,7 +51,7 @@ namespace ElvaVia.Tests
         {
             Boards.Load(DevType.PCI_Pulse);
             LoadAll();
-            Assert.Equal(new[] { DevType.PCI_Pulse, DevType.PCI_Pulse_ALL, DevType.EtherCAT, DevType.MLink2, DevType.ML2_Slave, DevType.MLink3,
+            Assert.Equal(new[] { DevType.PCI_Pulse, DevType.PCI_Pulse_ALL, DevType.EtherCAT, DevType.EtherCAT, DevType.MLink2, DevType.ML2_Slave, DevType.MLink3,
                 DevType.ML3_Slave, DevType.RTEX, DevType.RT_Slave, DevType.SSCNET3, DevType.DAQ_LX1, DevType.DAQ_SD, DevType.DAQ_DX, DevType.CNet,
                 DevType.cEIP, DevType.Soft_EtherCAT }, ZalmeRex.Devices.Select(d => d.DeviceType).ToArray());
             Assert.Same(ZalmeRex.Devices[0], ZalmeRex.Device);
@@ -68,10 +68,10 @@ namespace ElvaVia.Tests
             int[] axes = null;
             foreach (Info_Dev dev in ZalmeRex.Devices.Where(d => d.HasMotion))
             {
-                int i = ZalmeRex.Devices.IndexOf(dev);
-                Assert.Equal(4, ZalmeRex.GnGetAxisCount(i));
-                Assert.Equal(4, ZalmeRex.GetGetAxisList(i, ref axes));
-                Assert.Equal(new[] { 0, 1, 2, 3 }, axes);
+                int i = ZalmeRex.Devices.IndexOf(dev), count = dev.Motion.AxisCount;   // 4, the EtherCAT CMC network 6
+                Assert.Equal(count, ZalmeRex.GnGetAxisCount(i));
+                Assert.Equal(count, ZalmeRex.GetGetAxisList(i, ref axes));
+                Assert.Equal(Enumerable.Range(0, count), axes);
             }
         }
 
