@@ -258,7 +258,8 @@ static int ixAxes(int m, int *list)
     for (int a = 0; a < NAX && a < 32; a++) if (ixMask[m] >> a & 1) list[n++] = a;
     return n;
 }
-EXPORT int cemIxMapAxes(int m, int nodeID, int mask, int reserved) { if (m >= 0 && m < 8) ixMask[m] = mask; return 0; }
+/* a map in use answers -81000 until it is unmapped */
+EXPORT int cemIxMapAxes(int m, int nodeID, int mask, int reserved) { if (m >= 0 && m < 8) { if (ixMask[m]) return -81000; ixMask[m] = mask; } return 0; }
 EXPORT int cemIxUnMap(int m) { if (m >= 0 && m < 8) ixMask[m] = 0; return 0; }
 static int ixLine(int m, const double *v, int absolute)
 {
@@ -414,7 +415,7 @@ EXPORT int cemStReadMioStatuses(int a, int *st)
     }
     if (fbPos[a] == 0) s |= 1 << 3;
     if (!jogging[a] && !homing[a]) s |= 1 << 7;
-    if (svon[a]) s |= 1 << 9;
+    if (svon[a]) s |= 1 << 9 | 1 << 16;   /* ZalmeRex.GetServoOn reads servo-on at bit 16 */
     s |= 1 << 10;
     *st = s; return 0;
 }

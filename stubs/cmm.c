@@ -124,9 +124,8 @@ static void set_pos(int ax, double p)
             SV("Pos", s, 0, q); SV("Pos", s, 1, q);
         }
 }
-static void vmove(int ax, int dir)
+static void vmove(int ax, int dir)   /* dir 1: (+), 0: (-) */
 {
-    if (dir == 0) { stop_axis(ax); return; }
     SV("Busy", ax, 0, 1); SV("Vel", ax, 0, (dir > 0 ? 1 : -1) * GD("Spd", ax, 1));
 }
 

@@ -256,12 +256,12 @@ namespace ElvaVia
         }
         static public bool SetSpeedPattern_T(int deviceIndex, int axisID, int speedMode, double workSpeed, double accel, double decel, double initSpeed, double endSpeed, ref int errorCode)
         {
-            Info_Axis axis = Device.Motion[Devices[deviceIndex].Motion.axisToIndex[axisID]];
+            Info_Axis axis = Devices[deviceIndex].Motion[Devices[deviceIndex].Motion.axisToIndex[axisID]];
             return SetSpeedPattern_T(deviceIndex, 0, axisID, speedMode, workSpeed, accel, decel, initSpeed, endSpeed, axis.axisSpeed[(int)SetSpeed.Min], ref errorCode);
         }
         static public bool SetSpeedPattern_T(int deviceIndex, int nodeID, int axisID, ref int speedMode, ref double workSpeed, ref double accel, ref double decel, ref double initSpeed, ref double maxSpeed, ref int errorCode)
         {
-            Info_Axis axis = Device.Motion[Devices[deviceIndex].Motion.axisToIndex[axisID]];
+            Info_Axis axis = Devices[deviceIndex].Motion[Devices[deviceIndex].Motion.axisToIndex[axisID]];
             return SetSpeedPattern_T(deviceIndex, nodeID, axisID, speedMode, workSpeed, accel, decel, initSpeed, maxSpeed, axis.axisSpeed[(int)SetSpeed.Min], ref errorCode);
         }
         #endregion

@@ -162,6 +162,7 @@ namespace ElvaVia
             this.axisCount = axisCount;
             this.axisOffset = axisOffset;
             this.name = name;
+            this.nodeID = nodeID;
             #endregion
             MonitorAxis = new MonitorAxis();
             this._IxIndex = new IxIndex();

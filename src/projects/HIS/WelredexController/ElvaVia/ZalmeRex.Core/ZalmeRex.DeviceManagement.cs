@@ -214,12 +214,12 @@ namespace ElvaVia
         }
         public static bool SetSpeedPattern(int deviceIndex, int axisID, int speedMode, double workSpeed, double accel, double decel, double initSpeed, double endSpeed, ref int errorCode)
         {
-            Info_Axis axis = Device.Motion[Devices[deviceIndex].Motion.axisToIndex[axisID]];
+            Info_Axis axis = Devices[deviceIndex].Motion[Devices[deviceIndex].Motion.axisToIndex[axisID]];
             return SetSpeedPattern(deviceIndex, 0, axisID, speedMode, workSpeed, accel, decel, initSpeed, endSpeed, axis.axisSpeed[5], ref errorCode);
         }
         public static bool SetSpeedPattern(int deviceIndex, int nodeID, int axisID, ref int speedMode, ref double workSpeed, ref double accel, ref double decel, ref double initSpeed, ref double maxSpeed, ref int errorCode)
         {
-            Info_Axis axis = Device.Motion[Devices[deviceIndex].Motion.axisToIndex[axisID]];
+            Info_Axis axis = Devices[deviceIndex].Motion[Devices[deviceIndex].Motion.axisToIndex[axisID]];
             return SetSpeedPattern(deviceIndex, nodeID, axisID, speedMode, workSpeed, accel, decel, initSpeed, maxSpeed, axis.axisSpeed[5], ref errorCode);
         }
         #endregion
