@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -8,19 +9,21 @@ namespace ElvaVia.Tests
     /// alarm, single-axis, multi-axis, interpolation, list motion, speed and homing. The stand-ins keep their state for
     /// the whole run, so positions are checked relative to what was read first (or after an absolute move).
     /// </summary>
-    public class MotionTests
+    public class MotionTests : IDisposable
     {
         public static TheoryData<DevType> Families => new TheoryData<DevType>
         { DevType.PCI_Pulse, DevType.cEIP, DevType.RTEX, DevType.MLink2, DevType.MLink3, DevType.SSCNET3, DevType.EtherCAT };
         public static TheoryData<DevType> Nemo => new TheoryData<DevType> { DevType.RTEX, DevType.MLink2, DevType.MLink3, DevType.SSCNET3 };
 
         // Boards.Reset sets Device = null while Devices still holds the last board, and the Device setter then reads
-        // the null device; with Devices emptied first the setter has nothing to switch to.
+        // the null device; with Devices emptied first (here and after each test) the setter has nothing to switch to.
         static Info_Dev Load(DevType t)
         {
             ZalmeRex.Devices.Clear();
             return Boards.Load(t);
         }
+
+        public void Dispose() => ZalmeRex.Devices.Clear();
 
         static void At(Info_Axis a, double p)
         {
