@@ -263,7 +263,8 @@ static int ixAxes(int m, int *list)
     for (int a = 0; a < NAX && a < 32; a++) if (ixMask[m] >> a & 1) list[n++] = a;
     return n;
 }
-EXPORT int cemIxMapAxes(int m, int nodeID, int mask, int reserved) { if (m >= 0 && m < 8) ixMask[m] = mask; return 0; }
+/* a map in use answers -81000 until it is unmapped */
+EXPORT int cemIxMapAxes(int m, int nodeID, int mask, int reserved) { if (m >= 0 && m < 8) { if (ixMask[m]) return -81000; ixMask[m] = mask; } return 0; }
 EXPORT int cemIxUnMap(int m) { if (m >= 0 && m < 8) ixMask[m] = 0; return 0; }
 static int ixLine(int m, const double *v, int absolute)
 {
@@ -406,7 +407,8 @@ EXPORT int cemStCount_Get(int a, int t, int *v) { *v = ax(a) ? iround(posOf(a, t
 EXPORT int cemStCount_Set(int a, int t, int v) { return cemStPosition_Set(a, t, v * unitDist(a)); }
 EXPORT int cemStSpeed_Get(int a, int t, double *v) { *v = ax(a) ? jogSpd[a] : 0; return 0; }
 EXPORT int cemStReadMotionState(int a, int *st) { *st = ax(a) && (jogging[a] || homing[a]) ? 1 : 0; return 0; }
-/* bits as SafeNativeMethods.MioState: 0 ALM, 1 PEL, 2 NEL, 3 ORG, 7 INP, 9 SVON, 10 RDY */
+/* bits as SafeNativeMethods.MioState: 0 ALM, 1 PEL, 2 NEL, 3 ORG, 7 INP, 9 SVON, 10 RDY; servo on also at bit 16,
+ * where ZalmeRex.GetServoOn reads it */
 EXPORT int cemStReadMioStatuses(int a, int *st)
 {
     if (!ax(a)) { *st = 0; return 0; }
@@ -419,7 +421,7 @@ EXPORT int cemStReadMioStatuses(int a, int *st)
     }
     if (fbPos[a] == 0) s |= 1 << 3;
     if (!jogging[a] && !homing[a]) s |= 1 << 7;
-    if (svon[a]) s |= 1 << 9;
+    if (svon[a]) s |= 1 << 9 | 1 << 16;
     s |= 1 << 10;
     *st = s; return 0;
 }
