@@ -401,7 +401,7 @@ EXPORT int cemStCount_Get(int a, int t, int *v) { *v = ax(a) ? iround(posOf(a, t
 EXPORT int cemStCount_Set(int a, int t, int v) { return cemStPosition_Set(a, t, v * unitDist(a)); }
 EXPORT int cemStSpeed_Get(int a, int t, double *v) { *v = ax(a) ? jogSpd[a] : 0; return 0; }
 EXPORT int cemStReadMotionState(int a, int *st) { *st = ax(a) && (jogging[a] || homing[a]) ? 1 : 0; return 0; }
-/* bits as SafeNativeMethods.MioState: 0 ALM, 1 PEL, 2 NEL, 3 ORG, 7 INP, 9 SVON, 10 RDY */
+/* bits as SafeNativeMethods.MioState: 0 ALM, 1 PEL, 2 NEL, 3 ORG, 7 INP, 10 RDY, 16 SVON (ZalmeRex.GetServoOn reads bit 16) */
 EXPORT int cemStReadMioStatuses(int a, int *st)
 {
     if (!ax(a)) { *st = 0; return 0; }
@@ -414,7 +414,7 @@ EXPORT int cemStReadMioStatuses(int a, int *st)
     }
     if (fbPos[a] == 0) s |= 1 << 3;
     if (!jogging[a] && !homing[a]) s |= 1 << 7;
-    if (svon[a]) s |= 1 << 9;
+    if (svon[a]) s |= 1 << 16;
     s |= 1 << 10;
     *st = s; return 0;
 }

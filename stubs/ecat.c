@@ -16,7 +16,8 @@
 #define NLM    8
 #define PRODID 42320            /* WELREDEX-LX551 */
 #define VEND   0x5032u
-#define LA_BASE 0x40            /* process image byte offset of the DI module's inputs */
+#define LA_BASE 0               /* process image byte offset of the DI module's inputs: the logic bit address of DI
+                                   channel n is n, as Info_Axis.ExtStop_Channel reads it back (byte * 8 + bit) */
 #define API EXPORT int
 
 typedef struct { int AxisType; unsigned VendId, ProdCode; unsigned short PhysAddr; unsigned AxisCount; int AliasILValue; } TEcSlaveCfg;
@@ -181,7 +182,7 @@ API ecmSxMot_Stop(int net, int a, int mode, int wait, int *e) { if (!ax_ok(a)) r
 API ecmSxMot_OverrideSpeed(int net, int a, int *e) { return ax_ok(a) ? es_ok(e) : es_fail(e); }
 API ecmSxMot_SetTargTorq(int net, int a, int t, int *e) { SV("TargTorq", a, 0, t); return es_ok(e); }
 
-EXPORT double ecmSxSt_GetPosition(int net, int a, int src, int *e) { if (!ax_ok(a)) return es_fail(e), 0; es_ok(e); return src == 0 ? ax[a].cmd : ax[a].fb; }
+EXPORT double ecmSxSt_GetPosition(int net, int a, int src, int *e) { if (!ax_ok(a)) return es_fail(e), 0; es_ok(e); return src % 2 ? ax[a].fb : ax[a].cmd; }  /* even sources command, odd feedback */
 API ecmSxSt_SetPosition(int net, int a, double p, int *e) { if (!ax_ok(a)) return es_fail(e); ax[a].cmd = ax[a].fb = p; return es_ok(e); }
 static double unit_dist(int a) { double u = si_get("UnitDist", a, 0, 1.0); return u != 0 ? u : 1.0; }
 /* count = position / unit distance; even sources are command counts, odd ones feedback counts */

@@ -294,7 +294,7 @@ namespace ElvaVia
                             if (logic_ERC_prv != logic_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = cmERC_LOGIC. propVal = {0} → {1}", logic_ERC_prv, logic_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.cEIP:
-                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_ALM_LOGIC_LEVEL, out logic_ERC);
+                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Get(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_ERC_LOGIC_LEVEL, ref logic_ERC);
                             if (logic_ERC_prv != logic_ERC) ElvaVia.Log.Add(new LogInfo(axisName, "cmmCfgGetMioProperty", string.Format("propID = ERC_LOGIC. propVal = {0} → {1}", logic_ERC_prv, logic_ERC), r, LogLevel.SETUPCHANGE));
                             break;
                         case DevType.ML2_Slave:
@@ -331,7 +331,7 @@ namespace ElvaVia
                             ElvaVia.Log.Add(new LogInfo(axisName, "cmmCfgSetMioProperty", string.Format("propID = cmERC_LOGIC. propVal = {0}", value), r, LogLevel.ERROR));
                             break;
                         case DevType.cEIP:
-                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Set(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_ALM_LOGIC_LEVEL, value);
+                            r = cEIP.SafeNativeMethods.cemCfgMioProperty_Set(ID, (int)cEIP.SafeNativeMethods.EcdaPropId.cem_MP_ERC_LOGIC_LEVEL, value);
                             ElvaVia.Log.Add(new LogInfo(axisName, "cemCfgMioProperty_Set", string.Format("propID = cmERC_LOGIC. propVal = {0}", value), r, LogLevel.ERROR));
                             break;
                         case DevType.ML2_Slave:

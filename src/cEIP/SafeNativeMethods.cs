@@ -47,6 +47,7 @@ namespace ElvaVia.cEIP
             cem_MP_ALM_LOGIC_LEVEL = 0,
             cem_MP_EL_LOGIC_LEVEL = 4,
             cem_MP_EL_MODE_LEVEL = 5,
+            cem_MP_ERC_LOGIC_LEVEL = 6,
             cem_MP_ERC_OUT = 7,
         }
 
@@ -67,7 +68,7 @@ namespace ElvaVia.cEIP
             cemIOST_SD = 6,
             cemIOST_INP = 7,
             cemIOST_ERC = 8,
-            cemIOST_SVON = 9,
+            cemIOST_SVON = 16,
             cemIOST_RDY = 10,
             cemIOST_STA = 11,
         }

@@ -27,8 +27,8 @@ namespace ElvaVia.Tests
 
         public static void Reset()
         {
-            ZalmeRex.Device = null;
             ZalmeRex.Devices.Clear();
+            ZalmeRex.Device = null;
             ZalmeRex.devLoadErrorList.Clear();
         }
 

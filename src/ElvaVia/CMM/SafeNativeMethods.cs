@@ -443,10 +443,11 @@ namespace ElvaVia.CMM
         ER_NoError = 0
     }
 
+    /// <summary>cEIP 와 NEMO 슬레이브 축의 호출부도 쓰므로 그쪽 ID(0..20)와도 겹치지 않는 값입니다</summary>
     public enum cmMIO
     {
-        cmCMP_PWIDTH = 3,
-        cmERC_ONTIME = 9,
+        cmCMP_PWIDTH = 26,
+        cmERC_ONTIME = 27,
         cmSTP_MODE = 22,
         cmCLR_CNTR = 23,
         cmCLR_SIGTYPE = 24
