@@ -38,6 +38,8 @@ namespace ElvaVia.Tests
         [InlineData("ring counter", DevType.MLink3, "RingCounter_Enable=! RingCounter_Min=+0 RingCounter_Max=+1")]
         [InlineData("ring counter", DevType.EtherCAT, "RingCounter_Enable=! RingCounter_Max=+0 RingCounter_AbsMode=! RingCounter_Direction=+1")]
         [InlineData("external stop", DevType.EtherCAT, "ExtStop_Enable==1 ExtStop_Edge=+0 ExtStop_Distance=+1 ExtStop_Channel=#3 ExtStop_OffsetTime=+2 ExtStop_OffsetMode=!")]
+        [InlineData("sync", DevType.PCI_Pulse, "Sync_Type=+0 Sync_RefAxis=#1 Sync_Method=+1")]
+        [InlineData("sync, master-slave ratio", DevType.EtherCAT, "Sync_Enable=! Sync_RefAxis=#1 Sync_Type=+0 Sync_Method=+1 Sync_Position=+2 MasterSlave_Ratio=+3")]
         [InlineData("correction, touch probe, master inposition", DevType.EtherCAT, "PosCorr_Enable=! TouchProbe_Edge=+0 MasterInposition_Enable=! MasterInposition_Range=+1")]
         public void Parameters_ReadBack_FromTheBoard(string group, DevType family, string spec)
         {
@@ -62,6 +64,259 @@ namespace ElvaVia.Tests
             {
                 for (int i = props.Count - 1; i >= 0; i--) props[i].SetValue(ax, before[i]);
             }
+        }
+
+        [Theory]
+        [InlineData(DevType.PCI_Pulse)]
+        [InlineData(DevType.cEIP)]
+        [InlineData(DevType.RTEX)]
+        [InlineData(DevType.MLink3)]
+        [InlineData(DevType.EtherCAT)]
+        public void MasterSlave_RegistersTheAxisAsSlaveOfItsMaster(DevType family)
+        {
+            Boards.Load(family);
+            Info_Axis slave = ZalmeRex.Motion[Ax];
+            try
+            {
+                slave.MasterSlave_MasterAxisID = Ax - 1;    // pulse and cEIP boards pair axes 2 and 3
+                slave.MasterSlave_Enable = 1;
+                Boards.Load(family);
+                slave = ZalmeRex.Motion[Ax];
+                Assert.Equal(1, slave.MasterSlave_Enable);
+                Assert.Equal(Ax - 1, slave.MasterSlave_MasterAxisID);
+
+                slave.MasterSlave_Enable = 0;
+                Boards.Load(family);
+                slave = ZalmeRex.Motion[Ax];
+                Assert.Equal(0, slave.MasterSlave_Enable);
+            }
+            finally { slave.MasterSlave_Enable = 0; }
+        }
+
+        [Fact]
+        public void SyncReference_OutsideTheBoard_ReadsAsThePreviousAxis()
+        {
+            Boards.Load(DevType.PCI_Pulse);
+            Info_Axis ax = ZalmeRex.Motion[Ax];
+            int before = ax.Sync_RefAxis;
+            try
+            {
+                ax.Sync_RefAxis = 7;
+                Boards.Load(DevType.PCI_Pulse);
+                ax = ZalmeRex.Motion[Ax];
+                Assert.Equal(Ax - 1, ax.Sync_RefAxis);
+            }
+            finally { ax.Sync_RefAxis = before; }
+        }
+
+        [Fact]
+        public void TorqueVelocityLimit_IsSentOnlyInTorqueMode()
+        {
+            Boards.Load(DevType.MLink3);
+            Info_Axis ax = ZalmeRex.Motion[Ax];
+            int mode = ax.Mode_Control;
+            try
+            {
+                ax.Mode_Control = 2;
+                int limit = ax.Torque_VelocityLimit;
+                ax.Mode_Control = 0;
+                ax.Torque_VelocityLimit = limit + 5;
+                Boards.Load(DevType.MLink3);
+                ax = ZalmeRex.Motion[Ax];
+                ax.Mode_Control = 2;
+                Assert.Equal(limit, ax.Torque_VelocityLimit);
+            }
+            finally { ax.Mode_Control = mode; }
+        }
+
+        [Theory]
+        [InlineData(DevType.PCI_Pulse, true)]    // one setting for the whole board
+        [InlineData(DevType.cEIP, false)]        // one per axis
+        public void SpeedCheck_ReadsBack_AndLoadingSetsItAgain(DevType family, bool boardWide)
+        {
+            Boards.Load(family);
+            Info_Axis ax = ZalmeRex.Motion[Ax], other = ZalmeRex.Motion[0];
+            ax.Input_IsSpeedCheck = 0;
+            ax.Input_SpeedCheckInterval = 20;
+            Assert.Equal(0, ax.Input_IsSpeedCheck);
+            Assert.Equal(20, ax.Input_SpeedCheckInterval);
+            Assert.Equal(boardWide ? 20 : 50, other.Input_SpeedCheckInterval);
+
+            Boards.Load(family);    // Info_Mot applies (1, 50) to every axis it loads
+            ax = ZalmeRex.Motion[Ax];
+            Assert.Equal(1, ax.Input_IsSpeedCheck);
+            Assert.Equal(50, ax.Input_SpeedCheckInterval);
+        }
+
+        [Fact]
+        public void PositionCorrection_ReadsBack_OnPulse()
+        {
+            Boards.Load(DevType.PCI_Pulse);
+            Info_Axis ax = ZalmeRex.Motion[Ax];
+            int mode = 0, mask = 0;
+            double amount = 0, vel = 0;
+            Assert.True(ax.SxGetCorrection(ref mode, ref amount, ref vel, ref mask));
+            try
+            {
+                Assert.True(ax.SxSetCorrection(mode + 1, amount + 0.25, vel + 3, mask ^ 3));
+                int m = 0, k = 0;
+                double a = 0, v = 0;
+                Assert.True(ax.SxGetCorrection(ref m, ref a, ref v, ref k));
+                Assert.Equal(new object[] { mode + 1, amount + 0.25, vel + 3, mask ^ 3 }, new object[] { m, a, v, k });
+            }
+            finally { ax.SxSetCorrection(mode, amount, vel, mask); }
+        }
+
+        [Theory]
+        [InlineData(DevType.PCI_Pulse, 13)]
+        [InlineData(DevType.cEIP, 16)]
+        [InlineData(DevType.RTEX, 5)]
+        [InlineData(DevType.MLink3, 5)]
+        [InlineData(DevType.EtherCAT, 2)]
+        public void Status_FollowsTheAxis(DevType family, int servoOnBit)
+        {
+            Boards.Load(family);
+            Info_Axis ax = ZalmeRex.Motion[Ax];
+            double unit = ax.UnitDistance;
+            double[] speed = (double[])ax.axisSpeed.Clone();
+            try
+            {
+                ax.UnitDistance = 0.5;
+                double target = ax.CommandPosition + 40;
+                Assert.True(ax.SxMoveTo(target, 1));
+                Assert.Equal(target, ax.CommandPosition);
+                Assert.Equal(target, ax.FeedbackPosition);
+                Assert.Equal((int)(target * 2), ax.CommandCount);
+                Assert.Equal((int)(target * 2), ax.FeedbackCount);
+
+                ax.IsServoOn = true;
+                Boards.Load(family);
+                ax = ZalmeRex.Motion[Ax];
+                Assert.True(ax.IsServoOn);
+                Assert.NotEqual(0, ax.MioState & (1 << servoOnBit));
+
+                ax.axisSpeed[0] = 250;
+                ax.SetSpeedPattern();
+                Assert.True(ax.SxVMoveStart(1));
+                Assert.NotEqual(0, ax.MotorState);
+                Assert.Equal(250, ax.CommandSpeed);
+                Assert.Equal(250, ax.FeedbackSpeed);
+                Assert.True(ax.SxStop(1));
+                Assert.Equal(0, ax.MotorState);
+                Assert.Equal(0, ax.CommandSpeed);
+            }
+            finally
+            {
+                ax.SxStop(1);
+                ax.IsServoOn = false;
+                ax.UnitDistance = unit;
+                speed.CopyTo(ax.axisSpeed, 0);
+                ax.SetSpeedPattern();
+            }
+        }
+
+        [Fact]
+        public void EtherCAT_MotorAndPreCorrectionStatus_FollowTheAxis()
+        {
+            Boards.Load(DevType.EtherCAT);
+            Info_Axis ax = ZalmeRex.Motion[Ax];
+            double target = ax.CommandPosition - 30;
+            Assert.True(ax.SxMoveTo(target, 1));
+            double count = Math.Round(target / ax.UnitDistance);
+            Assert.Equal(new[] { target, target, target, target, count, count, count, count },
+                new[] { ax.CommandPosition_Motor, ax.FeedbackPosition_Motor, ax.CommandPosition_preCorr, ax.FeedbackPosition_preCorr,
+                        ax.CommandCount_Motor, ax.FeedbackCount_Motor, ax.CommandCount_preCorr, ax.FeedbackCount_preCorr });
+        }
+
+        [Theory]
+        [InlineData(DevType.PCI_Pulse, true)]
+        [InlineData(DevType.cEIP, true)]
+        [InlineData(DevType.RTEX, false)]
+        [InlineData(DevType.EtherCAT, false)]
+        public void MioState_SetAndGet_ByPropertyId(DevType family, bool handled)
+        {
+            const int OrgLogic = 13;    // the ORG logic id of the pulse and cEIP boards (ORG_Logic uses it)
+            Boards.Load(family);
+            Info_Axis ax = ZalmeRex.Motion[Ax];
+            int org = ax.ORG_Logic;
+            try
+            {
+                Assert.Equal(handled, ax.MioState_Set(OrgLogic, org + 1));
+                Assert.Equal(handled ? org + 1 : 0, ax.MioState_Get(OrgLogic));
+                Assert.Equal(handled ? org + 1 : org, ax.ORG_Logic);
+            }
+            finally { ax.ORG_Logic = org; }
+        }
+
+        [Fact]
+        public void AxisSelection_Naming_AndMonitoredAxes()
+        {
+            Boards.Load(DevType.PCI_Pulse);
+            Info_Mot mot = ZalmeRex.Motion;
+            Assert.Same(mot[0], Axes.Axis);     // choosing the device selects its first axis
+            int changes = 0;
+            EventHandler onChange = (s, e) => changes++;
+            Axes.axisIndexChangeEvent += onChange;
+            try { Axes.Axis = mot[2]; }
+            finally { Axes.axisIndexChangeEvent -= onChange; }
+            Assert.Same(mot[2], Axes.Axis);
+            Assert.Same(mot[0], Axes.Axis_prv);
+            Assert.Equal(1, changes);
+
+            Info_Axis ax = mot[1];
+            var names = new List<string>();
+            ax.AxisNameChange.axisNameChangeEvent += (s, e) => names.Add($"{s}:{e.name}");
+            ax.AxisName = "Feeder";
+            ax.AxisName = "Feeder";
+            Assert.Equal(new[] { "1:Feeder" }, names);
+            try
+            {
+                AppState.axisNameType = Item.AxisNameType.Base_1;
+                AppState.isAxisNameHexaID = true;
+                Assert.Equal("Axis 2 (2)", ax.AxisName);
+                AppState.axisNameType = Item.AxisNameType.Base_0;
+                AppState.isAxisNameDecID = false;
+                Assert.Equal("Axis 1", ax.AxisName);
+            }
+            finally
+            {
+                AppState.axisNameType = Item.AxisNameType.Custom;
+                AppState.isAxisNameDecID = true;
+                AppState.isAxisNameHexaID = false;
+            }
+            Assert.Equal("Feeder", ax.AxisName);
+
+            MonitorAxis monitor = mot.MonitorAxis;
+            int raised = 0;
+            monitor.MonitorAxisChangeEvent += (s, e) => raised++;
+            monitor.MonitorAxisUpdate();
+            Assert.Equal(0b1111, monitor.axisMask);
+            mot[2].IsVisible = false;
+            try
+            {
+                raised = 0;
+                monitor.MonitorAxisUpdate();
+                monitor.MonitorAxisUpdate();
+                Assert.Equal(new[] { 0b1011, 3, 1 }, new[] { monitor.axisMask, monitor.axisCount, raised });
+            }
+            finally { mot[2].IsVisible = true; }
+        }
+
+        [Fact]
+        public void Pdo_OfflineAxis_IsNeitherReadNorWritten()
+        {
+            Boards.Load(DevType.EtherCAT);
+            Info_Axis ax = ZalmeRex.Motion[Ax];     // a master axis: no PDO of its own, offline for PDO access
+            Assert.Equal((int)Item.Connect_Status.OFFLINE, ax.connectState);
+            Log.logList.Clear();
+            ax.ReadInPDO();
+            ax.WriteOutPDO();
+            ax.connectState = (int)Item.Connect_Status.ONLINE;
+            ax.ReadInPDO();
+            ax.WriteOutPDO();
+            Assert.Null(ax.inPDO);
+            Assert.Equal(new[] { "ConnectState == 0", "ConnectState == 0", "ReadPDO impossible", "WritePDO impossible" },
+                Log.logList.Select(l => l.details));
         }
 
         static object Want(Type t, string v, object before, int bas)
