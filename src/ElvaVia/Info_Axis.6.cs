@@ -94,7 +94,7 @@ namespace ElvaVia
                             Log.Add(new LogInfo(axisName, "GnSetControlMode", $"deviceID = {motInfo.ID}. controlMode = {value}", rv));
                             break;
                         case DevType.SSCNET3:
-                            double prev = commandPosition;
+                            double prev = CommandPosition;
                             rv = SSCNET3.SafeNativeMethods.GnSetControlMode(motInfo.ID, ID, value);
                             Log.Add(new LogInfo(axisName, "GnSetControlMode", $"deviceID = {motInfo.ID}. controlMode = {value}", rv));
                             rv = SSCNET3.SafeNativeMethods.StSetPosition(motInfo.ID, ID, (int)OP_Type.COMMAND, prev);

@@ -129,6 +129,18 @@ namespace ElvaVia.Tests
             finally { ax.Mode_Control = mode; }
         }
 
+        [Fact]
+        public void ControlModeChange_KeepsThePosition_OnSSCNET3()
+        {
+            Boards.Load(DevType.SSCNET3);
+            Info_Axis ax = ZalmeRex.Motion[Ax];
+            double target = ax.CommandPosition + 50;
+            Assert.True(ax.SxMoveTo(target, 1));
+            ax.Mode_Control = ax.Mode_Control;      // on SSCNET3 Info_Axis writes the position back after the mode change
+            Assert.Equal(target, ax.CommandPosition);
+            Assert.Equal(target, ax.FeedbackPosition);
+        }
+
         [Theory]
         [InlineData(DevType.PCI_Pulse, true)]    // one setting for the whole board
         [InlineData(DevType.cEIP, false)]        // one per axis
