@@ -15,6 +15,7 @@ namespace ElvaVia.Tests
 
         // Spec: "Name=v" in the order they are set. v: "+k" = base + k (base is above every value read first),
         // "!" = the other of 0/1 (or of a bool), "#k" = k (k + 1 if k was read first), "=k" = k.
+        // Pulse and cEIP boards have one EL logic for both ends (EL_P_Logic and EL_N_Logic get the same value).
         [Theory]
         [InlineData("signal logic", DevType.PCI_Pulse, "EL_P_Logic=+0 EL_N_Logic=+0 EL_StopMode=+1 ERC_Logic=+2 ERC_Out=+3 ERC_OnTime=+4 ORG_Logic=+5 EZ_Logic=+6 Inposition_Enable=+7 Inposition_Logic=+8 LTC_Logic=+9 LTC2_Source=+10 STA_Mode=+11 STA_Trigger=+12 SD_Enable=+13 SD_Logic=+14 SD_Latch=+15 SD_Mode=+16 CMP_Logic=+17 CMP_PWidth=+18 DR_Logic=+19 Alarm_Logic=+20 Alarm_StopMode=+21 SVON_Logic=+22 CLR_Counter=+23 CLR_SigType=+24 STP_Mode=+25")]
         [InlineData("signal logic", DevType.cEIP, "EL_P_Logic=+0 EL_N_Logic=+0 EL_StopMode=+1 ERC_Logic=+2 ERC_Out=+3 ERC_OnTime=+4 ORG_Logic=+5 EZ_Logic=+6 Inposition_Enable=+7 Inposition_Logic=+8 LTC_Logic=+9 LTC2_Source=+10 STA_Mode=+11 STA_Trigger=+12 SD_Enable=+13 SD_Logic=+14 SD_Latch=+15 SD_Mode=+16 CMP_Logic=+17 CMP_PWidth=+18 DR_Logic=+19 Alarm_Logic=+20 Alarm_StopMode=+21 SVON_Logic=+22 CLR_Counter=+23 CLR_SigType=+24 STP_Mode=+25")]
@@ -194,7 +195,7 @@ namespace ElvaVia.Tests
             try
             {
                 ax.UnitDistance = 0.5;
-                double target = ax.CommandPosition + 40;
+                double target = Math.Round(ax.CommandPosition) + 40;
                 Assert.True(ax.SxMoveTo(target, 1));
                 Assert.Equal(target, ax.CommandPosition);
                 Assert.Equal(target, ax.FeedbackPosition);
@@ -232,9 +233,9 @@ namespace ElvaVia.Tests
         {
             Boards.Load(DevType.EtherCAT);
             Info_Axis ax = ZalmeRex.Motion[Ax];
-            double target = ax.CommandPosition - 30;
+            double target = Math.Round(ax.CommandPosition) - 30;
             Assert.True(ax.SxMoveTo(target, 1));
-            double count = Math.Round(target / ax.UnitDistance);
+            double count = Math.Round(target / ax.UnitDistance, MidpointRounding.AwayFromZero);
             Assert.Equal(new[] { target, target, target, target, count, count, count, count },
                 new[] { ax.CommandPosition_Motor, ax.FeedbackPosition_Motor, ax.CommandPosition_preCorr, ax.FeedbackPosition_preCorr,
                         ax.CommandCount_Motor, ax.FeedbackCount_Motor, ax.CommandCount_preCorr, ax.FeedbackCount_preCorr });
