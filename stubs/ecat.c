@@ -9,6 +9,8 @@
  * its registers, and real PDO buffers. Signatures follow ElvaVia.EtherCAT.SafeNativeMethods
  * (src/ElvaVia/EtherCAT/SafeNativeMethods.cs). */
 #include "ecat_shared.h"
+#include <pthread.h>
+#include <time.h>
 
 #define NAX    4
 #define NSLV   4                /* slaves 0..1 on network 0, 2..3 on network 1 */
@@ -40,6 +42,7 @@ static const TEcSlaveCfg slv[NSLV] = {
 };
 static const TEcSlvTypeInfo slvio[NSLV] = { { {0, 0}, {0, 0}, {0, 0}, {0, 0} }, { {NDI, 0}, {NDO, 0}, {0, 0}, {0, 0} } };
 static unsigned char in_pdo[NSLV][1024], out_pdo[NSLV][1024];
+static void *pdo_cycle(void *arg);
 
 typedef struct { double cmd, fb; int moving, vdir, homed; } axis_t;
 static axis_t ax[NAX];
@@ -56,6 +59,8 @@ static void init(void)
     if (done) return;
     done = 1;
     for (int s = 0; s < NSLV; s++) es_identity(s, slv[s].VendId, slv[s].ProdCode, 1, slv[s].PhysAddr);
+    pthread_t t;
+    pthread_create(&t, 0, pdo_cycle, 0);
 }
 static int phys2idx(unsigned short phys) { for (int s = 0; s < NSLV; s++) if (slv[s].PhysAddr == phys) return s; return -1; }
 /* slave s of network net -> index in slv[] */
@@ -88,6 +93,52 @@ EXPORT void *ecSlv_InPDO_GetBufPtr(int net, unsigned short phys, int pdo, int *e
 { int s = phys2idx(phys); if (s < 0) { es_fail(e); return 0; } es_ok(e); return in_pdo[s]; }
 EXPORT void *ecSlv_OutPDO_GetBufPtr(int net, unsigned short phys, int pdo, int *e)
 { int s = phys2idx(phys); if (s < 0) { es_fail(e); return 0; } es_ok(e); return out_pdo[s]; }
+
+/* the CMC's CiA 402 drives: every 0.1 ms (the process data cycle) each axis reads its output PDO (Control_Word u16,
+ * Modes_of_Operation s8, Target_Position i32, Target_Velocity i32: 11 bytes) and, when it changed, answers in its input
+ * PDO (Status_Word u16, Modes_of_Operation_Display s8, Position_Actual_Value i32, Velocity_Actual_Value i32,
+ * Digital_Input u32: 15 bytes). Control_Word 0x0F = operation enabled; in mode 1 (profile position) a rising bit 4 takes
+ * Target_Position, relative to the actual position when bit 6 is set, and gets there at once, unless it is the end of
+ * the position range (+-0x7FFFFFFF): then it runs until bit 8 (halt); mode 3 (profile velocity) runs at Target_Velocity
+ * unless halted; mode 6 (homing) on a rising bit 4 makes the actual position 0; a rising bit 11 clears the position.
+ * Status_Word: 0x40 switch on disabled, 0x21 ready, 0x23 switched on, 0x27 operation enabled; bit 10 target reached,
+ * bit 12 set-point acknowledged (mode 1) / homing attained (mode 6). Status_Word is written last. */
+typedef struct { unsigned short cw; signed char mode; int vel, run, homed; } drive_t;
+static drive_t drv[NSLV][8];
+static void drive(unsigned char *in, const unsigned char *out, drive_t *d)
+{
+    unsigned short cw, sw, rise;
+    signed char mode = (signed char)out[2];
+    int tpos, vel, pos, en;
+    memcpy(&cw, out, 2); memcpy(&tpos, out + 3, 4); memcpy(&vel, out + 7, 4); memcpy(&pos, in + 3, 4);
+    if (cw == d->cw && mode == d->mode && vel == d->vel) return;
+    rise = cw & ~d->cw;
+    d->cw = cw; d->mode = mode; d->vel = vel;
+    en = (cw & 0x0F) == 0x0F;
+    if (en && (rise & 0x10) && mode == 1) {
+        d->run = tpos >= 0x7FFFFFFF || tpos <= -0x7FFFFFFF;
+        if (!d->run) pos = (cw & 0x40 ? pos : 0) + tpos;
+    }
+    if (en && (rise & 0x10) && mode == 6) { pos = 0; d->homed = 1; }
+    if (rise & 0x800) pos = 0;
+    if (!en || (cw & 0x100) || mode != 1) d->run = 0;
+    vel = en && mode == 3 && !(cw & 0x100) ? vel : 0;
+    sw = (cw & 6) != 6 ? 0x40 : !(cw & 1) ? 0x21 : !(cw & 8) ? 0x23 : 0x27;
+    if (!d->run) sw |= 0x400;
+    if ((mode == 1 && (cw & 0x10)) || (mode == 6 && d->homed)) sw |= 0x1000;
+    in[2] = (unsigned char)mode; memcpy(in + 3, &pos, 4); memcpy(in + 7, &vel, 4); memcpy(in, &sw, 2);
+}
+static void *pdo_cycle(void *arg)
+{
+    struct timespec t = { 0, 100000 };
+    for (;;) {
+        for (int s = 0; s < NSLV; s++)              /* AxisType StepServo: the CMC */
+            for (unsigned j = 0; slv[s].AxisType == 2 && j < slv[s].AxisCount; j++)
+                drive(in_pdo[s] + 15 * j, out_pdo[s] + 11 * j, &drv[s][j]);
+        nanosleep(&t, 0);
+    }
+    return arg;
+}
 
 /* CoE SDO: _A by slave index, otherwise by physical address */
 #define SDO_A(FN, T, CAP, W) API FN(int net, int s, int idx, int sub, int ca, int size, T buf, int *e) { init(); return es_sdo(slot(net, s), idx, sub, size, buf, CAP, W, e); }
