@@ -1,4 +1,7 @@
 using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using ElvaVia.EtherCAT;
@@ -138,6 +141,48 @@ namespace ElvaVia.Tests
             // no SDK file here, so the library version is 0 and no firmware function is enabled
             Assert.Equal(SupportedFunction.NONE, dev.supportedFunction);
             Assert.Equal((16, 16), (dev.DiChCount, dev.DoChCount));
+        }
+
+        /// <summary>
+        /// GetVersion compares with Data\VersionCompability\&lt;family&gt;.csv in Application.StartupPath, the folder of the
+        /// program that runs. Under dotnet test that is the SDK's test host, so a small user program runs it from its own folder.
+        /// </summary>
+        [Fact]
+        public void GetVersion_ComparesWithTheVersionList_FromTheProgramFolder()
+        {
+            string here = Path.GetDirectoryName(typeof(ZalmeRex).Assembly.Location);
+            string dir = Path.Combine(Path.GetTempPath(), "ElvaVia-version-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "Data", "VersionCompability"));
+            try
+            {
+                foreach (string f in Directory.GetFiles(here, "*.so").Append(typeof(ZalmeRex).Assembly.Location))
+                    File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+                foreach (string f in Directory.GetFiles(Path.Combine(here, "Data", "VersionCompability")))
+                    File.Copy(f, Path.Combine(dir, "Data", "VersionCompability", Path.GetFileName(f)));
+
+                // RTEX reports firmware 1.0.0.0, listed in RTEX.csv; PCI_Pulse's driver version (none here) is not in its list
+                string program = @"using System; using System.Collections.Generic; using ElvaVia;
+                    class P { static void Main() {
+                        ZalmeRex.installedDevList = new List<string[]> { new[] { ""A5205032"", ""WELREDEX-LX520"", ""RTEX"" }, new[] { ""A5045032"", ""WELREDEX-LX504"", ""PCI_Pulse"" } };
+                        ZalmeRex.DeviceLoad();
+                        foreach (Info_Dev d in ZalmeRex.Devices) Console.WriteLine(d.DeviceType + ""|"" + d.ver_Fw + ""|"" + d.comp_Fw_Drv + ""|"" + d.comp_Drv_Lib);
+                    } }";
+                var options = new CompilerParameters(new[] { "System.dll", Path.Combine(dir, "ElvaVia.dll") }, Path.Combine(dir, "P.exe")) { GenerateExecutable = true };
+                CompilerResults built = CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(options, program);
+                Assert.False(built.Errors.HasErrors, string.Join("\n", built.Errors.Cast<CompilerError>()));
+
+                var start = new ProcessStartInfo("mono", "P.exe") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true };
+                start.EnvironmentVariables["MONO_IOMAP"] = "all";
+                string[] lines;
+                using (Process run = Process.Start(start))
+                {
+                    lines = run.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                    run.WaitForExit();
+                }
+                Assert.Contains("RTEX|1.0.0.0|Driver version is lower than the Firmware|Not compared", lines);
+                Assert.Contains("PCI_Pulse||Not compared|UNKNOWN", lines);
+            }
+            finally { Directory.Delete(dir, true); }
         }
     }
 }
