@@ -4,8 +4,8 @@
  * (ElvaVia.<Family>.SafeNativeMethods), a few more do no harm.
  *
  * The board: one device (ID 0 = its index) with four master axes on nodes 0..3. RTEX, MLink2 and MLink3 also
- * have node 4, a slave node of type Item.NodeMaster.SAME_WELREDEX with a DIO (16 DI + 16 DO), an AI (8) and an
- * AO (4) module; SSCNET3 has no slave nodes. Motion moves the command and feedback positions of the addressed
+ * have node 4, a slave node of type Item.NodeMaster.SAME_WELREDEX with a DIO (16 DI + 16 DO), an AI (8), an
+ * AO (4) and an AXIS (2 axes, the Pm* functions) module; SSCNET3 has no slave nodes. Motion moves the command and feedback positions of the addressed
  * axes and finishes at once (a velocity move runs until stopped), Set/Get pairs store per axis or channel,
  * DI reads the DO of the same channel and AI reads the AO of the same channel. */
 #include "standin.h"
@@ -185,10 +185,11 @@ EXPORT int GnGetNodeInfo(int nDevId, int nNodeId, SlaveInfo *p)
     if (nNodeId >= 0 && nNodeId < NUM_AXES) return 0;   /* master axis node: type 0 */
     if (nNodeId != SLAVE_NODE) { p->nSlaveType = HARDWARE_ERROR; return -1; }
     p->nSlaveType = SAME_WELREDEX;
-    p->nNumModule = 3;
+    p->nNumModule = 4;
     p->ModuleType[0] = MOD_DIO;
     p->ModuleType[1] = MOD_AI;
     p->ModuleType[2] = MOD_AO;
+    p->ModuleType[3] = MOD_AXIS;
     return 0;
 }
 #endif

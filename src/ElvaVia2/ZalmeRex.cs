@@ -124,7 +124,7 @@ namespace ElvaVia
 
                         break;
                     case DevType.RT_Slave:
-                        errorCode = RTEX.SafeNativeMethods.SxMoveTo(devices[deviceIndex].ID, axisID, position, isBlocking);
+                        errorCode = RTEX.SafeNativeMethods.PmSxMoveTo(devices[deviceIndex].ID, nodeID, axisID, position, isBlocking);
                         Log.Add(new LogInfo(devices[deviceIndex].Name, "SxMoveTo",
                             string.Format("deviceID : {0}. axisID : {1}. position : {2}. isBlocking : {3}",
                             devices[deviceIndex].ID, axisID, position, isBlocking), errorCode, LogLevel.CMD));

@@ -29,9 +29,9 @@ namespace ElvaVia.Tests
         [Theory]
         [InlineData(DevType.PCI_Pulse, "PCI_Pulse [0] WELREDEX-LX504 mot4 di16'WELREDEX-TM404' do16'WELREDEX-TM404'", "PCI_Pulse_ALL Pulse_ALL mot4")]
         [InlineData(DevType.cEIP, "cEIP [00] ceNM_SE mot4 mot4 di16'[00] ceD16CM' do16'[00] ceD16CM' ai8'[02] ceAI08A' ao4'[03] ceAO04V(I)' cnt2'[04] ceCN02E'")]
-        [InlineData(DevType.RTEX, "RTEX [0] WELREDEX-LX520 (RTEX) mot4", "RT_Slave [4] RTEX <RTEX> di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
-        [InlineData(DevType.MLink2, "MLink2 [0] WELREDEX-LX530S (MLink2) mot4", "ML2_Slave [4] MLink2 <MLink2> di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
-        [InlineData(DevType.MLink3, "MLink3 [0] WELREDEX-LX530 (MLink3) mot4", "ML3_Slave [4] MLink3 <MLink3> di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
+        [InlineData(DevType.RTEX, "RTEX [0] WELREDEX-LX520 (RTEX) mot4", "RT_Slave [4] RTEX <RTEX> mot2 di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
+        [InlineData(DevType.MLink2, "MLink2 [0] WELREDEX-LX530S (MLink2) mot4", "ML2_Slave [4] MLink2 <MLink2> mot2 di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
+        [InlineData(DevType.MLink3, "MLink3 [0] WELREDEX-LX530 (MLink3) mot4", "ML3_Slave [4] MLink3 <MLink3> mot2 di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
         [InlineData(DevType.SSCNET3, "SSCNET3 [0] WELREDEX-LX540 (SSCNET3) mot4")]
         [InlineData(DevType.EtherCAT, "EtherCAT [0] WELREDEX-LX551 mot4 di16'[1002] Digital In' do16'[1002] Digital Out'", "EtherCAT [1] WELREDEX-LX551 mot6 di16'Digital In' do12'Digital Out' cnt3'Counter'")]
         [InlineData(DevType.Soft_EtherCAT, "Soft_EtherCAT [0] Soft EtherCAT di16'[00]  ETS-DI16' do16'[01]  ETS-DO16'")]
@@ -123,7 +123,7 @@ namespace ElvaVia.Tests
             bool hasSlave = mapMask >> 4 != 0;   // SSCNET3 answers "not supported"
             Assert.Equal(hasSlave, ZalmeRex.GnGetNodeInfo(0, 4, ref node, ref errorCode));
             Assert.Equal(hasSlave ? (ushort)Item.NodeMaster.SAME_WELREDEX : 0, node.nSlaveType);
-            Assert.Equal(hasSlave ? 3 : 0, node.nNumModule);
+            Assert.Equal(hasSlave ? 4 : 0, node.nNumModule);
         }
 
         [Theory]

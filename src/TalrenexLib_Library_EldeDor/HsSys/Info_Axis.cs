@@ -625,7 +625,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool SxMove(double distance, int isBlocking)
         {
-            return ZalmeRex.SxMove(motInfo.devInfo.DeviceIndex, this.ID, distance, ref this.errorCode);
+            return ZalmeRex.SxMove(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, distance, 0, ref this.errorCode);
         }
 
         /// <summary>
@@ -635,7 +635,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool SxMoveStart(double distance)
         {
-            return ZalmeRex.SxMoveStart(motInfo.devInfo.DeviceIndex, this.ID, distance, ref this.errorCode);
+            return ZalmeRex.SxMoveStart(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, distance, ref this.errorCode);
         }
 
         /// <summary>
@@ -650,7 +650,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool SxMoveTo(double position, int isBlocking)
         {
-            return ZalmeRex.SxMoveTo(motInfo.devInfo.DeviceIndex, this.ID, position, isBlocking, ref this.errorCode);
+            return ZalmeRex.SxMoveTo(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, position, isBlocking, ref this.errorCode);
         }
 
         /// <summary>
@@ -666,7 +666,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool SxMoveToStart(double position)
         {
-            return ZalmeRex.SxMoveToStart(motInfo.devInfo.DeviceIndex, this.ID, position, ref this.errorCode);
+            return ZalmeRex.SxMoveToStart(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, position, ref this.errorCode);
         }
         /// <summary>
         /// [in]	direction : 0(Backward), 그외(Forward)
@@ -676,7 +676,7 @@ namespace ElvaVia
 
         public bool SxVMoveStart(int direction)
         {
-            return ZalmeRex.SxVMoveStart(motInfo.devInfo.DeviceIndex, this.ID, direction, ref this.errorCode);
+            return ZalmeRex.SxVMoveStart(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, direction, ref this.errorCode);
         }
 
         /// <summary>
@@ -691,7 +691,7 @@ namespace ElvaVia
         /// </summary>
         public bool SxStop(int isWaitComplete)
         {
-            return ZalmeRex.SxStop(motInfo.devInfo.DeviceIndex, this.ID, isWaitComplete, 0, ref this.errorCode);
+            return ZalmeRex.SxStop(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, isWaitComplete, 0, ref this.errorCode);
         }
 
         /// <summary>
@@ -701,7 +701,7 @@ namespace ElvaVia
         /// </summary>
         public bool SxStopEmg()
         {
-            return ZalmeRex.SxStopEmg(motInfo.devInfo.DeviceIndex, this.ID, ref this.errorCode);
+            return ZalmeRex.SxStopEmg(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, ref this.errorCode);
         }
         /// <summary>
         /// 펄스 지령	출력이 완료되었는지 검사.
@@ -714,7 +714,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool SxIsBusy()
         {
-            return ZalmeRex.SxIsBusy(motInfo.devInfo.DeviceIndex, this.ID, ref this.errorCode);
+            return ZalmeRex.SxIsBusy(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, ref this.errorCode);
         }
 
         /// <summary>
@@ -772,14 +772,14 @@ namespace ElvaVia
         public bool OverrideSpeed()
         {
             int err = 0;
-            return ZalmeRex.OverrideSpeed(motInfo.devInfo.DeviceIndex, this.ID, ref err);
+            return ZalmeRex.OverrideSpeed(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, ref err);
         }
         /// <summary>
         /// 모션보드 Axis ErrorCode를 리셋한다.
         /// </summary>
         public void ResetAlarm()
         {
-            ZalmeRex.ResetAlarm(motInfo.devInfo.DeviceIndex, this.ID, ref errorCode);
+            ZalmeRex.ResetAlarm(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, ref errorCode);
         }
 
         public void HomeMove(int direction, int isBlocking)

@@ -413,7 +413,7 @@ namespace ElvaVia
         {
             try
             {
-                int axisMask    = 0;
+                int axisMask    = 1 << axesList[0];
                 int dirMask     = 0;
 
                 mxAxesList.Clear();

@@ -131,7 +131,7 @@ namespace ElvaVia
 
         static int GetMapMask(int numAxes, int[] axesList)
         {
-            int mask = 0;
+            int mask = 1 << axesList[0];
 
             mxAxesList.Clear();
             mxDistList.Clear();
@@ -148,7 +148,7 @@ namespace ElvaVia
         }
         static int GetMxDistList(int numAxes, int[] axesList, double[] distList)
         {
-            int mask = 0;
+            int mask = 1 << axesList[0];
 
             mxAxesList.Clear();
             mxDistList.Clear();

@@ -271,6 +271,18 @@ namespace ElvaVia
                     mioItem = new BitArray(new int[] { 1905 });
                     mioItem.Length = Enum.GetNames(typeof(NEMO_Def.SafeNativeMethods.IoST_S)).Length;
                     break;
+
+                // 슬레이브 노드의 축 모듈 (slave node axis module: Pm* functions with nodeID)
+                case DevType.RT_Slave:
+                case DevType.ML2_Slave:
+                case DevType.ML3_Slave:
+                    for (int i = 0; i < this.axisCount; ++i)
+                    {
+                        this.axisList.Add(new Info_Axis(this, new Info_Axis.AInfo() { axisIndex = i, nodeID = this.nodeID, axisID = i + this.axisOffset, axisOffset = this.axisOffset }));
+                        MonitorAxis.prvAxisMask += 1 << i + axisOffset;
+                        axisToIndex.Add(i + axisOffset, i);
+                    }
+                    break;
                 #endregion
 
                 case DevType.EtherCAT:
@@ -580,7 +592,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool MxMoveStart(int numAxes, int[] axesList, double[] distList)
         {
-            return ZalmeRex.MxMoveStart(devInfo.DeviceIndex, numAxes, axesList, distList, ref errorCode);
+            return ZalmeRex.MxMoveStart(devInfo.DeviceIndex, nodeID, numAxes, axesList, distList, ref errorCode);
         }
 
         /// <summary>
@@ -592,7 +604,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool MxMoveToStart(int numAxes, int[] axesList, double[] posList)
         {
-            return ZalmeRex.MxMoveToStart(devInfo.DeviceIndex, numAxes, axesList, posList, ref errorCode);
+            return ZalmeRex.MxMoveToStart(devInfo.DeviceIndex, nodeID, numAxes, axesList, posList, ref errorCode);
         }
 
         /// <summary>
@@ -604,7 +616,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool MxVMoveStart(int numAxes, int[] axesList, int[] dirList)
         {
-            return ZalmeRex.MxVMoveStart(devInfo.DeviceIndex, numAxes, axesList, dirList, ref errorCode);
+            return ZalmeRex.MxVMoveStart(devInfo.DeviceIndex, nodeID, numAxes, axesList, dirList, ref errorCode);
         }
 
         /// <summary>
@@ -614,7 +626,7 @@ namespace ElvaVia
         /// <param name="axesList">- 축 인덱스 번호 배열</param>
         public bool MxStop(int numAxes, int[] axesList)
         {
-            return ZalmeRex.MxStop(devInfo.DeviceIndex, numAxes, axesList, ref errorCode);
+            return ZalmeRex.MxStop(devInfo.DeviceIndex, nodeID, numAxes, axesList, 0, ref errorCode);
         }
 
         /// <summary>
@@ -625,7 +637,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool MxStopEmg(int numAxes, int[] axesList)
         {
-            return ZalmeRex.MxStopEmg(devInfo.DeviceIndex, numAxes, axesList, ref errorCode);
+            return ZalmeRex.MxStopEmg(devInfo.DeviceIndex, nodeID, numAxes, axesList, ref errorCode);
         }
 
         /// <summary>
@@ -637,7 +649,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool MxIsDone(int numAxes, int[] axesList, ref int isDone)
         {
-            return ZalmeRex.MxIsDone(devInfo.DeviceIndex, numAxes, axesList, ref isDone, ref errorCode);
+            return ZalmeRex.MxIsDone(devInfo.DeviceIndex, nodeID, numAxes, axesList, ref isDone, ref errorCode);
         }
 
         bool canIx = true;

@@ -319,7 +319,7 @@ namespace ElvaVia
                 int err = 0;
 
                 servoOnState_prv = servoOnState;
-                servoOnState = ZalmeRex.GetServoOn(this.motInfo.devInfo.DeviceIndex, this.ID, ref err);
+                servoOnState = ZalmeRex.GetServoOn(this.motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, ref err);
 
                 return servoOnState;
             }
@@ -327,7 +327,7 @@ namespace ElvaVia
             {
                 int err = 0;
 
-                if (ZalmeRex.SetServoOn(this.motInfo.devInfo.DeviceIndex, this.ID, value, ref err))
+                if (ZalmeRex.SetServoOn(this.motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, value, ref err))
                 {
                     servoOnState_prv = servoOnState;
                     servoOnState = value;

@@ -450,6 +450,8 @@ namespace ElvaVia.RTEX
         [DllImport("WelredexRTEX.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int PmSxMoveStart(int nDevId, int nNodeId, int nAxis, double fDistance);
         [DllImport("WelredexRTEX.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int PmSxMoveTo(int nDevId, int nNodeId, int nAxis, double fPosition, int bWaitCompt);
+        [DllImport("WelredexRTEX.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int PmSxMoveToStart(int nDevId, int nNodeId, int nAxis, double fPosition);
         [DllImport("WelredexRTEX.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int PmSxVMoveStart(int nDevId, int nNodeId, int nAxis, int nDir);
