@@ -5,9 +5,9 @@
  *
  * The board: one device (ID 0 = its index) with four master axes on nodes 0..3. RTEX, MLink2 and MLink3 also
  * have node 4, a slave node of type Item.NodeMaster.SAME_WELREDEX with a DIO (16 DI + 16 DO), an AI (8), an
- * AO (4) and an AXIS (2 axes, the Pm* functions) module; SSCNET3 has no slave nodes. Motion moves the command and feedback positions of the addressed
- * axes and finishes at once (a velocity move runs until stopped), Set/Get pairs store per axis or channel,
- * DI reads the DO of the same channel and AI reads the AO of the same channel. */
+ * AO (4) and an AXIS (2 axes, the Pm* functions) module; SSCNET3 has no slave nodes. Motion moves the command and
+ * feedback positions of the addressed axes and finishes at once (a velocity move runs until stopped), Set/Get
+ * pairs store per axis or channel, DI reads the DO of the same channel and AI reads the AO of the same channel. */
 #include "standin.h"
 
 #if !defined(NEMO_RTEX) && !defined(NEMO_MLINK2) && !defined(NEMO_MLINK3) && !defined(NEMO_SSCNET3)

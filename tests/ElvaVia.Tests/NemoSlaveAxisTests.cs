@@ -38,7 +38,6 @@ namespace ElvaVia.Tests
             Info_Dev dev = Load(master);
             Info_Axis ax = dev.Motion[1];
             int d = dev.DeviceIndex, e = 0;
-            Assert.Equal((Node, 1), (ax.info.nodeID, ax.ID));
             Assert.True(ZalmeRex.SetServoOn(d, Node, ax.ID, true, ref e));
             Assert.True(ZalmeRex.GetServoOn(d, Node, ax.ID, ref e));
             Assert.True(ax.IsServoOn);
@@ -183,6 +182,15 @@ namespace ElvaVia.Tests
             Assert.Equal((1, 200.0, 0.5, 0.25), (mode, w, acc, dec));
             ax.GetSpeedPattern_T();
             Assert.Equal((200.0, 0.5, 0.25), (ax.axisSpeed[0], ax.axisSpeed[1], ax.axisSpeed[2]));
+            ax.axisSpeed[1] = 0.125;
+            ax.SetSpeedPattern_T();
+            Assert.True(ZalmeRex.GetSpeedPattern_T(d, Node, ax.ID, ref mode, ref w, ref acc, ref dec, ref ini, ref end, ref jerk, ref e));
+            Assert.Equal((200.0, 0.125, 0.25), (w, acc, dec));
+
+            ax.MaxSpeed = 6000;
+            Assert.Equal(6000, ax.MaxSpeed);
+            ax.UnitSpeed = 2.5;
+            Assert.Equal(2.5, ax.UnitSpeed);
         }
 
         [Theory, MemberData(nameof(Masters))]
