@@ -1,9 +1,10 @@
 /* Stand-in for the WELREDEX cEIP (EtherNet/IP node) SDK, ceSDKDLL.dll (built as libceSDKDLL.so), which this machine
  * lacks. It describes ONE node (ID 0) with a 16-channel DIO module, a 4-axis motion module, an 8-channel AI module, a
- * 4-channel AO module and a 2-channel counter module. Motion commands move command and feedback positions at once
- * (relative adds, absolute sets, arcs end at their end point); Set/Get pairs store and answer what was stored; DO
- * writes are stored and each DI reads the DO of the same channel; AI reads the AO of the same channel. Declarations:
- * src/cEIP/SafeNativeMethods.cs. */
+ * 4-channel AO module, a 2-channel counter module and a CNet master module (ceCM01A) whose ring carries a 16-channel DI,
+ * a 16-channel DO, an 8-channel AI (AI08A) and a 4-channel AO (AO04V) slave. Motion commands move command and feedback
+ * positions at once (relative adds, absolute sets, arcs end at their end point); Set/Get pairs store and answer what was
+ * stored; DO writes are stored and each DI reads the DO of the same channel; AI reads the AO of the same channel.
+ * Declarations: src/cEIP/SafeNativeMethods.cs. */
 #include "standin.h"
 
 /* --- the node that cemAdvGetAllNodeInformation describes (layout = SafeNativeMethods.TNodeInformation) --- */
@@ -32,6 +33,10 @@ enum { FT_DI = 1, FT_DO, FT_MC, FT_AI, FT_AO, FT_DIO, FT_CNT, FT_SC };
 #define N_AO      4
 #define N_CNT     2
 #define FW_VERSION 10   /* firmware 1.0 as the version packet reports it */
+#define CN_MASTER 5     /* module number of the CNet master */
+/* the slaves on its ring; types as CNetSlaveType keys them: 3 = 16-00 (DI), 5 = 00-16 (DO), 17 = AI08A, 24 = AO04V */
+static const TModuleInfo cnet_mod[] = { { 0, 16, 3 }, { 1, 16, 5 }, { 2, 8, 17 }, { 3, 4, 24 } };
+#define N_CNET_MOD ((int)(sizeof cnet_mod / sizeof cnet_mod[0]))
 
 static int searched;
 
@@ -54,6 +59,9 @@ EXPORT int cemAdvGetAllNodeInformation(TNodeInformation *ni)
     n->TotalAIModule = 1;  n->AIModule[0] = (TModuleInfo){ 2, N_AI, FT_AI };
     n->TotalAOModule = 1;  n->AOModule[0] = (TModuleInfo){ 3, N_AO, FT_AO };
     n->TotalCNTModule = 1; n->CNTModule[0] = (TModuleInfo){ 4, N_CNT, FT_CNT };
+    n->TotalCNETMasterModule = 1; n->CNETMasterModule[0].nModuleNumber = CN_MASTER;
+    n->CNETMasterModule[0].nTotalCNetModule = N_CNET_MOD;
+    memcpy(n->CNETMasterModule[0].CNetModule, cnet_mod, sizeof cnet_mod);
     return 0;
 }
 
@@ -169,9 +177,15 @@ EXPORT int ceaoDigit_Out(int ch, int v) { si_set("ao.digit", ch, 0, v); return 0
 EXPORT int ceaiVolt_Get(int ch, double *v) { *v = si_get("ao.volt", ch, 0, 0); return 0; }
 EXPORT int ceaiCurrent_Get(int ch, double *v) { *v = si_get("ao.cur", ch, 0, 0); return 0; }
 EXPORT int ceaiDigit_Get(int ch, int *v) { *v = si_geti("ao.digit", ch, 0, 0); return 0; }
-/* CNet master local AIO: no CNet master is described, so no local channels */
-EXPORT int cecnetLocalAiNumChannels_Get(unsigned short nodeID, int *n) { *n = 0; return 0; }
-EXPORT int cecnetLocalAoNumChannels_Get(unsigned short nodeID, int *n) { *n = 0; return 0; }
+/* CNet master AIO: the channels of the AI08A / AO04V slaves on the ring of the node's CNet master */
+static int cnet_channels(unsigned short nodeID, int type)
+{
+    int sum = 0;
+    for (int k = 0; nodeID == NODE_ID && k < N_CNET_MOD; k++) if (cnet_mod[k].nModuleType == type) sum += cnet_mod[k].nChannelCount;
+    return sum;
+}
+EXPORT int cecnetLocalAiNumChannels_Get(unsigned short nodeID, int *n) { *n = cnet_channels(nodeID, 17); return 0; }
+EXPORT int cecnetLocalAoNumChannels_Get(unsigned short nodeID, int *n) { *n = cnet_channels(nodeID, 24); return 0; }
 EXPORT int cecnetLocalAoVolt_Set(int node, int ch, double v) { si_set("cnao.volt", node, ch, v); return 0; }
 EXPORT int cecnetLocalAoCurrent_Set(int node, int ch, double v) { si_set("cnao.cur", node, ch, v); return 0; }
 EXPORT int cecnetLocalAoDigit_Set(int node, int ch, int v) { si_set("cnao.digit", node, ch, v); return 0; }

@@ -1,6 +1,7 @@
 /* Stand-in for the WELREDEX EtherCAT master SDK "WelredexEcatSdk.Dll" (built as libWelredexEcatSdk.Dll.so), which this
- * machine lacks. It describes one network: a WELREDEX-LX551 master board (ProdId 42320, moduleList "A5505032") with two
- * slaves: slave 0 (0x1001) a 4-axis servo/pulse drive (axes 0..3), slave 1 (0x1002) a 16 DI / 16 DO I/O module; and a
+ * machine lacks. It describes one network: a WELREDEX-LX551 master board (ProdId 42320, moduleList "A5505032") with three
+ * slaves: slave 0 (0x1001) a 4-axis servo/pulse drive (axes 0..3), slave 1 (0x1002) a 16 DI / 16 DO I/O module, slave 2
+ * (0x1003) a 4 AI / 4 AO analog module (global channels 0..3; each AI reads the AO of the same channel); and a
  * second network (a second LX551) with slave 0 (0x2001) a coupler without channels and slave 1 (0x2002) a CMC 6-axis
  * step controller, whose axes Info_Mot makes PDO slave axes (Info_Mot counts those from slave 1).
  * Motion commands move the command and feedback positions of the axes they address and finish at once (a V-move runs
@@ -13,8 +14,8 @@
 #include <time.h>
 
 #define NAX    4
-#define NSLV   4                /* slaves 0..1 on network 0, 2..3 on network 1 */
-#define NSLV0  2
+#define NSLV   5                /* slaves 0..2 on network 0, 3..4 on network 1 */
+#define NSLV0  3
 #define NDI    16
 #define NDO    16
 #define NMAP   8
@@ -38,10 +39,12 @@ typedef struct { unsigned short AddrOfs, BitIdx; } TEcLogicAddr;
 static const TEcSlaveCfg slv[NSLV] = {
     { 1, VEND, 0x50324004u, 0x1001, NAX, 1 },   /* AxisType ServoOrPulse, 4 axes, alias = first axis + 1 */
     { 0, VEND, 0x5032D316u, 0x1002, 0, 0 },     /* AxisType NONE: I/O */
+    { 0, VEND, 0x5032A044u, 0x1003, 0, 0 },     /* AxisType NONE: analog I/O */
     { 0, VEND, 0x5032A000u, 0x2001, 0, 0 },     /* network 1: coupler */
     { 2, VEND, 0x50323766u, 0x2002, 6, 1 },     /* network 1: AxisType StepServo, CMC (6 axes) */
 };
-static const TEcSlvTypeInfo slvio[NSLV] = { { {0, 0}, {0, 0}, {0, 0}, {0, 0} }, { {NDI, 0}, {NDO, 0}, {0, 0}, {0, 0} } };
+static const TEcSlvTypeInfo slvio[NSLV] = { { {0, 0}, {0, 0}, {0, 0}, {0, 0} }, { {NDI, 0}, {NDO, 0}, {0, 0}, {0, 0} },
+                                            { {0, 0}, {0, 0}, {4, 0}, {4, 0} } };
 static unsigned char in_pdo[NSLV][1024], out_pdo[NSLV][1024];
 static void *pdo_cycle(void *arg);
 

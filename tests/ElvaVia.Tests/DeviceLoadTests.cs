@@ -28,17 +28,18 @@ namespace ElvaVia.Tests
 
         [Theory]
         [InlineData(DevType.PCI_Pulse, "PCI_Pulse [0] WELREDEX-LX504 mot4 di16'WELREDEX-TM404' do16'WELREDEX-TM404'", "PCI_Pulse_ALL Pulse_ALL mot4")]
-        [InlineData(DevType.cEIP, "cEIP [00] ceNM_SE mot4 mot4 di16'[00] ceD16CM' do16'[00] ceD16CM' ai8'[02] ceAI08A' ao4'[03] ceAO04V(I)' cnt2'[04] ceCN02E'")]
+        [InlineData(DevType.cEIP, "cEIP [00] ceNM_SE mot4 mot4 di16'[00] ceD16CM' do16'[00] ceD16CM' ai8'[02] ceAI08A' ao4'[03] ceAO04V(I)' cnt2'[04] ceCN02E'",
+            "ceCM01A [05] ceCM01A <cEIP> di16'[00] 16-00 (DI)' do16'[01] 00-16 (DO)' ai8'[--] cnAI08A' ao4'[--] cnAO04V'")]
         [InlineData(DevType.RTEX, "RTEX [0] WELREDEX-LX520 (RTEX) mot4", "RT_Slave [4] RTEX <RTEX> di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
         [InlineData(DevType.MLink2, "MLink2 [0] WELREDEX-LX530S (MLink2) mot4", "ML2_Slave [4] MLink2 <MLink2> di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
         [InlineData(DevType.MLink3, "MLink3 [0] WELREDEX-LX530 (MLink3) mot4", "ML3_Slave [4] MLink3 <MLink3> di16'[0] DIO16' do16'[0] DIO16' ai8'[1] AI04' ao4'[2] AO04'")]
         [InlineData(DevType.SSCNET3, "SSCNET3 [0] WELREDEX-LX540 (SSCNET3) mot4")]
-        [InlineData(DevType.EtherCAT, "EtherCAT [0] WELREDEX-LX551 mot4 di16'[1002] Digital In' do16'[1002] Digital Out'", "EtherCAT [1] WELREDEX-LX551 mot6 di16'Digital In' do12'Digital Out' cnt3'Counter'")]
+        [InlineData(DevType.EtherCAT, "EtherCAT [0] WELREDEX-LX551 mot4 di16'[1002] Digital In' do16'[1002] Digital Out' ai4'[1003] Analog In' ao4'[1003] Analog Out'", "EtherCAT [1] WELREDEX-LX551 mot6 di16'Digital In' do12'Digital Out' cnt3'Counter'")]
         [InlineData(DevType.Soft_EtherCAT, "Soft_EtherCAT [0] Soft EtherCAT di16'[00]  ETS-DI16' do16'[01]  ETS-DO16'")]
         [InlineData(DevType.DAQ_SD, "DAQ_SD [0] WELREDEX-SD101 di16'[0] WELREDEX-SD101' do16'[0] WELREDEX-SD101' ai8'[0] WELREDEX-SD101' ao2'[0] WELREDEX-SD101' cnt2'[0] WELREDEX-SD101'")]
         [InlineData(DevType.DAQ_LX, "DAQ_LX1 [0] WELREDEX-LX101 di32'[0] WELREDEX-LX101' do32'[0] WELREDEX-LX101' ai8'[0] WELREDEX-LX101' ao2'[0] WELREDEX-LX101' cnt2'[0] WELREDEX-LX101'")]
         [InlineData(DevType.DAQ_DX, "DAQ_DX [0] WELREDEX-DX101 di16'[0] WELREDEX-DX101' do16'[0] WELREDEX-DX101' ai4'[0] WELREDEX-DX101' ao2'[0] WELREDEX-DX101' cnt2'[0] WELREDEX-DX101'")]
-        [InlineData(DevType.CNet, "CNet [0] WELREDEX-LX412b (C-Net) di16'[0] 16-00 (DI)' do16'[1] 00-16 (DO)'")]
+        [InlineData(DevType.CNet, "CNet [0] WELREDEX-LX412b (C-Net) di16'[0] 16-00 (DI)' do16'[1] 00-16 (DO)' ai8'[2] AI08A' ao4'[3] AO04V'")]
         public void Family_LoadsItsBoard(DevType type, params string[] devices)
         {
             Boards.Load(type);
@@ -53,7 +54,7 @@ namespace ElvaVia.Tests
             LoadAll();
             Assert.Equal(new[] { DevType.PCI_Pulse, DevType.PCI_Pulse_ALL, DevType.EtherCAT, DevType.EtherCAT, DevType.MLink2, DevType.ML2_Slave, DevType.MLink3,
                 DevType.ML3_Slave, DevType.RTEX, DevType.RT_Slave, DevType.SSCNET3, DevType.DAQ_LX1, DevType.DAQ_SD, DevType.DAQ_DX, DevType.CNet,
-                DevType.cEIP, DevType.Soft_EtherCAT }, ZalmeRex.Devices.Select(d => d.DeviceType).ToArray());
+                DevType.cEIP, DevType.ceCM01A, DevType.Soft_EtherCAT }, ZalmeRex.Devices.Select(d => d.DeviceType).ToArray());
             Assert.Same(ZalmeRex.Devices[0], ZalmeRex.Device);
             Assert.Empty(ZalmeRex.devLoadErrorList);
             // each DI list continues the numbering of the lists loaded before it

@@ -332,8 +332,8 @@ namespace ElvaVia
                         break;
 
                     case DevType.ceCM01A:
-                        errorCode = cEIP.SafeNativeMethods.cedioOne_Put(globalCh, doState ? 1 : 0);
-                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(cEIP.SafeNativeMethods.cedioOne_Put), $"channel : {globalCh}. state : {(doState ? 1 : 0)}", errorCode, LogLevel.CMD));
+                        errorCode = cEIP.SafeNativeMethods.cecnetMulti_Put(globalCh, 1, doState ? 1u : 0u);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(cEIP.SafeNativeMethods.cecnetMulti_Put), $"channel : {globalCh}. state : {(doState ? 1 : 0)}", errorCode, LogLevel.CMD));
                         break;
 
                     case DevType.CNet:
