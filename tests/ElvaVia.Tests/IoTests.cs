@@ -35,7 +35,7 @@ namespace ElvaVia.Tests
         public void Do_IsReadBack_AndTheDiOfTheSameChannelMirrorsIt(DevType type)
         {
             Info_Dev dev = IoDevice(type, d => d.doList);
-            // Soft EtherCAT's loader lists no I/O module yet; its stand-in has DI and DO on global channels 0..15
+            // Soft EtherCAT: its DI16 / DO16 slaves on global channels 0..15
             DevInfo_IO doIo = dev.doList.FirstOrDefault(), diIo = dev.diList.FirstOrDefault();
             int idx = dev.DeviceIndex, node = doIo?.axisID ?? 0, off = doIo?.chOffset ?? 0, err = 0;
 

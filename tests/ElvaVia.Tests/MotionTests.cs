@@ -402,8 +402,8 @@ namespace ElvaVia.Tests
         public void SpeedPattern_OfABoard_IsSetWhileItsIoNodeIsSelected()
         {
             Info_Dev dev = Load(DevType.RTEX);
-            Info_Axis ax = dev.Motion[1];
-            ZalmeRex.Device = ZalmeRex.Devices.First(x => x.DeviceType == DevType.RT_Slave);   // no axes of its own
+            Info_Axis ax = dev.Motion[3];
+            ZalmeRex.Device = ZalmeRex.Devices.First(x => x.DeviceType == DevType.RT_Slave);   // its axes are 0 and 1: no axis 3
             int d = dev.DeviceIndex, e = 0, mode = 0;
             double w = 0, a = 0, dc = 0, ini = 0, end = 0, jerk = 0;
             Assert.True(ZalmeRex.SetSpeedPattern(d, ax.ID, 2, 120, 1200, 2400, 0, 0, ref e));
