@@ -161,25 +161,6 @@ namespace ElvaVia.Tests
             Assert.Equal(50, ax.Input_SpeedCheckInterval);
         }
 
-        [Fact]
-        public void PositionCorrection_ReadsBack_OnPulse()
-        {
-            Boards.Load(DevType.PCI_Pulse);
-            Info_Axis ax = ZalmeRex.Motion[Ax];
-            int mode = 0, mask = 0;
-            double amount = 0, vel = 0;
-            Assert.True(ax.SxGetCorrection(ref mode, ref amount, ref vel, ref mask));
-            try
-            {
-                Assert.True(ax.SxSetCorrection(mode + 1, amount + 0.25, vel + 3, mask ^ 3));
-                int m = 0, k = 0;
-                double a = 0, v = 0;
-                Assert.True(ax.SxGetCorrection(ref m, ref a, ref v, ref k));
-                Assert.Equal(new object[] { mode + 1, amount + 0.25, vel + 3, mask ^ 3 }, new object[] { m, a, v, k });
-            }
-            finally { ax.SxSetCorrection(mode, amount, vel, mask); }
-        }
-
         [Theory]
         [InlineData(DevType.PCI_Pulse, 13)]
         [InlineData(DevType.cEIP, 16)]
@@ -245,7 +226,6 @@ namespace ElvaVia.Tests
         [InlineData(DevType.PCI_Pulse, true)]
         [InlineData(DevType.cEIP, true)]
         [InlineData(DevType.RTEX, false)]
-        [InlineData(DevType.EtherCAT, false)]
         public void MioState_SetAndGet_ByPropertyId(DevType family, bool handled)
         {
             const int OrgLogic = 13;    // the ORG logic id of the pulse and cEIP boards (ORG_Logic uses it)

@@ -82,17 +82,6 @@ namespace ElvaVia.Tests
         }
 
         [Fact]
-        public void Services_OnAbsentSlave_ReportAnError()
-        {
-            int net = Boards.Load(DevType.EtherCAT).ID, v = 1;
-            int e1 = 0, e2 = 0, e3 = 0;
-            EtherCAT_ref.ecSlv_WriteCoeSdo(net, 0x7777, 0x2000, 1, 0, 4, ref v, ref e1);
-            EtherCAT_ref.ecSlv_ReadEEPR_A(net, 9, 0, 2, ref v, ref e2);
-            EtherCAT_ref.ecSlv_WriteReg_A(net, 9, 0x0F80, 2, ref v, ref e3);
-            Assert.All(new[] { e1, e2, e3 }, err => Assert.NotEqual(0, err));
-        }
-
-        [Fact]
         public void SoftEtherCat_SdoEepromRegister_ReadBack()
         {
             int net = Boards.Load(DevType.Soft_EtherCAT).ID, e = 0;

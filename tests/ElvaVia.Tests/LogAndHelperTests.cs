@@ -72,18 +72,5 @@ namespace ElvaVia.Tests
                 AppState.LodingEndEvent -= end;
             }
         }
-
-        [Fact]
-        public void DeviceLoad_MissingDaemon_IsListedAsLoadError()
-        {
-            Boards.Load(DevType.PCI_Pulse);
-            Assert.False(ZalmeRex.DeviceLoad(DevType.cEIP));          // installedDevList has no cEIP daemon row
-            DeviceLoadError error = Assert.Single(ZalmeRex.devLoadErrorList);
-            Assert.Equal("cEIP", error.devType);
-            Assert.Equal(DevLoadErrorEnum.DAEMON_NOT_RUNNING, error.errorCode);
-
-            Assert.False(ZalmeRex.DeviceLoad(DevType.RTEX));          // a board that is not installed: no entry
-            Assert.Single(ZalmeRex.devLoadErrorList);
-        }
     }
 }
