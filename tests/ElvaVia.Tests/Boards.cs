@@ -32,6 +32,13 @@ namespace ElvaVia.Tests
             ZalmeRex.devLoadErrorList.Clear();
         }
 
+        /// <summary>Asserts the axis's command and feedback positions both stand at p.</summary>
+        public static void At(Info_Axis a, double p)
+        {
+            Xunit.Assert.Equal(p, a.CommandPosition, 6);
+            Xunit.Assert.Equal(p, a.FeedbackPosition, 6);
+        }
+
         /// <summary>Loads one family's board and makes it the current device.</summary>
         public static Info_Dev Load(DevType type)
         {

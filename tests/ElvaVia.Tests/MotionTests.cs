@@ -9,32 +9,16 @@ namespace ElvaVia.Tests
     /// alarm, single-axis, multi-axis, interpolation, list motion, speed and homing. The stand-ins keep their state for
     /// the whole run, so positions are checked relative to what was read first (or after an absolute move).
     /// </summary>
-    public class MotionTests : IDisposable
+    public class MotionTests
     {
         public static TheoryData<DevType> Families => new TheoryData<DevType>
         { DevType.PCI_Pulse, DevType.cEIP, DevType.RTEX, DevType.MLink2, DevType.MLink3, DevType.SSCNET3, DevType.EtherCAT };
         public static TheoryData<DevType> Nemo => new TheoryData<DevType> { DevType.RTEX, DevType.MLink2, DevType.MLink3, DevType.SSCNET3 };
 
-        // Boards.Reset sets Device = null while Devices still holds the last board, and the Device setter then reads
-        // the null device; with Devices emptied first (here and after each test) the setter has nothing to switch to.
-        static Info_Dev Load(DevType t)
-        {
-            ZalmeRex.Devices.Clear();
-            return Boards.Load(t);
-        }
-
-        public void Dispose() => ZalmeRex.Devices.Clear();
-
-        static void At(Info_Axis a, double p)
-        {
-            Assert.Equal(p, a.CommandPosition, 6);
-            Assert.Equal(p, a.FeedbackPosition, 6);
-        }
-
         [Theory, MemberData(nameof(Families))]
         public void Servo_OnOffIsReadBack_AndAlarmResets(DevType t)
         {
-            Info_Dev dev = Load(t);
+            Info_Dev dev = Boards.Load(t);
             Info_Axis ax = dev.Motion[1];
             int d = dev.DeviceIndex, e = 0;
             Assert.True(ZalmeRex.SetServoOn(d, ax.ID, true, ref e));
@@ -50,19 +34,19 @@ namespace ElvaVia.Tests
         [Theory, MemberData(nameof(Families))]
         public void SingleAxis_MovesByAndTo_StopsAndReportsBusy(DevType t)
         {
-            Info_Dev dev = Load(t);
+            Info_Dev dev = Boards.Load(t);
             Info_Axis ax = dev.Motion[1], other = dev.Motion[0];
             int d = dev.DeviceIndex, e = 0;
             double p = ax.CommandPosition, q = other.CommandPosition;
-            Assert.True(ZalmeRex.SxMove(d, ax.ID, 10, ref e)); At(ax, p + 10);
-            Assert.True(ZalmeRex.SxMoveStart(d, ax.ID, -4, ref e)); At(ax, p + 6);
-            Assert.True(ZalmeRex.SxMoveTo(d, ax.ID, 100, ref e)); At(ax, 100);
-            Assert.True(ZalmeRex.SxMoveToStart(d, ax.ID, 50, ref e)); At(ax, 50);
-            Assert.True(ax.SxMove(7, 1)); At(ax, 57);
-            Assert.True(ax.SxMoveStart(3)); At(ax, 60);
-            Assert.True(ax.SxMoveTo(20, 1)); At(ax, 20);
-            Assert.True(ax.SxMoveToStart(30)); At(ax, 30);
-            At(other, q);
+            Assert.True(ZalmeRex.SxMove(d, ax.ID, 10, ref e)); Boards.At(ax, p + 10);
+            Assert.True(ZalmeRex.SxMoveStart(d, ax.ID, -4, ref e)); Boards.At(ax, p + 6);
+            Assert.True(ZalmeRex.SxMoveTo(d, ax.ID, 100, ref e)); Boards.At(ax, 100);
+            Assert.True(ZalmeRex.SxMoveToStart(d, ax.ID, 50, ref e)); Boards.At(ax, 50);
+            Assert.True(ax.SxMove(7, 1)); Boards.At(ax, 57);
+            Assert.True(ax.SxMoveStart(3)); Boards.At(ax, 60);
+            Assert.True(ax.SxMoveTo(20, 1)); Boards.At(ax, 20);
+            Assert.True(ax.SxMoveToStart(30)); Boards.At(ax, 30);
+            Boards.At(other, q);
 
             Assert.True(ZalmeRex.SxVMoveStart(d, ax.ID, 1, ref e));
             Assert.True(ZalmeRex.SxIsBusy(d, ax.ID, ref e));
@@ -79,13 +63,13 @@ namespace ElvaVia.Tests
             Assert.False(ax.SxIsBusy());
             Assert.True(ax.SxStop(0));      // a stopped axis stays stopped where it is
             Assert.False(ax.SxIsBusy());
-            At(ax, 30);
+            Boards.At(ax, 30);
         }
 
         [Fact]
         public void Correction_IsReadBack_OnPulse()   // the other families' SxGetCorrection has no SDK call
         {
-            Info_Dev dev = Load(DevType.PCI_Pulse);
+            Info_Dev dev = Boards.Load(DevType.PCI_Pulse);
             Info_Axis ax = dev.Motion[2];
             int e = 0, mode = 0, mask = 0;
             double amount = 0, vel = 0;
@@ -100,19 +84,19 @@ namespace ElvaVia.Tests
         [Theory, MemberData(nameof(Families))]
         public void MultiAxis_MovesTheListedAxes_StopsAndReportsDone(DevType t)
         {
-            Info_Dev dev = Load(t);
+            Info_Dev dev = Boards.Load(t);
             Info_Mot m = dev.Motion;
             Info_Axis a = m[0], b = m[2], between = m[1];
             int d = dev.DeviceIndex, e = 0, done = -1;
             int[] axes = { a.ID, b.ID };
             double pa = a.CommandPosition, pb = b.CommandPosition, p1 = between.CommandPosition;
-            Assert.True(ZalmeRex.MxMove(d, 2, axes, new double[] { 1, 2 }, 1, ref e)); At(a, pa + 1); At(b, pb + 2);
-            Assert.True(ZalmeRex.MxMoveStart(d, 2, axes, new double[] { 3, -4 }, ref e)); At(a, pa + 4); At(b, pb - 2);
-            Assert.True(ZalmeRex.MxMoveTo(d, 2, axes, new double[] { 10, 20 }, 1, ref e)); At(a, 10); At(b, 20);
-            Assert.True(ZalmeRex.MxMoveToStart(d, 2, axes, new double[] { 11, 21 }, ref e)); At(a, 11); At(b, 21);
-            Assert.True(m.MxMoveStart(2, axes, new double[] { 1, 1 })); At(a, 12); At(b, 22);
-            Assert.True(m.MxMoveToStart(2, axes, new double[] { 5, 6 })); At(a, 5); At(b, 6);
-            At(between, p1);
+            Assert.True(ZalmeRex.MxMove(d, 2, axes, new double[] { 1, 2 }, 1, ref e)); Boards.At(a, pa + 1); Boards.At(b, pb + 2);
+            Assert.True(ZalmeRex.MxMoveStart(d, 2, axes, new double[] { 3, -4 }, ref e)); Boards.At(a, pa + 4); Boards.At(b, pb - 2);
+            Assert.True(ZalmeRex.MxMoveTo(d, 2, axes, new double[] { 10, 20 }, 1, ref e)); Boards.At(a, 10); Boards.At(b, 20);
+            Assert.True(ZalmeRex.MxMoveToStart(d, 2, axes, new double[] { 11, 21 }, ref e)); Boards.At(a, 11); Boards.At(b, 21);
+            Assert.True(m.MxMoveStart(2, axes, new double[] { 1, 1 })); Boards.At(a, 12); Boards.At(b, 22);
+            Assert.True(m.MxMoveToStart(2, axes, new double[] { 5, 6 })); Boards.At(a, 5); Boards.At(b, 6);
+            Boards.At(between, p1);
 
             Assert.True(ZalmeRex.MxVMoveStart(d, 2, axes, new[] { 1, 0 }, ref e));
             Assert.True(ZalmeRex.MxIsDone(d, 2, axes, ref done, ref e)); Assert.Equal(0, done);
@@ -133,11 +117,11 @@ namespace ElvaVia.Tests
         [Theory, MemberData(nameof(Families))]
         public void Interpolation_LinesAndArcsEndWhereAsked(DevType t)
         {
-            Info_Dev dev = Load(t);
+            Info_Dev dev = Boards.Load(t);
             Info_Mot m = dev.Motion;
             Info_Axis x = m[0], y = m[1], z = m[2];
             int d = dev.DeviceIndex, e = 0;
-            void XY(bool ok, double px, double py) { Assert.True(ok); At(x, px); At(y, py); }
+            void XY(bool ok, double px, double py) { Assert.True(ok); Boards.At(x, px); Boards.At(y, py); }
 
             Assert.True(ZalmeRex.IxMapAxes(d, 0, 0, 3, 0, ref e));
             double pz = z.CommandPosition;
@@ -157,7 +141,7 @@ namespace ElvaVia.Tests
             XY(ZalmeRex.IxArc3PStart(d, 0, new double[] { 1, 1 }, new double[] { 2, 0 }, 0, ref e), 9, 6);
             XY(ZalmeRex.IxArc3PTo(d, 0, new double[] { 1, 1 }, new double[] { 2, 0 }, 0, ref e), 2, 0);
             XY(ZalmeRex.IxArc3PToStart(d, 0, new double[] { 3, 3 }, new double[] { 4, 4 }, 0, ref e), 4, 4);
-            At(z, pz);
+            Boards.At(z, pz);
 
             int vec = 0, mode = 0;
             double v = 0, acc = 0, dec = 0;
@@ -177,7 +161,7 @@ namespace ElvaVia.Tests
 
             // Info_Mot: map 1 on the axes 1 and 2
             Assert.True(m.IxMapAxes(1, 6, 0, ref e));
-            void YZ(bool ok, double py, double pz2) { Assert.True(ok); At(y, py); At(z, pz2); }
+            void YZ(bool ok, double py, double pz2) { Assert.True(ok); Boards.At(y, py); Boards.At(z, pz2); }
             YZ(m.IxLineTo(1, new double[] { 3, 4 }, ref e), 3, 4);
             YZ(m.IxLine(1, new double[] { 1, 1 }, ref e), 4, 5);
             YZ(m.IxLineToStart(1, new double[] { 0, 5 }, ref e), 0, 5);
@@ -201,36 +185,36 @@ namespace ElvaVia.Tests
         [Fact]
         public void IxMapAxes_cEIP_MapsAgainAMapInUse()
         {
-            Info_Dev dev = Load(DevType.cEIP);
+            Info_Dev dev = Boards.Load(DevType.cEIP);
             Info_Mot m = dev.Motion;
             int d = dev.DeviceIndex, e = 0;
             Assert.True(ZalmeRex.IxMapAxes(d, 0, 3, 0b0011, 0, ref e));
             Assert.True(ZalmeRex.IxMapAxes(d, 0, 3, 0b1100, 0, ref e));    // in use (-81000): unmapped, then mapped
             double p0 = m[0].CommandPosition, p2 = m[2].CommandPosition, p3 = m[3].CommandPosition;
             Assert.True(ZalmeRex.IxLine(d, 3, new double[] { 1, 2 }, ref e));
-            At(m[2], p2 + 1);
-            At(m[3], p3 + 2);
-            At(m[0], p0);
+            Boards.At(m[2], p2 + 1);
+            Boards.At(m[3], p3 + 2);
+            Boards.At(m[0], p0);
             Assert.True(ZalmeRex.IxUnMapAxes(d, 3, ref e));
         }
 
         [Fact]
         public void Motion_OnAnUnknownDevice_IsLoggedAndMovesNothing()
         {
-            Info_Dev dev = Load(DevType.PCI_Pulse);
+            Info_Dev dev = Boards.Load(DevType.PCI_Pulse);
             Info_Axis x = dev.Motion[0];
             int e = 0, logs = Log.logList.Count;
             Assert.True(ZalmeRex.IxMapAxes(dev.DeviceIndex, 0, 0, 3, 0, ref e));
             double p = x.CommandPosition;
             ZalmeRex.IxLine(ZalmeRex.Devices.Count, 0, 0, new double[] { 1, 1 }, ref e);
             Assert.Contains(Log.logList.Skip(logs), l => l.title == "IxLine" && l.errorCode == -80000);
-            At(x, p);
+            Boards.At(x, p);
         }
 
         [Fact]
         public void ListMotion_Pulse_RunsItsItems_AndReportsListState()
         {
-            Info_Dev dev = Load(DevType.PCI_Pulse);
+            Info_Dev dev = Boards.Load(DevType.PCI_Pulse);
             Info_Mot m = dev.Motion;
             Info_Axis ax = m[0];
             int d = dev.DeviceIndex, e = 0;
@@ -242,7 +226,7 @@ namespace ElvaVia.Tests
             Assert.True(ZalmeRex.LmEndList(d, 0, ref e));
             Assert.Equal(0, State(0, 0));
             Assert.True(ZalmeRex.LmStart(d, 0, ref e));
-            At(ax, p + 5);
+            Boards.At(ax, p + 5);
 
             Assert.True(ZalmeRex.LmxStart(d, 1, 0b11, ref e));
             Assert.Equal((1, 0b11), (State(1, 0), State(1, 2)));
@@ -274,7 +258,7 @@ namespace ElvaVia.Tests
         [Theory, MemberData(nameof(Nemo))]
         public void ListMotion_Nemo_CountsItems_PausesResumesAndStops(DevType t)
         {
-            Info_Dev dev = Load(t);
+            Info_Dev dev = Boards.Load(t);
             Info_Axis ax = dev.Motion[0];
             int d = dev.DeviceIndex, e = 0;
             int State(int id) { int v = -1; Assert.True(ZalmeRex.LmxGetStates(d, 0, id, ref v, ref e)); return v; }
@@ -302,7 +286,7 @@ namespace ElvaVia.Tests
         [InlineData(DevType.cEIP)]
         public void ListMotion_Recorded_MovesOnlyOnStart(DevType t)
         {
-            Info_Dev dev = Load(t);
+            Info_Dev dev = Boards.Load(t);
             Info_Mot m = dev.Motion;
             Info_Axis ax = m[0];
             int d = dev.DeviceIndex, e = 0;
@@ -312,24 +296,24 @@ namespace ElvaVia.Tests
             Assert.True(ZalmeRex.LmDelay(d, 0, 10, ref e));
             Assert.True(ZalmeRex.SxMove(d, ax.ID, 2, ref e));
             Assert.True(ZalmeRex.LmEndList(d, 0, ref e));
-            At(ax, p);
+            Boards.At(ax, p);
             Assert.True(ZalmeRex.LmStart(d, 0, ref e));
-            At(ax, p + 7);
+            Boards.At(ax, p + 7);
 
             m.lmIndex = 1;
             m.lmAxisMask = 1 << ax.ID;
             Assert.True(m.LmBeginList(ref e));
             Assert.True(ZalmeRex.SxMoveTo(d, ax.ID, -3, ref e));
             Assert.True(m.LmEndList(ref e));
-            At(ax, p + 7);
+            Boards.At(ax, p + 7);
             Assert.True(m.LmStart(ref e));
-            At(ax, -3);
+            Boards.At(ax, -3);
         }
 
         [Fact]
         public void ListMotion_EtherCAT_QueueDepthIsReadBack()
         {
-            Info_Dev dev = Load(DevType.EtherCAT);
+            Info_Dev dev = Boards.Load(DevType.EtherCAT);
             int d = dev.DeviceIndex, e = 0;
             Assert.True(ZalmeRex.LmSetQueDepth(d, 2, 16, ref e));
             Assert.Equal(16, ZalmeRex.LmGetQueDepth(d, 2, ref e));
@@ -341,7 +325,7 @@ namespace ElvaVia.Tests
         [Theory, MemberData(nameof(Families))]
         public void SpeedPattern_IsReadBack_ThroughZalmeRexAndTheAxis(DevType t)
         {
-            Info_Dev dev = Load(t);
+            Info_Dev dev = Boards.Load(t);
             Info_Axis ax = dev.Motion[1];
             int d = dev.DeviceIndex, e = 0, mode = 0;
             double w = 0, acc = 0, dec = 0, ini = 0, end = 0, jerk = 0;
@@ -378,7 +362,7 @@ namespace ElvaVia.Tests
         [InlineData(DevType.EtherCAT)]
         public void SpeedPatternT_TimesAreReadBack(DevType t)      // cEIP has no _T case
         {
-            Info_Dev dev = Load(t);
+            Info_Dev dev = Boards.Load(t);
             Info_Axis ax = dev.Motion[2];
             int d = dev.DeviceIndex, e = 0, mode = 0;
             double w = 0, at = 0, dt = 0, ini = 0, end = 0, jerk = 0;
@@ -401,7 +385,7 @@ namespace ElvaVia.Tests
         [Fact]
         public void SpeedPattern_OfABoard_IsSetWhileItsIoNodeIsSelected()
         {
-            Info_Dev dev = Load(DevType.RTEX);
+            Info_Dev dev = Boards.Load(DevType.RTEX);
             Info_Axis ax = dev.Motion[3];
             ZalmeRex.Device = ZalmeRex.Devices.First(x => x.DeviceType == DevType.RT_Slave);   // its axes are 0 and 1: no axis 3
             int d = dev.DeviceIndex, e = 0, mode = 0;
@@ -417,12 +401,12 @@ namespace ElvaVia.Tests
         [Theory, MemberData(nameof(Families))]
         public void Homing_EndsAtTheOrigin_AndItsSettingsAreReadBack(DevType t)
         {
-            Info_Dev dev = Load(t);
+            Info_Dev dev = Boards.Load(t);
             Info_Axis ax = dev.Motion[2];
             int d = dev.DeviceIndex, e = 0;
             Assert.True(ZalmeRex.SxMove(d, ax.ID, 5, ref e));
             ax.HomeMove(0, 1);
-            At(ax, 0);
+            Boards.At(ax, 0);
             Assert.Equal((1, 0), (ax.HomeSuccess, ax.HomeIsBusy));
             if (t != DevType.EtherCAT)      // EtherCAT's HomeSuccess is not set from the library
             {
@@ -431,7 +415,7 @@ namespace ElvaVia.Tests
             }
             Assert.True(ZalmeRex.SxMove(d, ax.ID, -5, ref e));
             ax.HomeMoveStart(1);
-            At(ax, 0);
+            Boards.At(ax, 0);
             Assert.Equal(1, ax.HomeSuccess);
 
             ax.Home_Mode = 2; ax.Home_Direction = 1; ax.Home_EzCount = 1;
@@ -447,7 +431,7 @@ namespace ElvaVia.Tests
 
             Assert.True(ZalmeRex.SxMove(d, ax.ID, 5, ref e));
             ax.SetABSHome();                // an absolute-encoder home: NEMO boards only
-            At(ax, dev.DeviceProperty == DeviceProperty.NEMO ? 0 : 5);
+            Boards.At(ax, dev.DeviceProperty == DeviceProperty.NEMO ? 0 : 5);
         }
     }
 }

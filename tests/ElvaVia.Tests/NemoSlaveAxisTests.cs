@@ -9,27 +9,18 @@ namespace ElvaVia.Tests
     /// one AXIS module of two axes; a user loads the master board, selects the slave device and works on its axes
     /// through ZalmeRex (slave device index and node ID), Info_Mot and Info_Axis.
     /// </summary>
-    public class NemoSlaveAxisTests : IDisposable
+    public class NemoSlaveAxisTests
     {
         public static TheoryData<DevType> Masters => new TheoryData<DevType> { DevType.RTEX, DevType.MLink2, DevType.MLink3 };
         const int Node = 4;
 
         static Info_Dev Load(DevType master)
         {
-            ZalmeRex.Devices.Clear();
             Boards.Load(master);
             Info_Dev slave = ZalmeRex.Devices.Single(d => d.parent != null);
             Assert.Equal((DevType)((int)master + 20), slave.DeviceType);
             ZalmeRex.Device = slave;
             return slave;
-        }
-
-        public void Dispose() => ZalmeRex.Devices.Clear();
-
-        static void At(Info_Axis a, double p)
-        {
-            Assert.Equal(p, a.CommandPosition, 6);
-            Assert.Equal(p, a.FeedbackPosition, 6);
         }
 
         [Theory, MemberData(nameof(Masters))]
@@ -56,16 +47,16 @@ namespace ElvaVia.Tests
             Info_Axis ax = dev.Motion[1], other = dev.Motion[0], masterAxis = dev.parent.Motion[1];
             int d = dev.DeviceIndex, e = 0;
             double p = ax.CommandPosition, q = other.CommandPosition, m = masterAxis.CommandPosition;
-            Assert.True(ZalmeRex.SxMove(d, Node, ax.ID, 10, 1, ref e)); At(ax, p + 10);
-            Assert.True(ZalmeRex.SxMoveStart(d, Node, ax.ID, -4, ref e)); At(ax, p + 6);
-            Assert.True(ZalmeRex.SxMoveTo(d, Node, ax.ID, 100, 1, ref e)); At(ax, 100);
-            Assert.True(ZalmeRex.SxMoveToStart(d, Node, ax.ID, 50, ref e)); At(ax, 50);
-            Assert.True(ax.SxMove(7, 1)); At(ax, 57);
-            Assert.True(ax.SxMoveStart(3)); At(ax, 60);
-            Assert.True(ax.SxMoveTo(20, 1)); At(ax, 20);
-            Assert.True(ax.SxMoveToStart(30)); At(ax, 30);
-            At(other, q);
-            At(masterAxis, m);
+            Assert.True(ZalmeRex.SxMove(d, Node, ax.ID, 10, 1, ref e)); Boards.At(ax, p + 10);
+            Assert.True(ZalmeRex.SxMoveStart(d, Node, ax.ID, -4, ref e)); Boards.At(ax, p + 6);
+            Assert.True(ZalmeRex.SxMoveTo(d, Node, ax.ID, 100, 1, ref e)); Boards.At(ax, 100);
+            Assert.True(ZalmeRex.SxMoveToStart(d, Node, ax.ID, 50, ref e)); Boards.At(ax, 50);
+            Assert.True(ax.SxMove(7, 1)); Boards.At(ax, 57);
+            Assert.True(ax.SxMoveStart(3)); Boards.At(ax, 60);
+            Assert.True(ax.SxMoveTo(20, 1)); Boards.At(ax, 20);
+            Assert.True(ax.SxMoveToStart(30)); Boards.At(ax, 30);
+            Boards.At(other, q);
+            Boards.At(masterAxis, m);
 
             Assert.True(ZalmeRex.SxVMoveStart(d, Node, ax.ID, 1, ref e));
             Assert.True(ZalmeRex.SxIsBusy(d, Node, ax.ID, ref e));
@@ -83,7 +74,7 @@ namespace ElvaVia.Tests
             Assert.True(ax.SxVMoveStart(1));
             Assert.True(ax.SxStop(0));
             Assert.False(ax.SxIsBusy());
-            At(ax, 30);
+            Boards.At(ax, 30);
         }
 
         [Theory, MemberData(nameof(Masters))]
@@ -95,12 +86,12 @@ namespace ElvaVia.Tests
             int d = dev.DeviceIndex, e = 0, done = -1;
             int[] axes = { a.ID, b.ID };
             double pa = a.CommandPosition, pb = b.CommandPosition;
-            Assert.True(ZalmeRex.MxMove(d, Node, 2, axes, new double[] { 1, 2 }, 1, ref e)); At(a, pa + 1); At(b, pb + 2);
-            Assert.True(ZalmeRex.MxMoveStart(d, Node, 2, axes, new double[] { 3, -4 }, ref e)); At(a, pa + 4); At(b, pb - 2);
-            Assert.True(ZalmeRex.MxMoveTo(d, Node, 2, axes, new double[] { 10, 20 }, 1, ref e)); At(a, 10); At(b, 20);
-            Assert.True(ZalmeRex.MxMoveToStart(d, Node, 2, axes, new double[] { 11, 21 }, ref e)); At(a, 11); At(b, 21);
-            Assert.True(mot.MxMoveStart(2, axes, new double[] { 1, 1 })); At(a, 12); At(b, 22);
-            Assert.True(mot.MxMoveToStart(2, axes, new double[] { 5, 6 })); At(a, 5); At(b, 6);
+            Assert.True(ZalmeRex.MxMove(d, Node, 2, axes, new double[] { 1, 2 }, 1, ref e)); Boards.At(a, pa + 1); Boards.At(b, pb + 2);
+            Assert.True(ZalmeRex.MxMoveStart(d, Node, 2, axes, new double[] { 3, -4 }, ref e)); Boards.At(a, pa + 4); Boards.At(b, pb - 2);
+            Assert.True(ZalmeRex.MxMoveTo(d, Node, 2, axes, new double[] { 10, 20 }, 1, ref e)); Boards.At(a, 10); Boards.At(b, 20);
+            Assert.True(ZalmeRex.MxMoveToStart(d, Node, 2, axes, new double[] { 11, 21 }, ref e)); Boards.At(a, 11); Boards.At(b, 21);
+            Assert.True(mot.MxMoveStart(2, axes, new double[] { 1, 1 })); Boards.At(a, 12); Boards.At(b, 22);
+            Assert.True(mot.MxMoveToStart(2, axes, new double[] { 5, 6 })); Boards.At(a, 5); Boards.At(b, 6);
 
             Assert.True(ZalmeRex.MxVMoveStart(d, Node, 2, axes, new[] { 1, 0 }, ref e));
             Assert.True(ZalmeRex.MxIsDone(d, Node, 2, axes, ref done, ref e)); Assert.Equal(0, done);
@@ -125,7 +116,7 @@ namespace ElvaVia.Tests
             Info_Mot mot = dev.Motion;
             Info_Axis x = mot[0], y = mot[1];
             int d = dev.DeviceIndex, e = 0;
-            void XY(bool ok, double px, double py) { Assert.True(ok); At(x, px); At(y, py); }
+            void XY(bool ok, double px, double py) { Assert.True(ok); Boards.At(x, px); Boards.At(y, py); }
 
             Assert.True(ZalmeRex.IxMapAxes(d, Node, 0, 3, 0, ref e));
             XY(ZalmeRex.IxLineToStart(d, Node, 0, new double[] { 10, 0 }, ref e), 10, 0);
@@ -202,7 +193,7 @@ namespace ElvaVia.Tests
             Assert.True(ZalmeRex.SxMove(d, Node, ax.ID, 5, 1, ref e));
             ax.HomeSuccess = 0;
             ax.HomeMoveStart(1);
-            At(ax, 0);
+            Boards.At(ax, 0);
             Assert.Equal(1, ax.HomeSuccess);
             ax.HomeSuccess = 0;
             Assert.Equal(0, ax.HomeSuccess);

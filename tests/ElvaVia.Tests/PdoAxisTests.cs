@@ -12,16 +12,13 @@ namespace ElvaVia.Tests
     /// them by writing the slave's output PDO (WriteOutPDO) and reads the drive's answer from its input PDO
     /// (ReadInPDO); the stand-in's drive answers within a process data cycle, so the answer is awaited.
     /// </summary>
-    public class PdoAxisTests : IDisposable
+    public class PdoAxisTests
     {
         static Info_Dev Load()
         {
-            ZalmeRex.Devices.Clear();   // see MotionTests.Load
             Boards.Load(DevType.EtherCAT);
             return ZalmeRex.Devices.First(d => d.HasMotion && d.Motion[0].info.isSlave);
         }
-
-        public void Dispose() => ZalmeRex.Devices.Clear();
 
         /// <summary>What the slave's output PDO of this axis holds.</summary>
         static CMC.OutPDO Sent(Info_Dev dev, Info_Axis ax)
