@@ -24,9 +24,8 @@ namespace ElvaVia
     public static class Log
     {
         public static List<LogInfo> logList = new List<LogInfo>();
-        public static readonly string logFilePath = Path.Combine(Path.GetTempPath(), "ElvaVia", "ElvaVia.log");
+        public static string logFilePath = Path.Combine(Path.GetTempPath(), "ElvaVia", "ElvaVia.log");
         static readonly object lockObj = new object();
-        static StreamWriter writer;
 
         public static void Add(LogInfo info)
         {
@@ -35,13 +34,9 @@ namespace ElvaVia
                 logList.Add(info);
                 try
                 {
-                    if (writer == null)
-                    {
-                        Directory.CreateDirectory(Path.GetDirectoryName(logFilePath));
-                        writer = new StreamWriter(new FileStream(logFilePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true };
-                    }
-                    writer.WriteLine("{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}",
-                        info.time, info.logLevel, info.sender, info.title, info.errorCode, info.errorString, info.details);
+                    Directory.CreateDirectory(Path.GetDirectoryName(logFilePath));
+                    File.AppendAllText(logFilePath, string.Format("{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}{7}",
+                        info.time, info.logLevel, info.sender, info.title, info.errorCode, info.errorString, info.details, Environment.NewLine));
                 }
                 catch (IOException) { }
             }
