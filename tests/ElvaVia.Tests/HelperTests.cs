@@ -46,12 +46,29 @@ namespace ElvaVia.Tests
         }
 
         [Fact]
-        public void Log_Add_KeepsEntryAndWritesLine()
+        public void Log_Add_KeepsEntry_AndAppendsItsLineAfterWhatAnotherProgramAppended()
         {
-            var entry = new LogInfo("LogTest", "Write " + Guid.NewGuid(), "details", LogLevel.INFO);
-            Log.Add(entry);
-            Assert.Contains(entry, Log.logList);
-            Assert.Contains(entry.title, File.ReadAllText(Log.logFilePath));
+            string logFile = Log.logFilePath;
+            Log.logFilePath = Path.Combine(Path.GetTempPath(), "ElvaVia-log-" + Guid.NewGuid().ToString("N"), "ElvaVia.log");
+            try
+            {
+                var entry = new LogInfo("LogTest", "Write " + Guid.NewGuid(), "details", LogLevel.INFO);
+                Log.Add(entry);
+                Assert.Contains(entry, Log.logList);
+                File.AppendAllText(Log.logFilePath, "another program's line" + Environment.NewLine);
+                Log.Add(new LogInfo("LogTest", "Again", "details", LogLevel.INFO));
+
+                string[] lines = File.ReadAllLines(Log.logFilePath);
+                Assert.Equal(3, lines.Length);
+                Assert.Contains(entry.title, lines[0]);
+                Assert.Equal("another program's line", lines[1]);
+                Assert.Contains("\tAgain\t", lines[2]);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(Log.logFilePath), true);
+                Log.logFilePath = logFile;
+            }
         }
 
         [Fact]
