@@ -6,7 +6,7 @@
 #include "standin.h"
 
 #define MAX_DEVICES 16
-typedef struct { int wSubSysID, nInstance, nNumDiChan, nNumDoChan, nNumAdChan, nNumDaChan, nNumCntrChan; } DaqDevInfo;
+typedef struct { int wSubSysID, nInstance, nNumDiChan, nNumDoChan, nNumAdChan, nNumDaChan, nNumCntrChan, nNumPgChan; } DaqDevInfo;
 typedef struct { int nNumDev; DaqDevInfo DevInfo[MAX_DEVICES]; } DaqDevList;
 
 static const DaqDevInfo board = { 0xA101, 0, 16, 16, 8, 2, 2 };

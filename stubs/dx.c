@@ -1,6 +1,6 @@
 /* Stands in for the WELREDEX DX DAQ board SDK (WelredexDXDll.dll / WelredexDxDll.dll, ElvaVia.DX.SafeNativeMethods).
  * One board: WELREDEX-DX101 (device ID 0xF101, moduleList row "F1015032"), instance 0, with 16 DI, 16 DO, 4 AD,
- * 2 DA and 2 counters (+ pulse generator / latch / compare channels addressed by number). DO writes are stored and
+ * 2 DA, 2 counters and 2 pulse generators (+ latch / compare channels addressed by number). DO writes are stored and
  * each DI (and DIO read) returns the DO of the same channel (loopback); AD channel n reads what DA channel n was told.
  * Set/Get pairs store per channel; starting a finite pulse train finishes at once, a continuous one (number 0) runs
  * until stopped. An AD scan fills its whole buffer at once with the AD readings. Every function returns 0 (success)
@@ -10,8 +10,8 @@
 #include <dlfcn.h>
 #include <stdio.h>
 
-typedef struct { int wSubSysID, nInstance, nNumDiChan, nNumDoChan, nNumAdChan, nNumDaChan, nNumCntrChan; } DaqDevInfo;
-static const DaqDevInfo board = { 0xF101, 0, 16, 16, 4, 2, 2 };
+typedef struct { int wSubSysID, nInstance, nNumDiChan, nNumDoChan, nNumAdChan, nNumDaChan, nNumCntrChan, nNumPgChan; } DaqDevInfo;
+static const DaqDevInfo board = { 0xF101, 0, 16, 16, 4, 2, 2, 2 };
 static struct { int loaded; unsigned dout; } dev;   /* the handle points here */
 
 #define H void *h

@@ -149,10 +149,10 @@ namespace ElvaVia.Tests
                 foreach (string f in Directory.GetFiles(Path.Combine(here, "Data", "VersionCompability")))
                     File.Copy(f, Path.Combine(dir, "Data", "VersionCompability", Path.GetFileName(f)));
 
-                // RTEX reports firmware 1.0.0.0, listed in RTEX.csv; PCI_Pulse's driver version (none here) is not in its list
+                // RTEX reports firmware 1.0.0.0, listed in RTEX.csv; PCI_Pulse's and the LX101's driver version (none here) is not in their list
                 string program = @"using System; using System.Collections.Generic; using ElvaVia;
                     class P { static void Main() {
-                        ZalmeRex.installedDevList = new List<string[]> { new[] { ""A5205032"", ""WELREDEX-LX520"", ""RTEX"" }, new[] { ""A5045032"", ""WELREDEX-LX504"", ""PCI_Pulse"" } };
+                        ZalmeRex.installedDevList = new List<string[]> { new[] { ""A5205032"", ""WELREDEX-LX520"", ""RTEX"" }, new[] { ""A5045032"", ""WELREDEX-LX504"", ""PCI_Pulse"" }, new[] { ""A1015032"", ""WELREDEX-LX101"", ""DAQ_LX"" } };
                         ZalmeRex.DeviceLoad();
                         foreach (Info_Dev d in ZalmeRex.Devices) Console.WriteLine(d.DeviceType + ""|"" + d.ver_Fw + ""|"" + d.comp_Fw_Drv + ""|"" + d.comp_Drv_Lib);
                     } }";
@@ -170,6 +170,7 @@ namespace ElvaVia.Tests
                 }
                 Assert.Contains("RTEX|1.0.0.0|Driver version is lower than the Firmware|Not compared", lines);
                 Assert.Contains("PCI_Pulse||Not compared|UNKNOWN", lines);
+                Assert.Contains("DAQ_LX1||Not compared|UNKNOWN", lines);   // DAQ_LX.csv is read like DAQ_SD.csv
             }
             finally { Directory.Delete(dir, true); }
         }

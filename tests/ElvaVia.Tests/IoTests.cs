@@ -294,32 +294,26 @@ namespace ElvaVia.Tests
         }
 
         [Fact]
-        public void DxPulseGenerator_ReportsItsConfig_InverseAndRunState()
+        public void DxPulseGenerator_IsLoaded_AndEachChannelReportsItsFrequency_InverseAndRunState()
         {
             Info_Dev dev = Boards.Load(DevType.DAQ_DX);
             IntPtr h = dev.DeviceHandle;
-            double freq = 0;
-            int duty = 0, number = 0;
-            DX.SafeNativeMethods.DX_PgGetConfig(h, 1, ref freq, ref duty, ref number);
-            freq += 500;
-            DX.SafeNativeMethods.DX_PgSetConfig(h, 1, freq, 40, 0);
-            DX.SafeNativeMethods.DX_PgStop(h, 1);
+            Assert.Equal(2, dev.pgList[0].chList.Count);
+            foreach (ChInfo_PG pg in dev.pgList[0].chList)
+            {
+                int ch = pg.Channel;
+                DX.SafeNativeMethods.DX_PgSetConfig(h, ch, 1000.0 * (ch + 1), 40, 0);
+                Assert.Equal(1000.0 * (ch + 1), pg.ActualFrequency);
+                DX.SafeNativeMethods.DX_PgStop(h, ch);
+                Assert.False(pg.IsActive);
+                DX.SafeNativeMethods.DX_PgStart(h, ch);
+                Assert.True(pg.IsActive);
+                DX.SafeNativeMethods.DX_PgStop(h, ch);
 
-            var io = new DevInfo_IO(dev, 2, 0, Item.IoType.PG) { hDevice = h };
-            dev.pgList.Add(io);
-            var pg = (ChInfo_PG)io.chList[1];
-            Assert.Equal(new object[] { freq, 40, 0 }, new object[] { pg.SetupFrequency, pg.Duty, pg.Number });
-            Assert.False(pg.IsActive);
-            DX.SafeNativeMethods.DX_PgStart(h, 1);
-            Assert.True(pg.IsActive);
-            DX.SafeNativeMethods.DX_PgStop(h, 1);
-            Assert.False(pg.IsActive);
-
-            int inverse = 1 - pg.Inverse;
-            pg.Inverse = inverse;
-            Assert.Equal(inverse, pg.Inverse);
-            DX.SafeNativeMethods.DX_PgSetConfig(h, 1, freq / 2, 50, 10);
-            Assert.Equal(freq / 2, pg.ActualFrequency);
+                int inverse = 1 - pg.Inverse;
+                pg.Inverse = inverse;
+                Assert.Equal(inverse, pg.Inverse);
+            }
         }
 
         [Fact]

@@ -16,6 +16,8 @@ namespace ElvaVia.Daq
         public int nNumAdChan;
         public int nNumDaChan;
         public int nNumCntrChan;
+        /// <summary>펄스 발생기 채널 수 (DAQ_DX 만 보고한다)</summary>
+        public int nNumPgChan;
     }
 
     /// <summary>

@@ -234,6 +234,18 @@ namespace ElvaVia
                     };
                     info.cntList.Add(counter);
                 }
+                if (_devList.DevInfo[devIndex].nNumPgChan != 0)
+                {
+                    DevInfo_IO pg = new DevInfo_IO(info, _devList.DevInfo[devIndex].nNumPgChan, 0, Item.IoType.PG, 0, Item.AioMode.Volt)
+                    {
+                        devType = devType,
+                        indexOnIoType = ZalmeRex.devices.Sum(x => x.pgList.Count),
+                        hDevice = _deviceHandle,
+                        name = devName,
+                        ioProperty = _property
+                    };
+                    info.pgList.Add(pg);
+                }
             }
             Log.Add(new LogInfo(AppState.loadingDeviceType, "DeviceLoad", LogLevel.CMD));
         }
