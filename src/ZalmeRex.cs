@@ -82,7 +82,7 @@ namespace ElvaVia
 
         public static bool IxLineStart(int mapIndex, double[] distList, ref int errorCode)
         {
-            return IxLineStart(0, 0, mapIndex, distList, ref errorCode);
+            return IxLineStart(Device.DeviceIndex, 0, mapIndex, distList, ref errorCode);
         }
 
         public static bool IxLineStart(int deviceIndex, int mapIndex, double[] distList, ref int errorCode)
@@ -172,7 +172,7 @@ namespace ElvaVia
 
         public static bool IxLineTo(int mapIndex, double[] positionList, ref int errorCode)
         {
-            return IxLineTo(0, 0, mapIndex, positionList, ref errorCode);
+            return IxLineTo(Device.DeviceIndex, 0, mapIndex, positionList, ref errorCode);
         }
 
         public static bool IxLineTo(int deviceIndex, int mapIndex, double[] positionList, ref int errorCode)
@@ -242,7 +242,7 @@ namespace ElvaVia
         
         public static bool IxLineToStart(int mapIndex, double[] positionList, ref int errorCode)
         {
-            return IxLineToStart(0, 0, mapIndex, positionList, ref errorCode);
+            return IxLineToStart(Device.DeviceIndex, 0, mapIndex, positionList, ref errorCode);
         }
 
         public static bool IxLineToStart(int deviceIndex, int mapIndex, double[] positionList, ref int errorCode)

@@ -143,7 +143,7 @@ namespace ElvaVia
         static public bool GetSpeedPattern_T(int axisID, ref int speedMode, ref double workSpeed, ref double accel, ref double decel, ref double initSpeed, ref double maxSpeed, ref int errorCode)
         {
             double minSpeed = 0;
-            return GetSpeedPattern_T(0, 0, axisID, ref speedMode, ref workSpeed, ref accel, ref decel, ref initSpeed, ref maxSpeed, ref minSpeed, ref errorCode);
+            return GetSpeedPattern_T(Device.DeviceIndex, 0, axisID, ref speedMode, ref workSpeed, ref accel, ref decel, ref initSpeed, ref maxSpeed, ref minSpeed, ref errorCode);
         }
         static public bool GetSpeedPattern_T(int deviceIndex, int axisID, ref int speedMode, ref double workSpeed, ref double accel, ref double decel, ref double initSpeed, ref double endSpeed, ref int errorCode)
         {
@@ -252,7 +252,7 @@ namespace ElvaVia
         static public bool SetSpeedPattern_T(int axisID, int speedMode, double workSpeed, double accel, double decel, double initSpeed, double maxSpeed, ref int errorCode)
         {
             Info_Axis axis = Device.Motion[Device.Motion.axisToIndex[axisID]];
-            return SetSpeedPattern_T(0, 0, axisID, speedMode, workSpeed, accel, decel, initSpeed, maxSpeed, axis.axisSpeed[(int)SetSpeed.Min], ref errorCode);
+            return SetSpeedPattern_T(Device.DeviceIndex, 0, axisID, speedMode, workSpeed, accel, decel, initSpeed, maxSpeed, axis.axisSpeed[(int)SetSpeed.Min], ref errorCode);
         }
         static public bool SetSpeedPattern_T(int deviceIndex, int axisID, int speedMode, double workSpeed, double accel, double decel, double initSpeed, double endSpeed, ref int errorCode)
         {

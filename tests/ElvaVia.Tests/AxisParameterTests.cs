@@ -111,6 +111,23 @@ namespace ElvaVia.Tests
         }
 
         [Fact]
+        public void SyncReference_OnTheBoard_IsReadWhileAnotherBoardIsSelected()
+        {
+            Boards.Reset();
+            ZalmeRex.installedDevList = new List<string[]> { Boards.Rows[DevType.PCI_Pulse], Boards.Rows[DevType.MLink3] };
+            ZalmeRex.DeviceLoad();
+            Info_Axis ax = ZalmeRex.Motion[2];
+            int before = ax.Sync_RefAxis;
+            try
+            {
+                ax.Sync_RefAxis = 3;
+                ZalmeRex.Device = ZalmeRex.Devices.First(d => d.DeviceType == DevType.ML3_Slave);   // axes 0 and 1
+                Assert.Equal(3, ax.Sync_RefAxis);
+            }
+            finally { ax.Sync_RefAxis = before; }
+        }
+
+        [Fact]
         public void TorqueVelocityLimit_IsSentOnlyInTorqueMode()
         {
             Boards.Load(DevType.MLink3);

@@ -197,20 +197,20 @@ namespace ElvaVia.Tests
             ZalmeRex.Motion[0].UnitDistance = 1;
             var project = Steps(1);
             project.machineInfo.usingInch = usingInch;
-            for (int i = 0; i < 3; i++)
+            for (int i = 1; i <= 3; i++)
             {
-                project.machineInfo.axisSetup[i].unitDist_mm = 100 * (i + 1);
-                project.machineInfo.axisSetup[i].unitDist_inch = 2540 * (i + 1);
+                project.SetUnit_mm(i, 100 * i);
+                project.SetUnit_inch(i, 2540 * i);
             }
 
             var interp = new GInterpreter(project, 0xE);   // axes 1, 2, 3 as X, Y, Z
             Assert.True(interp.Init(), string.Join("\n", interp.errorList));
 
-            for (int i = 0; i < 3; i++)
+            for (int i = 1; i <= 3; i++)
             {
-                double unit = usingInch ? 2540 * (i + 1) : 100 * (i + 1);
-                Assert.Equal(unit, ZalmeRex.Motion[i + 1].UnitDistance);
-                Assert.Equal(unit, ZalmeRex.Motion[i + 1].UnitSpeed);
+                double unit = usingInch ? 2540 * i : 100 * i;
+                Assert.Equal(unit, ZalmeRex.Motion[i].UnitDistance);
+                Assert.Equal(unit, ZalmeRex.Motion[i].UnitSpeed);
             }
             Assert.Equal(1, ZalmeRex.Motion[0].UnitDistance);
             interp.Stop();                                    // ends the list Init began

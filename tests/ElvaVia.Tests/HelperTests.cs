@@ -63,6 +63,7 @@ namespace ElvaVia.Tests
             Assert.True(rect.IntersectsLine(5, 5, 20, 20));      // endpoint inside
             Assert.True(rect.IntersectsLine(-5, 5, 15, 5));      // horizontal through
             Assert.True(rect.IntersectsLine(-5, 0, 15, 10));     // diagonal through
+            Assert.True(rect.IntersectsLine(-2, 11, 12, 4));     // out through the right edge
             Assert.False(rect.IntersectsLine(-5, -1, -1, 20));   // left of it
             Assert.False(rect.IntersectsLine(-5, 11, 15, 30));   // above it
             Assert.False(rect.IntersectsLine(8, -20, 30, 5));    // passes the corner outside

@@ -225,14 +225,17 @@ namespace ElvaVia.Tests
             Assert.Equal(mode, ZalmeRex.GetAiRangeMode(idx, ch));
         }
 
-        [Fact]
-        public void DaqSdAiRange_LimitsWhatTheAiReads()
+        [Theory]
+        [InlineData(DevType.DAQ_SD)]
+        [InlineData(DevType.DAQ_LX)]
+        public void DaqAiRange_IsReadBack_AndLimitsWhatTheAiReads(DevType type)
         {
-            Info_Dev dev = Boards.Load(DevType.DAQ_SD);
+            Info_Dev dev = Boards.Load(type);
             int idx = dev.DeviceIndex, ch = 0, err = 0;
             try
             {
                 ZalmeRex.SetAiRangeMode(idx, ch, 3);   // 0..10 V
+                Assert.Equal(3, ZalmeRex.GetAiRangeMode(idx, ch));
                 ZalmeRex.SetAoVolt(idx, ch, -2.5, ref err);
                 Assert.Equal(0, ZalmeRex.GetAiValue(idx, ch));
                 ZalmeRex.SetAoVolt(idx, ch, 2.5, ref err);

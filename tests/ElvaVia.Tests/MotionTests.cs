@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -209,6 +210,37 @@ namespace ElvaVia.Tests
             ZalmeRex.IxLine(ZalmeRex.Devices.Count, 0, 0, new double[] { 1, 1 }, ref e);
             Assert.Contains(Log.logList.Skip(logs), l => l.title == "IxLine" && l.errorCode == -80000);
             Boards.At(x, p);
+        }
+
+        /// <summary>The short forms (no device index) of lines and speed patterns act on the selected device.</summary>
+        [Fact]
+        public void ShortForms_ActOnTheSelectedDevice()
+        {
+            Boards.Reset();
+            ZalmeRex.installedDevList = new List<string[]> { Boards.Rows[DevType.PCI_Pulse], Boards.Rows[DevType.EtherCAT] };
+            ZalmeRex.DeviceLoad();
+            Info_Dev dev = ZalmeRex.Device = ZalmeRex.Devices.First(x => x.DeviceType == DevType.EtherCAT);
+            Info_Axis ax = dev.Motion[0], ay = dev.Motion[1];
+            int d = dev.DeviceIndex, e = 0, mode = 0;
+            double w = 0, a = 0, dc = 0, ini = 0, end = 0, jerk = 0;
+            void XY(bool ok, double px, double py) { Assert.True(ok); Boards.At(ax, px); Boards.At(ay, py); }
+
+            Assert.True(ZalmeRex.IxMapAxes(0, 3, ref e));
+            XY(ZalmeRex.IxLineTo(0, new double[] { 10, 0 }, ref e), 10, 0);
+            XY(ZalmeRex.IxLine(0, new double[] { 1, 2 }, ref e), 11, 2);
+            XY(ZalmeRex.IxLineStart(0, new double[] { -1, -2 }, ref e), 10, 0);
+            XY(ZalmeRex.IxLineToStart(0, new double[] { 3, 4 }, ref e), 3, 4);
+            Assert.True(ZalmeRex.IxUnMapAxes(d, 0, ref e));
+
+            Assert.True(ZalmeRex.SetSpeedPattern(ay.ID, 2, 170, 1700, 3400, 0, 0, ref e));
+            Assert.True(ZalmeRex.GetSpeedPattern(d, 0, ay.ID, ref mode, ref w, ref a, ref dc, ref ini, ref end, ref jerk, ref e));
+            Assert.Equal((170.0, 1700.0, 3400.0), (w, a, dc));
+            Assert.True(ZalmeRex.SetSpeedPattern_T(ay.ID, 2, 180, 0.7, 0.35, 0, 0, ref e));
+            Assert.True(ZalmeRex.GetSpeedPattern_T(d, ay.ID, ref mode, ref w, ref a, ref dc, ref ini, ref end, ref e));
+            Assert.Equal((180.0, 0.7, 0.35), (w, a, dc));
+            Assert.True(ZalmeRex.SetSpeedPattern_T(d, ay.ID, 2, 190, 0.9, 0.45, 0, 0, ref e));
+            Assert.True(ZalmeRex.GetSpeedPattern_T(ay.ID, ref mode, ref w, ref a, ref dc, ref ini, ref end, ref e));
+            Assert.Equal((190.0, 0.9, 0.45), (w, a, dc));
         }
 
         [Fact]

@@ -106,46 +106,42 @@ namespace ElvaVia.IO
                             break;
                         case DevType.DAQ_SD:
                             {
-                                if (vMin == -10 && vMax == 10)
+                                if (vMin == 0 && vMax == 1)
                                     rangeMode = 0;
-                                else if (vMin == 0 && vMax == 1)
-                                    rangeMode = 1;
                                 else if (vMin == 0 && vMax == 2)
-                                    rangeMode = 2;
+                                    rangeMode = 1;
                                 else if (vMin == 0 && vMax == 5)
-                                    rangeMode = 3;
+                                    rangeMode = 2;
                                 else if (vMin == 0 && vMax == 10)
-                                    rangeMode = 4;
+                                    rangeMode = 3;
                                 else if (vMin == -1 && vMax == 1)
-                                    rangeMode = 5;
+                                    rangeMode = 4;
                                 else if (vMin == -2 && vMax == 2)
-                                    rangeMode = 6;
+                                    rangeMode = 5;
                                 else if (vMin == -5 && vMax == 5)
-                                    rangeMode = 7;
+                                    rangeMode = 6;
                                 else if (vMin == -10 && vMax == 10)
-                                    rangeMode = 8;
+                                    rangeMode = 7;
                             }
                             break;
                         case DevType.DAQ_LX1:
                             {
-                                if (vMin == -10 && vMax == 10)
+                                if (vMin == 0 && vMax == 1)
                                     rangeMode = 0;
-                                else if (vMin == 0 && vMax == 1)
-                                    rangeMode = 1;
                                 else if (vMin == 0 && vMax == 2)
-                                    rangeMode = 2;
+                                    rangeMode = 1;
                                 else if (vMin == 0 && vMax == 5)
-                                    rangeMode = 3;
+                                    rangeMode = 2;
                                 else if (vMin == 0 && vMax == 10)
-                                    rangeMode = 4;
+                                    rangeMode = 3;
                                 else if (vMin == -1 && vMax == 1)
-                                    rangeMode = 5;
+                                    rangeMode = 4;
                                 else if (vMin == -2 && vMax == 2)
-                                    rangeMode = 6;
+                                    rangeMode = 5;
                                 else if (vMin == -5 && vMax == 5)
-                                    rangeMode = 7;
+                                    rangeMode = 6;
                                 else if (vMin == -10 && vMax == 10)
-                                    rangeMode = 8;
+                                    rangeMode = 7;
                             }
                             break;
                         case DevType.DAQ_LX2:
@@ -246,6 +242,7 @@ namespace ElvaVia.IO
                                     case 6: vMin = -5; vMax = 5; break;
                                     case 7: vMin = -10; vMax = 10; break;
                                 }
+                                errorCode = ElvaVia.LX.SafeNativeMethods.COMILX_AD_SetRange(info.hDevice, globalCh, vMin, vMax);
                             }
                             break;
                         case DevType.DAQ_LX2:

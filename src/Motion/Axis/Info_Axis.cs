@@ -108,13 +108,13 @@ namespace ElvaVia
                     {
                         case DevType.PCI_Pulse:
                             ret = CMM.SafeNativeMethods.cmmSxOptGetSyncMode(ID, ref sync_Type, ref sync_RefAxis, ref sync_Method);
-                            if (sync_RefAxis >= 0 && sync_RefAxis < ZalmeRex.Motion.AxisCount)
+                            if (sync_RefAxis >= 0 && sync_RefAxis < motInfo.AxisCount)
                             {
                                 if (sync_RefAxis_prv != sync_RefAxis)
                                     Log.Add(new LogInfo(axisName, "cmmSxOptGetSyncMode", $"syncType = {sync_Type}. syncAxis = {sync_RefAxis_prv} → {sync_RefAxis}. syncMethod = {sync_Method}", ret, LogLevel.SETUPCHANGE));
                             }
                             else
-                                sync_RefAxis = ID == 0 ? ZalmeRex.Motion.AxisCount - 1 : ID - 1;
+                                sync_RefAxis = ID == 0 ? motInfo.AxisCount - 1 : ID - 1;
                             break;
                         case DevType.RTEX:
                             break;

@@ -82,11 +82,12 @@ namespace ElvaVia.GCode
                 {
                     ZalmeRex.SetServoOn(axisList[i], true, ref errorCode);
 
-                    double unit = project.machineInfo.usingInch ? project.machineInfo.axisSetup[i].unitDist_inch : project.machineInfo.axisSetup[i].unitDist_mm;
+                    Info_Axis ax = ZalmeRex.Device.Motion.axisList.Find(x => x.ID.Equals(axisList[i]));
+                    double unit = project.machineInfo.usingInch ? project.machineInfo.axisSetup[ax.info.axisIndex].unitDist_inch : project.machineInfo.axisSetup[ax.info.axisIndex].unitDist_mm;
                     ZalmeRex.Device.Motion.axisList.Find(x => x.ID.Equals(axisList[i])).UnitDistance = unit;
                     ZalmeRex.Device.Motion.axisList.Find(x => x.ID.Equals(axisList[i])).UnitSpeed = unit;
                     speedScale = (float)(unit / 60);
-                    maxSpeed = project.machineInfo.axisSetup[i].maxSpeed;
+                    maxSpeed = project.machineInfo.axisSetup[ax.info.axisIndex].maxSpeed;
                     ZalmeRex.SetSpeedPattern(axisList[i], 2, maxSpeed, maxSpeed, maxSpeed, 0, maxSpeed, ref errorCode);
                 }
 

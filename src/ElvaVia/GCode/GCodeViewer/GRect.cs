@@ -134,6 +134,7 @@ namespace ElvaVia.GCode.GCodeViewer
                 else
                 {
                     x = Right;
+                    y = a * x + b;
                     if (y > Bottom & y < Top)
                     {
                         return true;

@@ -613,7 +613,7 @@ namespace ElvaVia
         /// <returns>이동했으면 true 안 움직였으면 false</returns>
         public static bool IxLine(int mapIndex, double[] distList, ref int errorCode)
         {
-            return IxLine(0, 0, mapIndex, distList, ref errorCode);
+            return IxLine(Device.DeviceIndex, 0, mapIndex, distList, ref errorCode);
         }
 
         /// <summary>

@@ -210,7 +210,7 @@ namespace ElvaVia
         public static bool SetSpeedPattern(int axisID, int speedMode, double workSpeed, double accel, double decel, double initSpeed, double maxSpeed, ref int errorCode)
         {
             Info_Axis axis = Device.Motion[Device.Motion.axisToIndex[axisID]];
-            return SetSpeedPattern(0, 0, axisID, speedMode, workSpeed, accel, decel, initSpeed, maxSpeed, axis.axisSpeed[5], ref errorCode);
+            return SetSpeedPattern(Device.DeviceIndex, 0, axisID, speedMode, workSpeed, accel, decel, initSpeed, maxSpeed, axis.axisSpeed[5], ref errorCode);
         }
         public static bool SetSpeedPattern(int deviceIndex, int axisID, int speedMode, double workSpeed, double accel, double decel, double initSpeed, double endSpeed, ref int errorCode)
         {
