@@ -14,7 +14,7 @@ for src in *.c; do
                 cc libWelredexMLink2.so  -DNEMO_MLINK2  nemo.c
                 cc libWelredexMLink3.so  -DNEMO_MLINK3  nemo.c
                 cc libWelredexSSCNET3.so -DNEMO_SSCNET3 nemo.c ;;
-    ecat.c)     cc libWelredexEcatSdk.Dll.so ecat.c ;;
+    ecat.c)     cc libWelredexEcatSdk.Dll.so ecat.c -Wl,-z,nodelete ;;   # its process data thread outlives an unload
     softecat.c) cc libWelredexSWEcatSdk.so softecat.c ;;
     daq_sd.c)   cc libWelredexDll.so daq_sd.c ;;
     daq_lx.c)   cc libWelredexDasLx.so daq_lx.c ;;

@@ -72,13 +72,19 @@ EXPORT int cemAdvManualPacket(int nodeID, int key, const double *in, int inAxis,
     return 0;
 }
 
-/* --- Set/Get pairs: stored per axis/channel (and a second index where the call has one) --- */
+/* an axis the node lacks gets the SDK's error code */
+static int ax(int a) { return a >= 0 && a < N_AXES; }
+#define AX_OK(a) if (!ax(a)) return -1
+
+/* --- Set/Get pairs: stored per axis/channel (and a second index where the call has one); those of the motion module
+ *     (cem*) are per axis --- */
+#define GS_OK(fn, a) if (!strncmp(#fn, "cem", 3) && !ax(a)) return -1
 #define GS1(fn, T, def) \
-    EXPORT int fn##_Get(int a, T *v) { *v = (T)si_get(#fn, a, 0, def); return 0; } \
-    EXPORT int fn##_Set(int a, T v) { si_set(#fn, a, 0, (double)v); return 0; }
+    EXPORT int fn##_Get(int a, T *v) { GS_OK(fn, a); *v = (T)si_get(#fn, a, 0, def); return 0; } \
+    EXPORT int fn##_Set(int a, T v) { GS_OK(fn, a); si_set(#fn, a, 0, (double)v); return 0; }
 #define GS2(fn, T, def) \
-    EXPORT int fn##_Get(int a, int b, T *v) { *v = (T)si_get(#fn, a, b, def); return 0; } \
-    EXPORT int fn##_Set(int a, int b, T v) { si_set(#fn, a, b, (double)v); return 0; }
+    EXPORT int fn##_Get(int a, int b, T *v) { GS_OK(fn, a); *v = (T)si_get(#fn, a, b, def); return 0; } \
+    EXPORT int fn##_Set(int a, int b, T v) { GS_OK(fn, a); si_set(#fn, a, b, (double)v); return 0; }
 
 GS1(ceGnEmergency, int, 0)
 GS1(ceaiVoltRangeMode, int, 0)
@@ -100,36 +106,36 @@ GS2(cemCfgFilterAB, int, 0)
 GS2(cemCfgMioProperty, int, 0)
 GS2(cecnetLocalAiVoltRangeMode, int, 0)
 
-EXPORT int cemCfgActSpdCheck_Get(int a, int *en, int *iv) { *en = si_geti("spdchk.en", a, 0, 0); *iv = si_geti("spdchk.iv", a, 0, 0); return 0; }
-EXPORT int cemCfgActSpdCheck_Set(int a, int en, int iv) { si_set("spdchk.en", a, 0, en); si_set("spdchk.iv", a, 0, iv); return 0; }
-EXPORT int cemCfgInMode_Get(int a, int *mode, int *rev) { *mode = si_geti("inmode", a, 0, 0); *rev = si_geti("inmode.rev", a, 0, 0); return 0; }
-EXPORT int cemCfgInMode_Set(int a, int mode, int rev) { si_set("inmode", a, 0, mode); si_set("inmode.rev", a, 0, rev); return 0; }
-EXPORT int cemCfgRingCntr_Get(int a, int t, int *en, double *max) { *en = si_geti("ring.en", a, t, 0); *max = si_get("ring.max", a, t, 0); return 0; }
-EXPORT int cemCfgRingCntr_Set(int a, int t, int en, double max) { si_set("ring.en", a, t, en); si_set("ring.max", a, t, max); return 0; }
+EXPORT int cemCfgActSpdCheck_Get(int a, int *en, int *iv) { AX_OK(a); *en = si_geti("spdchk.en", a, 0, 0); *iv = si_geti("spdchk.iv", a, 0, 0); return 0; }
+EXPORT int cemCfgActSpdCheck_Set(int a, int en, int iv) { AX_OK(a); si_set("spdchk.en", a, 0, en); si_set("spdchk.iv", a, 0, iv); return 0; }
+EXPORT int cemCfgInMode_Get(int a, int *mode, int *rev) { AX_OK(a); *mode = si_geti("inmode", a, 0, 0); *rev = si_geti("inmode.rev", a, 0, 0); return 0; }
+EXPORT int cemCfgInMode_Set(int a, int mode, int rev) { AX_OK(a); si_set("inmode", a, 0, mode); si_set("inmode.rev", a, 0, rev); return 0; }
+EXPORT int cemCfgRingCntr_Get(int a, int t, int *en, double *max) { AX_OK(a); *en = si_geti("ring.en", a, t, 0); *max = si_get("ring.max", a, t, 0); return 0; }
+EXPORT int cemCfgRingCntr_Set(int a, int t, int en, double max) { AX_OK(a); si_set("ring.en", a, t, en); si_set("ring.max", a, t, max); return 0; }
 EXPORT int cemCfgSoftLimit_Get(int a, int *en, double *n, double *p)
-{ *en = si_geti("slim.en", a, 0, 0); *n = si_get("slim.n", a, 0, 0); *p = si_get("slim.p", a, 0, 0); return 0; }
-EXPORT int cemCfgSoftLimit_Set(int a, int en, double n, double p) { si_set("slim.en", a, 0, en); si_set("slim.n", a, 0, n); si_set("slim.p", a, 0, p); return 0; }
+{ AX_OK(a); *en = si_geti("slim.en", a, 0, 0); *n = si_get("slim.n", a, 0, 0); *p = si_get("slim.p", a, 0, 0); return 0; }
+EXPORT int cemCfgSoftLimit_Set(int a, int en, double n, double p) { AX_OK(a); si_set("slim.en", a, 0, en); si_set("slim.n", a, 0, n); si_set("slim.p", a, 0, p); return 0; }
 EXPORT int cemCfgSpeedPattern_Get(int a, int *mode, double *vel, double *acc, double *dec)
-{ *mode = si_geti("sp.mode", a, 0, 0); *vel = si_get("sp.vel", a, 0, 0); *acc = si_get("sp.acc", a, 0, 0); *dec = si_get("sp.dec", a, 0, 0); return 0; }
+{ AX_OK(a); *mode = si_geti("sp.mode", a, 0, 0); *vel = si_get("sp.vel", a, 0, 0); *acc = si_get("sp.acc", a, 0, 0); *dec = si_get("sp.dec", a, 0, 0); return 0; }
 EXPORT int cemCfgSpeedPattern_Set(int a, int mode, double vel, double acc, double dec)
-{ si_set("sp.mode", a, 0, mode); si_set("sp.vel", a, 0, vel); si_set("sp.acc", a, 0, acc); si_set("sp.dec", a, 0, dec); return 0; }
+{ AX_OK(a); si_set("sp.mode", a, 0, mode); si_set("sp.vel", a, 0, vel); si_set("sp.acc", a, 0, acc); si_set("sp.dec", a, 0, dec); return 0; }
 /* the range is set by its maximum; the minimum is the 16-bit resolution of that maximum */
-EXPORT int cemCfgSpeedRange_Get(int a, double *minSpd, double *maxSpd) { *maxSpd = si_get("sp.max", a, 0, 0); *minSpd = *maxSpd / 65535.0; return 0; }
-EXPORT int cemCfgSpeedRange_Set(int a, double maxSpd) { si_set("sp.max", a, 0, maxSpd); return 0; }
+EXPORT int cemCfgSpeedRange_Get(int a, double *minSpd, double *maxSpd) { AX_OK(a); *maxSpd = si_get("sp.max", a, 0, 0); *minSpd = *maxSpd / 65535.0; return 0; }
+EXPORT int cemCfgSpeedRange_Set(int a, double maxSpd) { AX_OK(a); si_set("sp.max", a, 0, maxSpd); return 0; }
 EXPORT int cemSxSpeedRatio_Set(int a, int mode, double vr, double ar, double dr)
-{ si_set("sp.ratio.mode", a, 0, mode); si_set("sp.ratio.vel", a, 0, vr); si_set("sp.ratio.acc", a, 0, ar); si_set("sp.ratio.dec", a, 0, dr); return 0; }
-EXPORT int cemOverrideSpeedSet(int a) { return 0; }
+{ AX_OK(a); si_set("sp.ratio.mode", a, 0, mode); si_set("sp.ratio.vel", a, 0, vr); si_set("sp.ratio.acc", a, 0, ar); si_set("sp.ratio.dec", a, 0, dr); return 0; }
+EXPORT int cemOverrideSpeedSet(int a) { AX_OK(a); return 0; }
 EXPORT int cemHomeConfig_Get(int a, int *mode, int *dir, int *ez, double *esc, double *ofs)
-{ *mode = si_geti("home.mode", a, 0, 0); *dir = si_geti("home.dir", a, 0, 0); *ez = si_geti("home.ez", a, 0, 0);
+{ AX_OK(a); *mode = si_geti("home.mode", a, 0, 0); *dir = si_geti("home.dir", a, 0, 0); *ez = si_geti("home.ez", a, 0, 0);
   *esc = si_get("home.esc", a, 0, 0); *ofs = si_get("home.ofs", a, 0, 0); return 0; }
 EXPORT int cemHomeConfig_Set(int a, int mode, int dir, int ez, double esc, double ofs)
-{ si_set("home.mode", a, 0, mode); si_set("home.dir", a, 0, dir); si_set("home.ez", a, 0, ez);
+{ AX_OK(a); si_set("home.mode", a, 0, mode); si_set("home.dir", a, 0, dir); si_set("home.ez", a, 0, ez);
   si_set("home.esc", a, 0, esc); si_set("home.ofs", a, 0, ofs); return 0; }
 EXPORT int cemHomeSpeedPattern_Get(int a, int *mode, double *vel, double *acc, double *dec, double *rev)
-{ *mode = si_geti("hsp.mode", a, 0, 0); *vel = si_get("hsp.vel", a, 0, 0); *acc = si_get("hsp.acc", a, 0, 0);
+{ AX_OK(a); *mode = si_geti("hsp.mode", a, 0, 0); *vel = si_get("hsp.vel", a, 0, 0); *acc = si_get("hsp.acc", a, 0, 0);
   *dec = si_get("hsp.dec", a, 0, 0); *rev = si_get("hsp.rev", a, 0, 0); return 0; }
 EXPORT int cemHomeSpeedPattern_Set(int a, int mode, double vel, double acc, double dec, double rev)
-{ si_set("hsp.mode", a, 0, mode); si_set("hsp.vel", a, 0, vel); si_set("hsp.acc", a, 0, acc);
+{ AX_OK(a); si_set("hsp.mode", a, 0, mode); si_set("hsp.vel", a, 0, vel); si_set("hsp.acc", a, 0, acc);
   si_set("hsp.dec", a, 0, dec); si_set("hsp.rev", a, 0, rev); return 0; }
 
 /* --- digital I/O: every store is one bit per channel; DI reads the DO of the same channel (loopback) --- */
@@ -210,7 +216,6 @@ typedef struct { int mask, ready; double snapC[NAX], snapF[NAX], resC[NAX], resF
 static lmlist lm[8];
 static lmlist *rec;
 
-static int ax(int a) { return a >= 0 && a < NAX; }
 static void shift(int a, double d, int depth);
 
 /* move axis a: absolute -> command and feedback become target; relative -> both add target */
@@ -240,31 +245,33 @@ static void jog(int a, int dir)   /* dir > 0: positive direction, else negative 
     jogSpd[a] = (dir > 0 ? 1 : -1) * si_get("sp.vel", a, 0, 0);
 }
 
-EXPORT int cemGnServoOn_Set(int a, int on) { if (ax(a)) svon[a] = on != 0; return 0; }
-EXPORT int cemGnAlarmReset(int a, int reset) { si_set("alm", a, 0, 0); return 0; }
+EXPORT int cemGnServoOn_Set(int a, int on) { AX_OK(a); svon[a] = on != 0; return 0; }
+EXPORT int cemGnAlarmReset(int a, int reset) { AX_OK(a); si_set("alm", a, 0, 0); return 0; }
 
 /* single axis */
-EXPORT int cemSxMove(int a, double d, int blk) { mv(a, d, 0); return 0; }
-EXPORT int cemSxMoveStart(int a, double d) { mv(a, d, 0); return 0; }
-EXPORT int cemSxMoveTo(int a, double p, int blk) { mv(a, p, 1); return 0; }
-EXPORT int cemSxMoveToStart(int a, double p) { mv(a, p, 1); return 0; }
-EXPORT int cemSxVMoveStart(int a, int dir) { jog(a, dir); return 0; }
-EXPORT int cemSxStop(int a, int wait, int blk) { stop(a); return 0; }
-EXPORT int cemSxStopEmg(int a) { stop(a); return 0; }
-EXPORT int cemSxIsDone(int a, int *done) { *done = ax(a) ? !jogging[a] && !homing[a] : 1; return 0; }
+EXPORT int cemSxMove(int a, double d, int blk) { AX_OK(a); mv(a, d, 0); return 0; }
+EXPORT int cemSxMoveStart(int a, double d) { AX_OK(a); mv(a, d, 0); return 0; }
+EXPORT int cemSxMoveTo(int a, double p, int blk) { AX_OK(a); mv(a, p, 1); return 0; }
+EXPORT int cemSxMoveToStart(int a, double p) { AX_OK(a); mv(a, p, 1); return 0; }
+EXPORT int cemSxVMoveStart(int a, int dir) { AX_OK(a); jog(a, dir); return 0; }
+EXPORT int cemSxStop(int a, int wait, int blk) { AX_OK(a); stop(a); return 0; }
+EXPORT int cemSxStopEmg(int a) { AX_OK(a); stop(a); return 0; }
+EXPORT int cemSxIsDone(int a, int *done) { AX_OK(a); *done = !jogging[a] && !homing[a]; return 0; }
 
 /* multi axis */
-EXPORT int cemMxMove(int n, const int *axes, const double *d, int blk) { for (int i = 0; i < n; i++) mv(axes[i], d[i], 0); return 0; }
+static int mx_ok(int n, const int *axes) { for (int i = 0; i < n; i++) if (!ax(axes[i])) return 0; return 1; }
+EXPORT int cemMxMove(int n, const int *axes, const double *d, int blk) { if (!mx_ok(n, axes)) return -1; for (int i = 0; i < n; i++) mv(axes[i], d[i], 0); return 0; }
 EXPORT int cemMxMoveStart(int n, const int *axes, const double *d) { return cemMxMove(n, axes, d, 0); }
-EXPORT int cemMxMoveTo(int n, const int *axes, const double *p, int blk) { for (int i = 0; i < n; i++) mv(axes[i], p[i], 1); return 0; }
+EXPORT int cemMxMoveTo(int n, const int *axes, const double *p, int blk) { if (!mx_ok(n, axes)) return -1; for (int i = 0; i < n; i++) mv(axes[i], p[i], 1); return 0; }
 EXPORT int cemMxMoveToStart(int n, const int *axes, const double *p) { return cemMxMoveTo(n, axes, p, 0); }
-EXPORT int cemMxVMoveStart(int n, const int *axes, const int *dir) { for (int i = 0; i < n; i++) jog(axes[i], dir[i]); return 0; }
-EXPORT int cemMxStop(int n, const int *axes, int wait, int blk) { for (int i = 0; i < n; i++) stop(axes[i]); return 0; }
-EXPORT int cemMxStopEmg(int n, const int *axes) { for (int i = 0; i < n; i++) stop(axes[i]); return 0; }
+EXPORT int cemMxVMoveStart(int n, const int *axes, const int *dir) { if (!mx_ok(n, axes)) return -1; for (int i = 0; i < n; i++) jog(axes[i], dir[i]); return 0; }
+EXPORT int cemMxStop(int n, const int *axes, int wait, int blk) { if (!mx_ok(n, axes)) return -1; for (int i = 0; i < n; i++) stop(axes[i]); return 0; }
+EXPORT int cemMxStopEmg(int n, const int *axes) { if (!mx_ok(n, axes)) return -1; for (int i = 0; i < n; i++) stop(axes[i]); return 0; }
 EXPORT int cemMxIsDone(int n, const int *axes, int *done)
 {
     int d = 1;
-    for (int i = 0; i < n; i++) if (ax(axes[i]) && (jogging[axes[i]] || homing[axes[i]])) d = 0;
+    if (!mx_ok(n, axes)) return -1;
+    for (int i = 0; i < n; i++) if (jogging[axes[i]] || homing[axes[i]]) d = 0;
     *done = d; return 0;
 }
 
@@ -278,7 +285,7 @@ static int ixAxes(int m, int *list)
     return n;
 }
 /* a map in use answers -81000 until it is unmapped */
-EXPORT int cemIxMapAxes(int m, int nodeID, int mask, int reserved) { if (m >= 0 && m < 8) { if (ixMask[m]) return -81000; ixMask[m] = mask; } return 0; }
+EXPORT int cemIxMapAxes(int m, int nodeID, int mask, int reserved) { if ((unsigned)mask >> N_AXES) return -1; if (m >= 0 && m < 8) { if (ixMask[m]) return -81000; ixMask[m] = mask; } return 0; }
 EXPORT int cemIxUnMap(int m) { if (m >= 0 && m < 8) ixMask[m] = 0; return 0; }
 static int ixLine(int m, const double *v, int absolute)
 {
@@ -357,6 +364,7 @@ EXPORT int cemIxSpeedPattern_Get(int map, int *vec, int *mode, double *v, double
 EXPORT int cemLmBeginList(int lmIndex, int listIndex, int mask)
 {
     if (lmIndex < 0 || lmIndex >= 8) return 0;
+    if ((unsigned)mask >> N_AXES) return -1;
     lmlist *L = &lm[lmIndex];
     memset(L, 0, sizeof *L);
     L->mask = mask;
@@ -390,7 +398,7 @@ EXPORT int cemLmStart(int lmIndex)
 /* home return: finishes at once at the origin */
 static int home(int a)
 {
-    if (!ax(a)) return 0;
+    AX_OK(a);
     stop(a);
     cmdPos[a] = 0; fbPos[a] = 0;
     si_set("cemHomeSuccess", a, 0, 1);
@@ -398,33 +406,33 @@ static int home(int a)
 }
 EXPORT int cemHomeMove(int a, int blk) { return home(a); }
 EXPORT int cemHomeMoveStart(int a) { return home(a); }
-EXPORT int cemHomeIsBusy(int a, int *busy) { *busy = ax(a) ? homing[a] : 0; return 0; }
+EXPORT int cemHomeIsBusy(int a, int *busy) { AX_OK(a); *busy = homing[a]; return 0; }
 
 /* master/slave: an axis registers as slave of its pair axis and then follows it */
-EXPORT int cemMsRegisterSlave(int a, double maxSpeed, int inverse) { if (ax(a)) { msSlave[a] = 1; msInverse[a] = inverse != 0; } return 0; }
-EXPORT int cemMsUnregisterSlave(int a) { if (ax(a)) msSlave[a] = 0; return 0; }
-EXPORT int cemMsCheckSlaveState(int a, int *state) { *state = ax(a) ? msSlave[a] : 0; return 0; }
-EXPORT int cemMsMasterAxis_Get(int a, int *master) { *master = ax(a) && msSlave[a] ? (a ^ 1) : -1; return 0; }
+EXPORT int cemMsRegisterSlave(int a, double maxSpeed, int inverse) { AX_OK(a); msSlave[a] = 1; msInverse[a] = inverse != 0; return 0; }
+EXPORT int cemMsUnregisterSlave(int a) { AX_OK(a); msSlave[a] = 0; return 0; }
+EXPORT int cemMsCheckSlaveState(int a, int *state) { AX_OK(a); *state = msSlave[a]; return 0; }
+EXPORT int cemMsMasterAxis_Get(int a, int *master) { AX_OK(a); *master = msSlave[a] ? (a ^ 1) : -1; return 0; }
 
 /* status. target: 0 = command, 1 = feedback, 2 = deviation (command - feedback) */
 static int iround(double x) { return (int)(x < 0 ? x - 0.5 : x + 0.5); }
 static double unitDist(int a) { double u = si_get("cemCfgUnitDist", a, 0, 1); return u != 0 ? u : 1; }
 static double posOf(int a, int t) { return t == 0 ? cmdPos[a] : t == 1 ? fbPos[a] : cmdPos[a] - fbPos[a]; }
-EXPORT int cemStPosition_Get(int a, int t, double *v) { *v = ax(a) ? posOf(a, t) : 0; return 0; }
+EXPORT int cemStPosition_Get(int a, int t, double *v) { AX_OK(a); *v = posOf(a, t); return 0; }
 EXPORT int cemStPosition_Set(int a, int t, double v)
 {
-    if (!ax(a)) return 0;
+    AX_OK(a);
     if (t == 0) cmdPos[a] = v; else if (t == 1) fbPos[a] = v;
     return 0;
 }
-EXPORT int cemStCount_Get(int a, int t, int *v) { *v = ax(a) ? iround(posOf(a, t) / unitDist(a)) : 0; return 0; }
+EXPORT int cemStCount_Get(int a, int t, int *v) { AX_OK(a); *v = iround(posOf(a, t) / unitDist(a)); return 0; }
 EXPORT int cemStCount_Set(int a, int t, int v) { return cemStPosition_Set(a, t, v * unitDist(a)); }
-EXPORT int cemStSpeed_Get(int a, int t, double *v) { *v = ax(a) ? jogSpd[a] : 0; return 0; }
-EXPORT int cemStReadMotionState(int a, int *st) { *st = ax(a) && (jogging[a] || homing[a]) ? 1 : 0; return 0; }
+EXPORT int cemStSpeed_Get(int a, int t, double *v) { AX_OK(a); *v = jogSpd[a]; return 0; }
+EXPORT int cemStReadMotionState(int a, int *st) { AX_OK(a); *st = jogging[a] || homing[a] ? 1 : 0; return 0; }
 /* bits as SafeNativeMethods.MioState: 0 ALM, 1 PEL, 2 NEL, 3 ORG, 7 INP, 10 RDY, 16 SVON (ZalmeRex.GetServoOn reads bit 16) */
 EXPORT int cemStReadMioStatuses(int a, int *st)
 {
-    if (!ax(a)) { *st = 0; return 0; }
+    AX_OK(a);
     int s = 0;
     if (si_geti("alm", a, 0, 0)) s |= 1 << 0;
     if (si_geti("slim.en", a, 0, 0)) {

@@ -404,7 +404,7 @@ API ecmLmCtl_End(int net, int i, int *e)
 {
     lm_t *l = lm_get(i, e);
     if (!l) return ES_ERR;
-    if (l->rec && l->state >= 2) { l->rec = 0; return 0; }       /* it ran: its steps are carried out or dropped */
+    if (!l->rec || l->state >= 2) { l->rec = 0; return 0; }      /* not recording, or it ran: nothing moves */
     l->rec = 0; l->rem = l->steps; l->state = 1;
     for (int a = 0; a < NAX; a++) if (l->mask >> a & 1) { l->targ[a] = ax[a].cmd; ax[a].cmd = l->c[a]; ax[a].fb = l->f[a]; }
     return 0;

@@ -26,15 +26,18 @@ enum { ST_INP = 4, ST_SVON = 5, ST_RDY = 6, ST_HOME = 7, ST_EMG = 8 };   /* NEMO
 
 typedef struct { unsigned short nSlaveType, nNumModule, ModuleType[16]; } SlaveInfo;   /* NEMO_Def SlaveInfo */
 
-/* axis keys in the store: master axis n -> n, slave axis (node, n) -> 1000 + node * 100 + n */
-#define MA(ax)     (ax)
+/* axis keys in the store: master axis n -> n, slave axis (node, n) -> 1000 + node * 100 + n; a master axis the board
+ * lacks -> NO_AXIS, which the helpers below answer with the SDK's error code */
+#define NO_AXIS    (-1000)
+#define MA(ax)     ((ax) >= 0 && (ax) < NUM_AXES ? (ax) : NO_AXIS)
+#define AX_OK(ax)  if (MA(ax) == NO_AXIS) return -1
 #define SA(nd, ax) (1000 + (nd) * 100 + (ax))
 #define MASTER     (-1)     /* "node" of the master axes for interpolation maps */
 
 /* ---- small helpers ---------------------------------------------------------------------------------------- */
-static int put(const char *k, int a, int b, double v) { si_set(k, a, b, v); return 0; }
-static int geti(const char *k, int a, int b, int *p) { if (p) *p = si_geti(k, a, b, 0); return 0; }
-static int getd(const char *k, int a, int b, double *p) { if (p) *p = si_get(k, a, b, 0); return 0; }
+static int put(const char *k, int a, int b, double v) { if (a == NO_AXIS) return -1; si_set(k, a, b, v); return 0; }
+static int geti(const char *k, int a, int b, int *p) { if (a == NO_AXIS) return -1; if (p) *p = si_geti(k, a, b, 0); return 0; }
+static int getd(const char *k, int a, int b, double *p) { if (a == NO_AXIS) return -1; if (p) *p = si_get(k, a, b, 0); return 0; }
 static int iround(double x) { return (int)(x >= 0 ? x + 0.5 : x - 0.5); }
 static double udist(int a) { double u = si_get("ud", a, 0, 1.0); return u == 0 ? 1.0 : u; }
 
@@ -53,7 +56,7 @@ static double dcos(double deg) { return dsin(deg + 90); }
 
 /* speed pattern: mode, work speed, accel, decel at b0..b0+3 */
 static int sp_put(const char *k, int a, int b0, int mode, double w, double ac, double dc)
-{ si_set(k, a, b0, mode); si_set(k, a, b0 + 1, w); si_set(k, a, b0 + 2, ac); si_set(k, a, b0 + 3, dc); return 0; }
+{ if (a == NO_AXIS) return -1; si_set(k, a, b0, mode); si_set(k, a, b0 + 1, w); si_set(k, a, b0 + 2, ac); si_set(k, a, b0 + 3, dc); return 0; }
 static int sp_get(const char *k, int a, int b0, int *mode, double *w, double *ac, double *dc)
 { geti(k, a, b0, mode); getd(k, a, b0 + 1, w); getd(k, a, b0 + 2, ac); return getd(k, a, b0 + 3, dc); }
 
@@ -66,17 +69,17 @@ static void lm_note(void) { for (int i = 0; i < LM_MAX; i++) if (lm_run[i] && !l
 static void mv_to(int a, double p) { si_set("cmd", a, 0, p); si_set("fb", a, 0, p); si_set("vm", a, 0, 0); }
 static void mv_by(int a, double d)
 { si_set("cmd", a, 0, si_get("cmd", a, 0, 0) + d); si_set("fb", a, 0, si_get("fb", a, 0, 0) + d); si_set("vm", a, 0, 0); }
-static int sx_by(int a, double d) { mv_by(a, d); lm_note(); return 0; }
-static int sx_to(int a, double p) { mv_to(a, p); lm_note(); return 0; }
-static int vmove(int a, int dir) { si_set("vm", a, 0, dir ? 1 : -1); return 0; }
-static int stop(int a) { si_set("vm", a, 0, 0); return 0; }
+static int sx_by(int a, double d) { if (a == NO_AXIS) return -1; mv_by(a, d); lm_note(); return 0; }
+static int sx_to(int a, double p) { if (a == NO_AXIS) return -1; mv_to(a, p); lm_note(); return 0; }
+static int vmove(int a, int dir) { if (a == NO_AXIS) return -1; si_set("vm", a, 0, dir ? 1 : -1); return 0; }
+static int stop(int a) { if (a == NO_AXIS) return -1; si_set("vm", a, 0, 0); return 0; }
 static int done(int a) { return si_geti("vm", a, 0, 0) == 0; }
-static int is_done(int a, int *p) { if (p) *p = done(a); return 0; }
-static int home(int a) { mv_to(a, 0); si_set("home", a, 0, 1); return 0; }
+static int is_done(int a, int *p) { if (a == NO_AXIS) return -1; if (p) *p = done(a); return 0; }
+static int home(int a) { if (a == NO_AXIS) return -1; mv_to(a, 0); si_set("home", a, 0, 1); return 0; }
 
 /* nSource: 0 = command, 1 = feedback, others are stored as given */
 static const char *pos_key(int src) { return src == 0 ? "cmd" : src == 1 ? "fb" : "pos"; }
-static int pos_set(int a, int src, double p) { si_set(pos_key(src), a, src > 1 ? src : 0, p); return 0; }
+static int pos_set(int a, int src, double p) { if (a == NO_AXIS) return -1; si_set(pos_key(src), a, src > 1 ? src : 0, p); return 0; }
 static double pos_get(int a, int src) { return si_get(pos_key(src), a, src > 1 ? src : 0, 0); }
 static double speed(int a)
 { return si_geti("vm", a, 0, 0) * si_get("sp", a, 1, si_get("spT", a, 1, 0)); }
@@ -86,10 +89,10 @@ static int mio(int a)
          | (si_geti("home", a, 0, 0) ? 1 << ST_HOME : 0) | (si_geti("emg", 0, 0, 0) ? 1 << ST_EMG : 0);
 }
 static int st_set_pos(int a, int src, double p) { return pos_set(a, src, p); }
-static int st_get_pos(int a, int src, double *p) { if (p) *p = pos_get(a, src); return 0; }
+static int st_get_pos(int a, int src, double *p) { if (a == NO_AXIS) return -1; if (p) *p = pos_get(a, src); return 0; }
 static int st_set_cnt(int a, int src, int c) { return pos_set(a, src, c * udist(a)); }
-static int st_get_cnt(int a, int src, int *p) { if (p) *p = iround(pos_get(a, src) / udist(a)); return 0; }
-static int st_get_spd(int a, int src, double *p) { if (p) *p = speed(a); return 0; }
+static int st_get_cnt(int a, int src, int *p) { if (a == NO_AXIS) return -1; if (p) *p = iround(pos_get(a, src) / udist(a)); return 0; }
+static int st_get_spd(int a, int src, double *p) { if (a == NO_AXIS) return -1; if (p) *p = speed(a); return 0; }
 
 /* ---- interpolation maps: axes of map (node, map) from the mask, X/Y are the first two ----------------------- */
 static int ix_axes(int node, int map, int *keys)
@@ -193,10 +196,10 @@ EXPORT int GnGetNodeInfo(int nDevId, int nNodeId, SlaveInfo *p)
     return 0;
 }
 #endif
-EXPORT int GnGetCommStates(int nDevId, int nAxis, int nStateId, int *nState) { if (nState) *nState = 0; return 0; }
+EXPORT int GnGetCommStates(int nDevId, int nAxis, int nStateId, int *nState) { AX_OK(nAxis); if (nState) *nState = 0; return 0; }
 EXPORT int GnSetServoOn(int nDevId, int nAxis, int bEnable) { return put("svon", MA(nAxis), 0, bEnable != 0); }
 EXPORT int GnGetServoOn(int nDevId, int nAxis, int *bEnable) { return geti("svon", MA(nAxis), 0, bEnable); }
-EXPORT int GnSetAlarmRes(int nDevId, int nAxis) { return 0; }
+EXPORT int GnSetAlarmRes(int nDevId, int nAxis) { AX_OK(nAxis); return 0; }
 EXPORT int GnSetEmergencyAll(int bDecelStop, int bState)
 {
     if (bState) for (int i = 0; i < NUM_AXES; i++) stop(MA(i));
@@ -206,7 +209,7 @@ EXPORT int GnSetEmergencyAll(int bDecelStop, int bState)
 EXPORT int GnGetEmergencyAll(int *bDecelStop, int *bState) { geti("emg", 0, 1, bDecelStop); return geti("emg", 0, 0, bState); }
 EXPORT int GnSetABSMode(int nDevId, int nAxis, int nMode) { return put("abs", MA(nAxis), 0, nMode); }
 EXPORT int GnGetABSMode(int nDevId, int nAxis, int *nMode) { return geti("abs", MA(nAxis), 0, nMode); }
-EXPORT int GnSetABSHome(int nDevId, int nAxis) { mv_to(MA(nAxis), 0); return 0; }
+EXPORT int GnSetABSHome(int nDevId, int nAxis) { AX_OK(nAxis); mv_to(MA(nAxis), 0); return 0; }
 EXPORT int GnSetControlMode(int nDevId, int nAxis, int nMode) { return put("ctrl", MA(nAxis), 0, nMode); }
 EXPORT int GnGetControlMode(int nDevId, int nAxis, int *nMode) { return geti("ctrl", MA(nAxis), 0, nMode); }
 EXPORT int GnSetPositionTorqueMode(int nDevId, int nAxis, int nMode) { return put("ptmode", MA(nAxis), 0, nMode); }
@@ -243,7 +246,7 @@ EXPORT int CfgSetRingCntr(int nDevId, int nAxis, int bEnable, int nMin, int nMax
 EXPORT int CfgGetRingCntr(int nDevId, int nAxis, int *bEnable, int *nMin, int *nMax)
 { geti("ring", MA(nAxis), 0, bEnable); geti("ring", MA(nAxis), 1, nMin); return geti("ring", MA(nAxis), 2, nMax); }
 EXPORT int CfgSetUnitDist(int nDevId, int nAxis, double fUnitDist) { return put("ud", MA(nAxis), 0, fUnitDist); }
-EXPORT int CfgGetUnitDist(int nDevId, int nAxis, double *fUnitDist) { if (fUnitDist) *fUnitDist = udist(MA(nAxis)); return 0; }
+EXPORT int CfgGetUnitDist(int nDevId, int nAxis, double *fUnitDist) { AX_OK(nAxis); if (fUnitDist) *fUnitDist = udist(MA(nAxis)); return 0; }
 EXPORT int CfgSetUnitSpeed(int nDevId, int nAxis, double fUnitSpeed) { return put("us", MA(nAxis), 0, fUnitSpeed); }
 EXPORT int CfgGetUnitSpeed(int nDevId, int nAxis, double *fUnitSpeed) { return getd("us", MA(nAxis), 0, fUnitSpeed); }
 EXPORT int CfgSetSpeedPattern(int nDevId, int nAxis, int nSpeedMode, double fWorkSpeed, double fAccel, double fDecel,
@@ -270,7 +273,7 @@ EXPORT int HomeGetSpeedPattern(int nDevId, int nAxis, int nStep, int *nSpeedMode
 { return sp_get("hsp", MA(nAxis), nStep * 4, nSpeedMode, fVel, fAccel, fDecel); }
 EXPORT int HomeMove(int nDevId, int nAxis, int bWaitCompt) { return home(MA(nAxis)); }
 EXPORT int HomeMoveStart(int nDevId, int nAxis) { return home(MA(nAxis)); }
-EXPORT int HomeIsBusy(int nDevId, int nAxis, int *bBusy) { if (bBusy) *bBusy = 0; return 0; }
+EXPORT int HomeIsBusy(int nDevId, int nAxis, int *bBusy) { AX_OK(nAxis); if (bBusy) *bBusy = 0; return 0; }
 EXPORT int HomeSetSuccess(int nDevId, int nAxis, int bSuccess) { return put("home", MA(nAxis), 0, bSuccess); }
 EXPORT int HomeGetSuccess(int nDevId, int nAxis, int *bSuccess) { return geti("home", MA(nAxis), 0, bSuccess); }
 
@@ -283,12 +286,14 @@ EXPORT int SxVMoveStart(int nDevId, int nAxis, int nDir) { return vmove(MA(nAxis
 EXPORT int SxStop(int nDevId, int nAxis) { return stop(MA(nAxis)); }
 EXPORT int SxStopEmg(int nDevId, int nAxis) { return stop(MA(nAxis)); }
 EXPORT int SxIsDone(int nDevId, int nAxis, int *bDone) { return is_done(MA(nAxis), bDone); }
-EXPORT int SxSetCorrection(int nDevId, int nAxis, int nCorrMode, double fCorrAmount, double fCorrVel, int nCtrlMask) { return 0; }
-EXPORT int OverrideSpeedSet(int nDevId, int nAxis) { return 0; }
+EXPORT int SxSetCorrection(int nDevId, int nAxis, int nCorrMode, double fCorrAmount, double fCorrVel, int nCtrlMask) { AX_OK(nAxis); return 0; }
+EXPORT int OverrideSpeedSet(int nDevId, int nAxis) { AX_OK(nAxis); return 0; }
 
 /* ==== 다축 이송 (Multi-axis motion): axisList[i] moves by/to list[i] ============================================ */
+static int mx_ok(int n, const int *ax) { for (int i = 0; ax && i < n; i++) if (MA(ax[i]) == NO_AXIS) return 0; return 1; }
 static int mx(int n, const int *ax, const double *v, int rel)
 {
+    if (!mx_ok(n, ax)) return -1;
     for (int i = 0; ax && v && i < n; i++) { if (rel) mv_by(MA(ax[i]), v[i]); else mv_to(MA(ax[i]), v[i]); }
     lm_note();
     return 0;
@@ -298,15 +303,15 @@ EXPORT int MxMoveStart(int nDevId, int nNumAxes, int *axisList, double *distList
 EXPORT int MxMoveTo(int nDevId, int nNumAxes, int *axisList, double *posList, int bWaitCompt) { return mx(nNumAxes, axisList, posList, 0); }
 EXPORT int MxMoveToStart(int nDevId, int nNumAxes, int *axisList, double *posList) { return mx(nNumAxes, axisList, posList, 0); }
 EXPORT int MxVMoveStart(int nDevId, int nNumAxes, int *axisList, int *dirList)
-{ for (int i = 0; axisList && dirList && i < nNumAxes; i++) vmove(MA(axisList[i]), dirList[i]); return 0; }
-EXPORT int MxStop(int nDevId, int nNumAxes, int *axisList) { for (int i = 0; axisList && i < nNumAxes; i++) stop(MA(axisList[i])); return 0; }
+{ if (!mx_ok(nNumAxes, axisList)) return -1; for (int i = 0; axisList && dirList && i < nNumAxes; i++) vmove(MA(axisList[i]), dirList[i]); return 0; }
+EXPORT int MxStop(int nDevId, int nNumAxes, int *axisList) { if (!mx_ok(nNumAxes, axisList)) return -1; for (int i = 0; axisList && i < nNumAxes; i++) stop(MA(axisList[i])); return 0; }
 EXPORT int MxStopEmg(int nDevId, int nNumAxes, int *axisList) { return MxStop(nDevId, nNumAxes, axisList); }
 EXPORT int MxIsDone(int nDevId, int nNumAxes, int *axisList, int *bDone)
-{ int r = 1; for (int i = 0; axisList && i < nNumAxes; i++) r &= done(MA(axisList[i])); if (bDone) *bDone = r; return 0; }
+{ if (!mx_ok(nNumAxes, axisList)) return -1; int r = 1; for (int i = 0; axisList && i < nNumAxes; i++) r &= done(MA(axisList[i])); if (bDone) *bDone = r; return 0; }
 
 /* ==== 보간 이송 (Interpolation) ================================================================================= */
 EXPORT int IxMapAxes(int nDevId, int nMapIndex, int nMapMask, int nIxMode)
-{ put("ixmode", MASTER, nMapIndex, nIxMode); return put("ixmap", MASTER, nMapIndex, nMapMask); }
+{ if ((unsigned)nMapMask >> NUM_AXES) return -1; put("ixmode", MASTER, nMapIndex, nIxMode); return put("ixmap", MASTER, nMapIndex, nMapMask); }
 EXPORT int IxUnMapAxes(int nDevId, int nMapIndex) { return put("ixmap", MASTER, nMapIndex, 0); }
 EXPORT int IxLine(int nDevId, int nMapIndex, double *distList, int bWaitCompt) { return ix_line(MASTER, nMapIndex, distList, 1); }
 EXPORT int IxLineStart(int nDevId, int nMapIndex, double *distList) { return ix_line(MASTER, nMapIndex, distList, 1); }
@@ -346,7 +351,7 @@ EXPORT int IxIsDone(int nDevId, int nMapIndex, int *bDone) { return ix_done(MAST
 
 /* ==== 리스트 이송 (List motion): commands run at once; the list counts them ===================================== */
 EXPORT int LmxStart(int nDevId, int nLmIndex, int nLmMode, int nAxisMask)
-{ if (!lm_ok(nLmIndex)) return -1; lm_run[nLmIndex] = 1; lm_sus[nLmIndex] = 0; lm_cnt[nLmIndex] = 0; return 0; }
+{ if (!lm_ok(nLmIndex) || (unsigned)nAxisMask >> NUM_AXES) return -1; lm_run[nLmIndex] = 1; lm_sus[nLmIndex] = 0; lm_cnt[nLmIndex] = 0; return 0; }
 EXPORT int LmxEnd(int nDevId, int nLmIndex) { if (!lm_ok(nLmIndex)) return -1; lm_run[nLmIndex] = lm_sus[nLmIndex] = 0; return 0; }
 EXPORT int LmxSuspend(int nDevId, int nLmIndex, int bWaitCompt) { if (!lm_ok(nLmIndex)) return -1; lm_sus[nLmIndex] = 1; return 0; }
 EXPORT int LmxResume(int nDevId, int nLmIndex, int bWaitCompt) { if (!lm_ok(nLmIndex)) return -1; lm_sus[nLmIndex] = 0; return 0; }
@@ -364,7 +369,7 @@ EXPORT int LmxGetStates(int nDevId, int nLmIndex, int nStatesId, int *nStatesVal
 EXPORT int MsRegisterSlave(int nDevId, int nSlaveAxis, int nMasterAxis) { return put("ms", MA(nSlaveAxis), 0, nMasterAxis); }
 EXPORT int MsUnregisterSlave(int nDevId, int nSlaveAxis) { return put("ms", MA(nSlaveAxis), 0, -1); }
 EXPORT int MsGetMasterAxis(int nDevId, int nSlaveAxis, int *nMasterAxis)
-{ if (nMasterAxis) *nMasterAxis = si_geti("ms", MA(nSlaveAxis), 0, -1); return 0; }
+{ AX_OK(nSlaveAxis); if (nMasterAxis) *nMasterAxis = si_geti("ms", MA(nSlaveAxis), 0, -1); return 0; }
 
 /* ==== 상태 (Status) ============================================================================================= */
 EXPORT int StSetPosition(int nDevId, int nAxis, int nSource, double fPosition) { return st_set_pos(MA(nAxis), nSource, fPosition); }
@@ -384,8 +389,8 @@ EXPORT int StSetTorqueVelLimit(int nDevId, int nAxis, int nVelLimit) { return pu
 EXPORT int StGetTorqueVelLimit(int nDevId, int nAxis, int *nVelLimit) { return geti("tvlim", MA(nAxis), 0, nVelLimit); }
 EXPORT int StSetVelocity(int nDevId, int nAxis, int nVelocity) { return put("vel", MA(nAxis), 0, nVelocity); }
 EXPORT int StGetVelocity(int nDevId, int nAxis, int *nVelocity) { return geti("vel", MA(nAxis), 0, nVelocity); }
-EXPORT int StReadMioStatuses(int nDevId, int nAxis, int *nMioStates) { if (nMioStates) *nMioStates = mio(MA(nAxis)); return 0; }
-EXPORT int StSxReadMotionState(int nDevId, int nAxis, int *nMotionState) { if (nMotionState) *nMotionState = !done(MA(nAxis)); return 0; }
+EXPORT int StReadMioStatuses(int nDevId, int nAxis, int *nMioStates) { AX_OK(nAxis); if (nMioStates) *nMioStates = mio(MA(nAxis)); return 0; }
+EXPORT int StSxReadMotionState(int nDevId, int nAxis, int *nMotionState) { AX_OK(nAxis); if (nMotionState) *nMotionState = !done(MA(nAxis)); return 0; }
 
 #ifdef HAS_SLAVE
 /* ==== 슬레이브 DIO (Slave digital I/O): DI channel n reads DO channel n ========================================= */

@@ -174,6 +174,7 @@ namespace ElvaVia.Tests
 
             GInterpreter interp = Started(project, MapXYZ);
             Assert.True(WaitFor(() => !interp.IsRun));
+            interp.Stop();                                    // ending the finished list moves nothing
 
             Assert.Equal(20, Pos(0), 6);
             Assert.Equal(20, Pos(1), 6);

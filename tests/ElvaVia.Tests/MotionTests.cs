@@ -211,6 +211,19 @@ namespace ElvaVia.Tests
             Boards.At(x, p);
         }
 
+        [Theory]
+        [InlineData(DevType.PCI_Pulse)]
+        [InlineData(DevType.RTEX)]
+        [InlineData(DevType.cEIP)]
+        public void Motion_OfAnAxisTheBoardLacks_FailsWithTheSdkError(DevType t)
+        {
+            Info_Dev dev = Boards.Load(t);
+            int e = 0, logs = Log.logList.Count;
+            Assert.False(ZalmeRex.SxMove(dev.DeviceIndex, 9, 5, ref e));
+            Assert.NotEqual(0, e);
+            Assert.Contains(Log.logList.Skip(logs), l => l.errorCode == e);
+        }
+
         [Fact]
         public void ListMotion_Pulse_RunsItsItems_AndReportsListState()
         {
@@ -280,8 +293,9 @@ namespace ElvaVia.Tests
             Assert.Equal(0, State(0));
         }
 
-        /// <summary>EtherCAT and cEIP record a list between Begin and End and move on Start.</summary>
+        /// <summary>PCI_Pulse, EtherCAT and cEIP record a list between Begin and End and move on Start.</summary>
         [Theory]
+        [InlineData(DevType.PCI_Pulse)]
         [InlineData(DevType.EtherCAT)]
         [InlineData(DevType.cEIP)]
         public void ListMotion_Recorded_MovesOnlyOnStart(DevType t)
