@@ -140,15 +140,15 @@ static int ix_arc_p(int node, int map, double ex, double ey, int rel)
     ix_start(node, map, &x, &y);
     return rel ? ix_end(node, map, x + ex, y + ey) : ix_end(node, map, ex, ey);
 }
-/* arc through the current point, P2 and P3: ends at P3, or turns by ang (if not 0) around the circle's center
- * in the direction P1 -> P2 -> P3 */
+/* arc through the current point, P2 and P3: ends at P3, or turns by ang (if not 0 or -1, "not used") around the
+ * circle's center in the direction P1 -> P2 -> P3 */
 static int ix_arc_3p(int node, int map, double p2x, double p2y, double p3x, double p3y, double ang, int rel)
 {
     double x, y;
     ix_start(node, map, &x, &y);
     if (rel) { p2x += x; p2y += y; p3x += x; p3y += y; }
     double d = 2 * (x * (p2y - p3y) + p2x * (p3y - y) + p3x * (y - p2y));
-    if (ang == 0 || d == 0) return ix_end(node, map, p3x, p3y);
+    if (ang == 0 || ang == -1 || d == 0) return ix_end(node, map, p3x, p3y);
     double s1 = x * x + y * y, s2 = p2x * p2x + p2y * p2y, s3 = p3x * p3x + p3y * p3y;
     double cx = (s1 * (p2y - p3y) + s2 * (p3y - y) + s3 * (y - p2y)) / d;
     double cy = (s1 * (p3x - p2x) + s2 * (x - p3x) + s3 * (p2x - x)) / d;

@@ -182,6 +182,21 @@ namespace ElvaVia.Tests
             Assert.True(m.IxUnMapAxes(1, ref e));
         }
 
+        /// <summary>IxArc3P's endAngle is not used (the library passes -1): the arc ends at its third point.</summary>
+        [Theory, MemberData(nameof(Nemo))]
+        public void Arc3P_WithEndAngleMinusOne_EndsAtTheThirdPoint(DevType t)
+        {
+            Info_Dev dev = Boards.Load(t);
+            Info_Axis x = dev.Motion[0], y = dev.Motion[1];
+            int d = dev.DeviceIndex, e = 0;
+            Assert.True(ZalmeRex.IxMapAxes(d, 0, 0, 0b0011, 0, ref e));
+            Assert.True(ZalmeRex.IxLineTo(d, 0, new double[] { 0, 0 }, ref e));
+            Assert.True(ZalmeRex.IxArc3P(d, 0, new[] { 5.0, 5.0 }, new[] { 10.0, 0.0 }, -1, ref e));
+            Boards.At(x, 10); Boards.At(y, 0);
+            Assert.True(ZalmeRex.IxArc3PTo(d, 0, new[] { 15.0, 5.0 }, new[] { 20.0, 0.0 }, -1, ref e));
+            Boards.At(x, 20); Boards.At(y, 0);
+        }
+
         [Fact]
         public void IxMapAxes_cEIP_MapsAgainAMapInUse()
         {
