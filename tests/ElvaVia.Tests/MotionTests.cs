@@ -183,6 +183,21 @@ namespace ElvaVia.Tests
             Assert.True(m.IxUnMapAxes(1, ref e));
         }
 
+        /// <summary>IxArc3P's endAngle is not used (the library passes -1): the arc ends at its third point.</summary>
+        [Theory, MemberData(nameof(Nemo))]
+        public void Arc3P_WithEndAngleMinusOne_EndsAtTheThirdPoint(DevType t)
+        {
+            Info_Dev dev = Boards.Load(t);
+            Info_Axis x = dev.Motion[0], y = dev.Motion[1];
+            int d = dev.DeviceIndex, e = 0;
+            Assert.True(ZalmeRex.IxMapAxes(d, 0, 0, 0b0011, 0, ref e));
+            Assert.True(ZalmeRex.IxLineTo(d, 0, new double[] { 0, 0 }, ref e));
+            Assert.True(ZalmeRex.IxArc3P(d, 0, new[] { 5.0, 5.0 }, new[] { 10.0, 0.0 }, -1, ref e));
+            Boards.At(x, 10); Boards.At(y, 0);
+            Assert.True(ZalmeRex.IxArc3PTo(d, 0, new[] { 15.0, 5.0 }, new[] { 20.0, 0.0 }, -1, ref e));
+            Boards.At(x, 20); Boards.At(y, 0);
+        }
+
         [Fact]
         public void IxMapAxes_cEIP_MapsAgainAMapInUse()
         {
@@ -241,6 +256,19 @@ namespace ElvaVia.Tests
             Assert.True(ZalmeRex.SetSpeedPattern_T(d, ay.ID, 2, 190, 0.9, 0.45, 0, 0, ref e));
             Assert.True(ZalmeRex.GetSpeedPattern_T(ay.ID, ref mode, ref w, ref a, ref dc, ref ini, ref end, ref e));
             Assert.Equal((190.0, 0.9, 0.45), (w, a, dc));
+        }
+
+        [Theory]
+        [InlineData(DevType.PCI_Pulse)]
+        [InlineData(DevType.RTEX)]
+        [InlineData(DevType.cEIP)]
+        public void Motion_OfAnAxisTheBoardLacks_FailsWithTheSdkError(DevType t)
+        {
+            Info_Dev dev = Boards.Load(t);
+            int e = 0, logs = Log.logList.Count;
+            Assert.False(ZalmeRex.SxMove(dev.DeviceIndex, 9, 5, ref e));
+            Assert.NotEqual(0, e);
+            Assert.Contains(Log.logList.Skip(logs), l => l.errorCode == e);
         }
 
         [Fact]
@@ -312,8 +340,9 @@ namespace ElvaVia.Tests
             Assert.Equal(0, State(0));
         }
 
-        /// <summary>EtherCAT and cEIP record a list between Begin and End and move on Start.</summary>
+        /// <summary>PCI_Pulse, EtherCAT and cEIP record a list between Begin and End and move on Start.</summary>
         [Theory]
+        [InlineData(DevType.PCI_Pulse)]
         [InlineData(DevType.EtherCAT)]
         [InlineData(DevType.cEIP)]
         public void ListMotion_Recorded_MovesOnlyOnStart(DevType t)
