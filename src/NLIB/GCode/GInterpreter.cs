@@ -84,8 +84,8 @@ namespace ElvaVia.GCode
 
                     Info_Axis ax = ZalmeRex.Device.Motion.axisList.Find(x => x.ID.Equals(axisList[i]));
                     double unit = project.machineInfo.usingInch ? project.machineInfo.axisSetup[ax.info.axisIndex].unitDist_inch : project.machineInfo.axisSetup[ax.info.axisIndex].unitDist_mm;
-                    ZalmeRex.Device.Motion.axisList.Find(x => x.ID.Equals(axisList[i])).UnitDistance = unit;
-                    ZalmeRex.Device.Motion.axisList.Find(x => x.ID.Equals(axisList[i])).UnitSpeed = unit;
+                    ax.UnitDistance = unit;
+                    ax.UnitSpeed = unit;
                     speedScale = (float)(unit / 60);
                     maxSpeed = project.machineInfo.axisSetup[ax.info.axisIndex].maxSpeed;
                     ZalmeRex.SetSpeedPattern(axisList[i], 2, maxSpeed, maxSpeed, maxSpeed, 0, maxSpeed, ref errorCode);
