@@ -374,14 +374,14 @@ EXPORT int cemLmBeginList(int lmIndex, int listIndex, int mask)
 }
 EXPORT int cemLmEndList(int lmIndex)
 {
-    if (lmIndex < 0 || lmIndex >= 8) return 0;
+    if (lmIndex < 0 || lmIndex >= 8 || rec != &lm[lmIndex]) return 0;   /* not recording: nothing moves */
     lmlist *L = &lm[lmIndex];
     for (int a = 0; a < 32; a++) if (L->mask >> a & 1) {
         L->resC[a] = cmdPos[a]; L->resF[a] = fbPos[a];
         cmdPos[a] = L->snapC[a]; fbPos[a] = L->snapF[a];
     }
     L->ready = 1;
-    if (rec == L) rec = 0;
+    rec = 0;
     return 0;
 }
 EXPORT int cemLmStart(int lmIndex)

@@ -230,10 +230,11 @@ API cmmIxIsDone(int map, int *done)
  *      BeginList found them, StartMotion moves them to where the items ended); Lmx items run as they are given.
  *      Status ids 0 state (0 idle, 1 building/running, 2 paused), 1 next item id, 2 axis mask --------------------- */
 API cmmLmMapAxes(int lm, int mask, int rsv) { (void)rsv; if ((unsigned)mask >> NAX) return -1; SV("Lm", lm, 2, mask); return 0; }
-API cmmLmBeginList(int lm) { SV("Lm", lm, 0, 1); for (int a = 0; a < NAX; a++) { SV("LmC", a, lm, pos(a)); SV("LmF", a, lm, GD("Pos", a, 1)); } return 0; }
+API cmmLmBeginList(int lm) { SV("Lm", lm, 0, 1); SV("LmRec", lm, 0, 1); for (int a = 0; a < NAX; a++) { SV("LmC", a, lm, pos(a)); SV("LmF", a, lm, GD("Pos", a, 1)); } return 0; }
 API cmmLmEndList(int lm)
 {
-    SV("Lm", lm, 0, 0); SV("LmRun", lm, 0, 1);
+    if (!GI("LmRec", lm, 0)) return 0;                /* not recording: nothing moves */
+    SV("LmRec", lm, 0, 0); SV("Lm", lm, 0, 0); SV("LmRun", lm, 0, 1);
     for (int a = 0; a < NAX; a++)
         if (GI("Lm", lm, 2) >> a & 1) { SV("LmEnd", a, lm, pos(a)); SV("Pos", a, 0, GD("LmC", a, lm)); SV("Pos", a, 1, GD("LmF", a, lm)); }
     return 0;

@@ -369,6 +369,8 @@ namespace ElvaVia.Tests
             Boards.At(ax, p + 7);
             Assert.True(m.LmStart(ref e));
             Boards.At(ax, -3);
+            Assert.True(m.LmEndList(ref e));                  // ending a list that ran moves nothing
+            Boards.At(ax, -3);
         }
 
         [Fact]
