@@ -360,7 +360,7 @@ static int arc_3p(int m, double x2, double y2, double x3, double y3, double ang,
     double x0 = ax[map_ax[m][0]].cmd, y0 = ax[map_ax[m][1]].cmd;
     if (!abs) { x2 += x0; y2 += y0; x3 += x0; y3 += y0; }
     double d = 2 * (x0 * (y2 - y3) + x2 * (y3 - y0) + x3 * (y0 - y2));
-    if (ang == 0 || d == 0) return ix_end(m, x3, y3, e);
+    if (ang == 0 || ang == -1 || d == 0) return ix_end(m, x3, y3, e);     /* -1: end angle not used */
     double a0 = x0 * x0 + y0 * y0, a2 = x2 * x2 + y2 * y2, a3 = x3 * x3 + y3 * y3;
     double cx = (a0 * (y2 - y3) + a2 * (y3 - y0) + a3 * (y0 - y2)) / d;
     double cy = (a0 * (x3 - x2) + a2 * (x0 - x3) + a3 * (x2 - x0)) / d;

@@ -184,7 +184,7 @@ namespace ElvaVia.Tests
         }
 
         /// <summary>IxArc3P's endAngle is not used (the library passes -1): the arc ends at its third point.</summary>
-        [Theory, MemberData(nameof(Nemo))]
+        [Theory, MemberData(nameof(Nemo)), InlineData(DevType.EtherCAT)]
         public void Arc3P_WithEndAngleMinusOne_EndsAtTheThirdPoint(DevType t)
         {
             Info_Dev dev = Boards.Load(t);
