@@ -115,9 +115,9 @@ namespace ElvaVia.Tests
             Assert.Equal(0, project.GetUnit_inch(7, ref err));
             Assert.Equal(-90012, err);
 
-            // Save swallows a failed write (no bin folder); Load of the missing file throws
+            // a failed write (no bin folder) throws, as does Load of the missing file
             string path = Path.Combine(Path.GetTempPath(), "ElvaVia.GCode.missing", "bin", "Part.gpf");
-            project.Save(path);
+            Assert.ThrowsAny<IOException>(() => project.Save(path));
             Assert.False(File.Exists(path));
             Assert.ThrowsAny<IOException>(() => project.Load(path));
         }

@@ -250,7 +250,7 @@ namespace ElvaVia.GCode
                     serializer.Serialize(writer, this);
                 }
             }
-            catch { }
+            catch { throw; }
         }
         public GProject Load(string filePath)
         {
