@@ -96,7 +96,7 @@ namespace ElvaVia
                             slaveBit = slaveType.Contains("16") ? 16 : 8;
                             dev.diList.Add(new DevInfo_IO(dev, slaveBit, dOffset, Item.IoType.DI, 0, Item.AioMode.Volt) { indexOnIoType = ZalmeRex.devices.Sum(x => x.diList.Count), indexOnDevice = dev.diList.Count, name = name, ioProperty = IoProperty.IsCnet });
                             dOffset += slaveBit;
-                            dev.doList.Add(new DevInfo_IO(dev, slaveBit, dIndex, Item.IoType.DO, 0, Item.AioMode.Volt) { indexOnIoType = ZalmeRex.devices.Sum(x => x.doList.Count), indexOnDevice = dev.doList.Count, name = name });
+                            dev.doList.Add(new DevInfo_IO(dev, slaveBit, dIndex, Item.IoType.DO, 0, Item.AioMode.Volt) { indexOnIoType = ZalmeRex.devices.Sum(x => x.doList.Count), indexOnDevice = dev.doList.Count, name = name, ioProperty = IoProperty.IsCnet });
                             dIndex += slaveBit;
                             break;
                         case "AI08A":               // AI08A
