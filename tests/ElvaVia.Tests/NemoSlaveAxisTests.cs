@@ -100,7 +100,10 @@ namespace ElvaVia.Tests
             Assert.True(ZalmeRex.MxVMoveStart(d, Node, 2, axes, new[] { 0, 1 }, ref e));
             Assert.True(ZalmeRex.MxStopEmg(d, Node, 2, axes, ref e));
             Assert.True(ZalmeRex.MxIsDone(d, Node, 2, axes, ref done, ref e)); Assert.Equal(1, done);
+            Assert.True(ZalmeRex.SetSpeedPattern(d, Node, a.ID, 0, 300, 3000, 3000, 0, 5000, 0, ref e));
+            Assert.True(ZalmeRex.SetSpeedPattern(d, Node, b.ID, 0, 300, 3000, 3000, 0, 5000, 0, ref e));
             Assert.True(mot.MxVMoveStart(2, axes, new[] { 1, 1 }));
+            Assert.Equal((300.0, 300.0), (a.CommandSpeed, b.CommandSpeed));    // both axes run forward
             Assert.True(mot.MxIsDone(2, axes, ref done)); Assert.Equal(0, done);
             Assert.True(mot.MxStop(2, axes));
             Assert.True(mot.MxIsDone(2, axes, ref done)); Assert.Equal(1, done);

@@ -133,6 +133,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "MxMoveStart", ex));
+                return false;
             }
             return (errorCode == 0);
         }
@@ -263,6 +264,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "MxMoveTo", ex));
+                return false;
             }
             return (errorCode == 0);
         }
@@ -388,6 +390,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "MxMoveToStart", ex));
+                return false;
             }
             return (errorCode == 0);
         }
@@ -414,7 +417,7 @@ namespace ElvaVia
             try
             {
                 int axisMask    = 1 << axesList[0];
-                int dirMask     = 0;
+                int dirMask     = (dirList[0] != 0) ? (1 << axesList[0]) : 0;
 
                 mxAxesList.Clear();
                 mxDistList.Clear();
@@ -426,7 +429,7 @@ namespace ElvaVia
                     mxAxesList.AppendFormat(", {0}", axesList[i]);
                     mxDistList.AppendFormat(", {0}", dirList[i]);
                     axisMask += (1 << axesList[i]);
-                    dirMask += (1 << dirList[i]);
+                    dirMask += (dirList[i] != 0) ? (1 << axesList[i]) : 0;
                 }
                 switch (Devices[deviceIndex].DeviceType)
                 {
@@ -531,6 +534,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "MxVMoveStart", ex));
+                return false;
             }
             return (errorCode == 0);
         }
