@@ -286,7 +286,7 @@ namespace ElvaVia
                     Info_Dev devInfo2 = new Info_Dev(
                         deviceName: devFullName,
                         deviceType: DevType.ceCM01A,
-                        deviceID: n,
+                        deviceID: NodeInfo.Node[n].ID,
                         isInstalled: true);
                     devInfo2.parent = devInfo;
                     ZalmeRex.devices.Add(devInfo2);
@@ -339,7 +339,7 @@ namespace ElvaVia
                                         ioProperty = IoProperty.HasParent | IoProperty.IsEIP
                                     };
                                     devInfo2.diList.Add(info);
-                                    aiCh += NodeInfo.Node[n].CNETMasterModule[j].CNetModule[k].nChannelCount / 2;
+                                    aiCh += NodeInfo.Node[n].CNETMasterModule[j].CNetModule[k].nChannelCount;
 
                                     info = new ElvaVia.IO.DevInfo_IO(devInfo2, NodeInfo.Node[n].CNETMasterModule[j].CNetModule[k].nChannelCount, aoCh, IoType.DO)
                                     {
