@@ -81,7 +81,7 @@ namespace ElvaVia
             {
                 string[] module = List.moduleList.Find(x => x[0].Contains(TMotDevEnum.Dev[i].deviceID.ToString("X")));
 
-                Info_Dev device = new Info_Dev(string.Format("[{0}] {1}", i, module[1]), AppState.loadingDeviceType, i, true);
+                Info_Dev device = new Info_Dev(string.Format("[{0}] {1}", i, module != null ? module[1] : TMotDevEnum.Dev[i].deviceID.ToString("X")), AppState.loadingDeviceType, i, true);
                 ZalmeRex.devices.Add(device);
                 device.GetVersion();
                 device.motionList.Add(new Info_Mot(device, TMotDevEnum.Dev[i].numAxes, TMotDevEnum.Dev[i].iniAxis, nodeID: 0));
@@ -126,7 +126,7 @@ namespace ElvaVia
             for (int i = 0; i < numDevs; i++)
             {
                 string[] module = List.moduleList.Find(x => x[0].Contains(TDioDevEnum.Dev[i].deviceID.ToString("X")));
-                string deviceName = module[1];
+                string deviceName = module != null ? module[1] : TDioDevEnum.Dev[i].deviceID.ToString("X");
 
                 Info_Dev device = new Info_Dev(deviceName, AppState.loadingDeviceType, i + TMotDevEnum.numDevs + 1, true);
                 ZalmeRex.devices.Add(device);
