@@ -84,13 +84,13 @@ namespace ElvaVia.IO
 								pBuf = SafeNativeMethods.ecSlv_InPDO_GetBufPtr (info.devInfo.ID, info.physAddr, 0, ref errorCode);
 								if (errorCode == 0)
 								{
-									rpmSingleData = (SafeNativeMethods.RPMData)Marshal.PtrToStructure (pBuf + globalCh * 3, rpmSingleData.GetType ());
+									rpmSingleData = (SafeNativeMethods.RPMData)Marshal.PtrToStructure (pBuf + localCh * 3, rpmSingleData.GetType ());
 									cntValue = rpmSingleData.rpmValue;
 								}
 								Log.Add (new LogInfo (Name, "ecSlv_InPDO_GetBufPtr", string.Format ("netID = {0}. slavePhysAddr = {1}. pdoIndex = 0. pBuf = {2}. cntValue = {3}", info.devInfo.ID, info.physAddr, pBuf, cntValue), errorCode, LogLevel.ALL));
 								break;
 							case 12:
-								EtherCAT_ref.ecSlv_ReadCoeSdo (info.devInfo.ID, info.physAddr, 0x2030, globalCh + 1, AppState.isComptAccess, 4, ref tempCount, ref errorCode, LogLevel.ALL);
+								EtherCAT_ref.ecSlv_ReadCoeSdo (info.devInfo.ID, info.physAddr, 0x2030, localCh + 1, AppState.isComptAccess, 4, ref tempCount, ref errorCode, LogLevel.ALL);
 								if (errorCode == 0)
 									cntValue = (uint)tempCount;
 								break;
