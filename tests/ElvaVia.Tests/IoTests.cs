@@ -139,6 +139,9 @@ namespace ElvaVia.Tests
                 Assert.Equal(new[] { dev.DeviceIndex, ch.Channel, mode }, new[] { seen[0].deviceIndex, seen[0].globalCh, seen[0].isDo });
                 ch.DioMode = before;
                 Assert.Equal(before, ZalmeRex.GetDioMode(dev.DeviceIndex, dev.doList[0].axisID, ch.Channel, ref err));
+                ZalmeRex.SetDioMode(dev.DeviceIndex, dev.doList[0].axisID, ch.Channel, mode, ref err);   // changed elsewhere
+                ch.DioMode = before;
+                Assert.Equal(before, ZalmeRex.GetDioMode(dev.DeviceIndex, dev.doList[0].axisID, ch.Channel, ref err));
             }
             finally { ZalmeRex.DioModeChangeEvent -= handler; }
         }

@@ -40,7 +40,7 @@ namespace ElvaVia.IO
 			}
 			set
 			{
-				if (dioMode == value)
+				if (DioMode == value)
 					return;
 
 				dioMode = value;
