@@ -92,6 +92,18 @@ namespace ElvaVia.Tests
             Assert.Equal(0, err);
         }
 
+        [Fact]
+        public void EtherCatCmcDo_ChannelsSetOneAfterAnother_KeepEachOther()
+        {
+            Boards.Load(DevType.EtherCAT);
+            DevInfo_IO doIo = ZalmeRex.Devices.SelectMany(d => d.doList).Single(x => x.devType == DevType.EtherCAT_CMC);
+            ChInfo_DO ch1 = (ChInfo_DO)doIo.chList[1], ch2 = (ChInfo_DO)doIo.chList[2];
+            bool s1 = !ch1.State, s2 = !ch2.State;
+            ch1.State = s1;
+            ch2.State = s2;     // both channels live in the slave's one output word
+            Assert.Equal((s1, s2), (ch1.State, ch2.State));
+        }
+
         [Theory]
         [InlineData(DevType.PCI_Pulse)]
         [InlineData(DevType.cEIP)]

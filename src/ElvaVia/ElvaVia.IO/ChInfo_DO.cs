@@ -35,6 +35,7 @@ namespace ElvaVia.IO
 				switch (info.devType)
 				{
 					case DevType.EtherCAT_CMC:
+						dioState_CMC = (DioState_CMC)Marshal.PtrToStructure (info.hDevice, typeof (DioState_CMC));
 						if (value)
 							dioState_CMC.state |= (ushort)(1 << globalCh);
 						else
