@@ -24,8 +24,8 @@ namespace ElvaVia
         {
             char[] buffer = new char[1024];
             int ret = SafeNativeMethods.GetPrivateProfileSection(Section, buffer, (uint)1024, iniPath);
-            string INIString = new string(buffer);
-            return INIString.Split(new char[1] { '\0' });
+            string INIString = new string(buffer, 0, ret);
+            return INIString.Split(new char[1] { '\0' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         public void SetIniValue(string Section, string Key, string Value)
