@@ -60,6 +60,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.GnResetComm), ex));
+                return false;
             }
             return errorCode == 0 ? true : false;
         }
@@ -91,6 +92,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.AdvFwSystemReset), ex));
+                return false;
             }
             return errorCode == 0 ? true : false;
         }
@@ -137,6 +139,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.GnGetAxisMap), ex));
+                return false;
             }
             return errorCode == 0 ? true : false;
         }
@@ -167,6 +170,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.GnGetNodeInfo), ex));
+                return false;
             }
             return errorCode == 0 ? true : false;
         }
