@@ -98,6 +98,7 @@ namespace ElvaVia
                             Thread.Sleep(2);
                             axis.outPDO.Control_Word |= 0x0010;
                             axis.WriteOutPDO();
+                            errorCode = 0;
                         }
                         break;
                     case DevType.RT_Slave:
