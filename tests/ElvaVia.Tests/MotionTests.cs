@@ -272,6 +272,15 @@ namespace ElvaVia.Tests
         }
 
         [Fact]
+        public void BusyCheck_OfAnAxisTheEtherCatBoardLacks_ReportsTheException()
+        {
+            Info_Dev dev = Boards.Load(DevType.EtherCAT);
+            int e = 0;
+            Assert.False(ZalmeRex.SxIsBusy(dev.DeviceIndex, 9, ref e));
+            Assert.Equal(-80000, e);
+        }
+
+        [Fact]
         public void ListMotion_Pulse_RunsItsItems_AndReportsListState()
         {
             Info_Dev dev = Boards.Load(DevType.PCI_Pulse);

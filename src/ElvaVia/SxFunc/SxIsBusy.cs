@@ -117,6 +117,7 @@ namespace ElvaVia
 			}   //try
 			catch (Exception e)
 			{
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "SxIsBusy", e));
                 return false;
             }
