@@ -53,6 +53,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "ListMotion Pause", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -149,6 +150,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(mapIndex.ToString(), "IxArcA", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -245,6 +247,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(mapIndex.ToString(), "IxArcAStart", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -341,6 +344,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(mapIndex.ToString(), "IxArcATo", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -436,6 +440,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(mapIndex.ToString(), "IxArcAToStart", ex));
+                return false;
             }
             return errorCode == 0;
         }
