@@ -17,9 +17,11 @@ namespace ElvaVia
                     case DevType.PCI_Pulse:
                         errorCode = ElvaVia.CMM.SafeNativeMethods.cmmSxOptSetIniSpeed(axisID, initSpeed);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "cmmSxOptSetIniSpeed", string.Format("axisID : {0}. initSpeed : {1}", axisID, initSpeed), errorCode, LogLevel.SETUPCHANGE));
+                        if (errorCode != 0) return false;
 
                         errorCode = ElvaVia.CMM.SafeNativeMethods.cmmCfgSetSpeedPattern(axisID, speedMode, workSpeed, accel, decel);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "cmmCfgSetSpeedPattern", string.Format("axisID : {0}. speedMode : {1}. workSpeed : {2}. accel : {3}. decel : {4}", axisID, speedMode, workSpeed, accel, decel), errorCode, LogLevel.SETUPCHANGE));
+                        if (errorCode != 0) return false;
 
                         errorCode = ElvaVia.CMM.SafeNativeMethods.cmmCfgSetSpeedRange(axisID, endSpeed);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "cmmCfgSetSpeedRange", string.Format("axisID : {0}. maxSpeed : {1}", axisID, endSpeed), errorCode, LogLevel.SETUPCHANGE));
@@ -27,9 +29,11 @@ namespace ElvaVia
                     case DevType.cEIP:
                         errorCode = ElvaVia.cEIP.SafeNativeMethods.cemSxOptIniSpeed_Set(axisID, initSpeed);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "cemSxOptIniSpeed_Set", string.Format("axisID : {0}. initSpeed : {1}", axisID, initSpeed), errorCode, LogLevel.SETUPCHANGE));
+                        if (errorCode != 0) return false;
 
                         errorCode = ElvaVia.cEIP.SafeNativeMethods.cemCfgSpeedPattern_Set(axisID, speedMode, workSpeed, accel, decel);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "cemCfgSpeedPattern_Set", string.Format("axisID : {0}. speedMode : {1}. workSpeed : {2}. accel : {3}. decel : {4}", axisID, speedMode, workSpeed, accel, decel), errorCode, LogLevel.SETUPCHANGE));
+                        if (errorCode != 0) return false;
 
                         errorCode = ElvaVia.cEIP.SafeNativeMethods.cemCfgSpeedRange_Set(axisID, endSpeed);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "cemCfgSpeedRange_Set", string.Format("axisID : {0}. maxSpeed : {1}", axisID, endSpeed), errorCode, LogLevel.SETUPCHANGE));
@@ -58,6 +62,7 @@ namespace ElvaVia
                         {
                             ElvaVia.EtherCAT.SafeNativeMethods.ecmSxCfg_SetSpeedPatt(Devices[deviceIndex].ID, axisID, speedMode, initSpeed, endSpeed, workSpeed, accel, decel, ref errorCode);
                             Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecmSxCfg_SetSpeedPatt", string.Format("netID : {0}. speedMode : {1}. init : {2}. end : {3}. workSpeed : {4}. accel : {5}. decel : {6}", Devices[deviceIndex].ID, speedMode, initSpeed, endSpeed, workSpeed, accel, decel), errorCode, LogLevel.SETUPCHANGE));
+                            if (errorCode != 0) return false;
 
                             ElvaVia.EtherCAT.SafeNativeMethods.ecmSxCfg_SetJerkRatio(Devices[deviceIndex].ID, axisID, jerk, ref errorCode);
                             Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecmSxCfg_SetJerkRatio", string.Format("netID : {0}. jerkRatio : {1}", Devices[deviceIndex].ID, jerk), errorCode, LogLevel.SETUPCHANGE));
@@ -74,16 +79,19 @@ namespace ElvaVia
                             ElvaVia.EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(Devices[deviceIndex].ID, info.info.physAddr, 0x6081 + info.IndexOnSlave * info.PdoEntryOffset, 0, 0, 4, ref speedHex, ref errorCode, LogLevel.SETUPCHANGE);
                             Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecSlv_WriteCoeSdo", string.Format("netID : {0}. physAddr : {1}. index : {2}. subIndex : {3}. isComptAccess : {4}. size : 4. pBuf : {5}", Devices[deviceIndex].ID, info.info.physAddr, 0x6081 + info.IndexOnSlave * info.PdoEntryOffset, 0, AppState.isComptAccess, speedHex), errorCode, LogLevel.ALL));
                             if (errorCode == -5020) info.connectState = 0;
+                            if (errorCode != 0) return false;
 
                             int accelHex = (int)accel;
                             ElvaVia.EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(Devices[deviceIndex].ID, info.info.physAddr, 0x6083 + info.IndexOnSlave * info.PdoEntryOffset, 0, 0, 4, ref accelHex, ref errorCode, LogLevel.SETUPCHANGE);
                             Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecSlv_WriteCoeSdo", string.Format("netID : {0}. physAddr : {1}. index : {2}. subIndex : {3}. isComptAccess : {4}. size : 4. pBuf : {5}", Devices[deviceIndex].ID, info.info.physAddr, 0x6083 + info.IndexOnSlave * info.PdoEntryOffset, 0, AppState.isComptAccess, accelHex), errorCode, LogLevel.ALL));
                             if (errorCode == -5020) info.connectState = 0;
+                            if (errorCode != 0) return false;
 
                             int decelHex = (int)decel; // 소수점 이하 표현 불가
                             ElvaVia.EtherCAT.EtherCAT_ref.ecSlv_WriteCoeSdo(Devices[deviceIndex].ID, info.info.physAddr, 0x6084 + info.IndexOnSlave * info.PdoEntryOffset, 0, 0, 4, ref decelHex, ref errorCode, LogLevel.SETUPCHANGE);
                             Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecSlv_WriteCoeSdo", string.Format("netID : {0}. physAddr : {1}. index : {2}. subIndex : {3}. isComptAccess : {4}. size : 4. pBuf : {5}", Devices[deviceIndex].ID, info.info.physAddr, 0x6084 + info.IndexOnSlave * info.PdoEntryOffset, 0, AppState.isComptAccess, decelHex), errorCode, LogLevel.ALL));
                             if (errorCode == -5020) info.connectState = 0;
+                            if (errorCode != 0) return false;
 
                             switch (info.info.servoType)
                             {
