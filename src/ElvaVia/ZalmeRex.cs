@@ -112,6 +112,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmxStart", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -154,6 +155,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmxEnd", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -192,6 +194,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmxGetStates", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -234,6 +237,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmxSetNextItemId", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -266,6 +270,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmBeginList", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -288,6 +293,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmClearQueue", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -310,6 +316,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmSetQueDepth", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -363,6 +370,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmEndList", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -393,6 +401,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmStart", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -415,6 +424,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "LmStart", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -457,6 +467,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "ListMotion Stop", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -481,13 +492,13 @@ namespace ElvaVia
                         Motion.LmxEnd();
                         break;
                     case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCtl_Stop(deviceIndex, lmIndex, false, 100, ref errorCode);
+                        EtherCAT.SafeNativeMethods.ecmLmCtl_Stop(Devices[deviceIndex].ID, lmIndex, false, 100, ref errorCode);
                         if (canReset)
                         {
                             try
                             {
-                                EtherCAT.SafeNativeMethods.ecmLmCtl_End(deviceIndex, lmIndex, ref errorCode);
-                                EtherCAT.SafeNativeMethods.ecmLmResetAll(deviceIndex, ref errorCode);
+                                EtherCAT.SafeNativeMethods.ecmLmCtl_End(Devices[deviceIndex].ID, lmIndex, ref errorCode);
+                                EtherCAT.SafeNativeMethods.ecmLmResetAll(Devices[deviceIndex].ID, ref errorCode);
                             }
                             catch (DllNotFoundException)
                             {
@@ -500,6 +511,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Device.DeviceType, "ListMotion Stop", ex));
+                return false;
             }
             return errorCode == 0;
         }
