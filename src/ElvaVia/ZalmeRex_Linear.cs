@@ -59,6 +59,7 @@ namespace ElvaVia {
       }
       catch(Exception ex) {
         Log.Add(new LogInfo(mapIndex.ToString(), "IxArcP", ex));
+        return(false);
       }
       return(errorCode == 0);
     }
@@ -160,6 +161,7 @@ namespace ElvaVia {
       }
       catch(Exception ex) {
         Log.Add(new LogInfo(mapIndex.ToString(), "IxArcPStart", ex));
+        return(false);
       }
       return(errorCode == 0);
     }
@@ -255,6 +257,7 @@ namespace ElvaVia {
       }
       catch(Exception ex) {
         Log.Add(new LogInfo(mapIndex.ToString(), "IxArcPTo", ex));
+        return(false);
       }
       return(errorCode == 0);
     }
@@ -356,6 +359,7 @@ namespace ElvaVia {
       }
       catch(Exception ex) {
         Log.Add(new LogInfo(mapIndex.ToString(), "IxArcPToStart", ex));
+        return(false);
       }
       return(errorCode == 0);
     }
