@@ -241,7 +241,7 @@ namespace ElvaVia
 						}
 						else // Slave
 						{
-							if (connectState == 0) return;
+							if (connectState == 0) { isHomeSpeedChanging = false; return; }
 							switch (info.servoType)
 							{
 								case Item.ServoType.ETS_MC02P:
