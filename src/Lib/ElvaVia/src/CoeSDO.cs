@@ -465,8 +465,8 @@ namespace ElvaVia.EtherCAT.CoeSDO
         {
             MemReset(ref sdoHead);
 
-            SDOC_SET_CS(sdoHead, CCS_DNLD_INI_REQ);
-            SDOC_SET_CA(sdoHead, isComptAccess ? 1 : 0);
+            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0x1F) | ((CCS_DNLD_INI_REQ & 0x7) << 5));
+            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xEF) | (isComptAccess ? 0x10 : 0));
 
             sdoHead.index[0] = (byte)(index & (0xFF));
             sdoHead.index[1] = (byte)((index >> 8) & (0xFF));
@@ -476,17 +476,17 @@ namespace ElvaVia.EtherCAT.CoeSDO
         void coeInitSdoHeader_DnldSeg(ref TCoeSdoHeader sdoHead, bool isLast, bool toggle, ushort index, byte subIdx)
         {
             MemReset(ref sdoHead);
-            SDOC_SET_CS(sdoHead, CCS_DNLD_SEG_REQ);
-            SDOC_SET_LAST(sdoHead, isLast ? 1 : 0);
-            SDOC_SET_T(sdoHead, toggle ? 1 : 0);
+            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0x1F) | ((CCS_DNLD_SEG_REQ & 0x7) << 5));
+            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xFE) | (isLast ? 0x01 : 0));
+            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xEF) | (toggle ? 0x10 : 0));
         }
 
         void coeInitSdoHeader_UpldIni(ref TCoeSdoHeader sdoHead, bool isComptAccess, ushort index, byte subIdx)
         {
             MemReset(ref sdoHead);
 
-            SDOC_SET_CS(sdoHead, CCS_UPLD_INI_REQ);
-            SDOC_SET_CA(sdoHead, isComptAccess ? 1 : 0);
+            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0x1F) | ((CCS_UPLD_INI_REQ & 0x7) << 5));
+            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xEF) | (isComptAccess ? 0x10 : 0));
 
             sdoHead.index[0] = (byte)(index & (0xFF));
             sdoHead.index[1] = (byte)((index >> 8) & (0xFF));
@@ -495,8 +495,8 @@ namespace ElvaVia.EtherCAT.CoeSDO
 
         void coeInitSdoHeader_UpldSeg(ref TCoeSdoHeader sdoHead, bool toggle, ushort index, byte subIdx)
         {
-            SDOC_SET_CS(sdoHead, CCS_UPLD_SEG_REQ);
-            SDOC_SET_T(sdoHead, toggle ? 1 : 0);
+            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0x1F) | ((CCS_UPLD_SEG_REQ & 0x7) << 5));
+            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xEF) | (toggle ? 0x10 : 0));
         }
 
         int coeSDO_Encode_UpldReq(ref TCoeSdoHeader sdoHead, IntPtr pDestBuf, ushort seqIdx)
@@ -507,12 +507,12 @@ namespace ElvaVia.EtherCAT.CoeSDO
             byte SdoCS;
 
             TMboxDgrm_CoeCommon pDest = new TMboxDgrm_CoeCommon();
-            Marshal.PtrToStructure(pDestBuf, pDest);
+            pDest = (TMboxDgrm_CoeCommon)Marshal.PtrToStructure(pDestBuf, typeof(TMboxDgrm_CoeCommon));
 
             head.Number = 0;                // for future using
-            head.Type = CCS_UPLD_INI_REQ;   // not SDOINFO
-            pDest.MbxHead[0] = (byte)head.Number;
-            pDest.MbxHead[1] = (byte)(head.Number >> 8);
+            head.Type = COE_CMDTYPE_SDOREQ;   // not SDOINFO
+            pDest.CoeHead[0] = (byte)head.Number;
+            pDest.CoeHead[1] = (byte)((head.Number >> 8) | (head.Type << 4));
 
             pDest.SdoCtl = sdoHead.sdoCtl;
 
@@ -536,6 +536,7 @@ namespace ElvaVia.EtherCAT.CoeSDO
             pDest.MbxHead[4] = (byte)(mbxHead.data & 0xFF);
             pDest.MbxHead[5] = (byte)((mbxHead.data >> 8) & 0xFF);
 
+            Marshal.StructureToPtr(pDest, pDestBuf, false);
             return 0;
         }
 
@@ -545,14 +546,14 @@ namespace ElvaVia.EtherCAT.CoeSDO
         {
             byte cmdSpec;
             TMboxDgrm_CoeCommon noExpdDgrm = new TMboxDgrm_CoeCommon();
-            Marshal.PtrToStructure(pSrcFrmBuf, noExpdDgrm);
+            noExpdDgrm = (TMboxDgrm_CoeCommon)Marshal.PtrToStructure(pSrcFrmBuf, typeof(TMboxDgrm_CoeCommon));
 
             cmdSpec = (byte)SDOC_GET_CS(noExpdDgrm.SdoCtl);
 
-            pSdoHead_Res.sdoCtl = noExpdDgrm.MbxHead[0];    //SdoCtl
-            pSdoHead_Res.index[0] = noExpdDgrm.MbxHead[1];    //index
-            pSdoHead_Res.index[1] = noExpdDgrm.MbxHead[2];
-            pSdoHead_Res.subIdx = noExpdDgrm.MbxHead[3];    //subIdx
+            pSdoHead_Res.sdoCtl = noExpdDgrm.SdoCtl;    //SdoCtl
+            pSdoHead_Res.index[0] = noExpdDgrm.Index[0];    //index
+            pSdoHead_Res.index[1] = noExpdDgrm.Index[1];
+            pSdoHead_Res.subIdx = noExpdDgrm.SubIdx;    //subIdx
 
             byte requestCmdSpec = (byte)SDOC_GET_CS(pSdoHead_Req.sdoCtl);
 
@@ -594,19 +595,16 @@ namespace ElvaVia.EtherCAT.CoeSDO
 
                     if (isE)
                     {
-                        if (pFragSize > 0)
-                            pFragSize = (ushort)(4 - SDOC_GET_SIZE(noExpdDgrm.SdoCtl));
+                        pFragSize = (ushort)(4 - SDOC_GET_SIZE(noExpdDgrm.SdoCtl));
 
-                        IntPtr cmd = IntPtr.Zero;
-                        Marshal.StructureToPtr(noExpdDgrm, cmd, false);
+                        IntPtr cmd = pSrcFrmBuf;
                         cmd += SIZE_MBX_HEADER + SIZE_COE_HEADER + SIZE_SDOINFO_HEADER;     // mailbox + CoE + sdoCtl + index(2) + subidx
 
                         return cmd;
                     }
                     else // Segmented SDO
                     {
-                        if (pComptSize != 0)    // get complete size of SDO
-                        {
+                        {   // get complete size of SDO
                             pComptSize = 0;
                             pComptSize += noExpdDgrm.Data[0];
                             pComptSize += (uint)(noExpdDgrm.Data[1] << 8);
@@ -614,15 +612,13 @@ namespace ElvaVia.EtherCAT.CoeSDO
                             pComptSize += (uint)(noExpdDgrm.Data[3] << 24);
                         }
 
-                        if (pFragSize != 0) // store Size of current SDO frame
-                        {
+                        {   // store Size of current SDO frame
                             mbxHead0 = (ushort)(noExpdDgrm.MbxHead[0] + (noExpdDgrm.MbxHead[1] << 8));
                             pFragSize = (ushort)(mbxHead0 - SIZE_DGRAM_HEADER);
                         }
 
                         {
-                            IntPtr cmd = IntPtr.Zero;
-                            Marshal.StructureToPtr(noExpdDgrm, cmd, false);
+                            IntPtr cmd = pSrcFrmBuf;
                             cmd += SIZE_COE_HEADER + SIZE_SDOINFO_HEADER + 4;     // 4bytes = sdoCtl + index(2) + subidx, 4bytes = complete size
                             cmd += SIZE_MBX_HEADER; // for E/S
 
@@ -632,14 +628,13 @@ namespace ElvaVia.EtherCAT.CoeSDO
                 }
                 else if (cmdSpec == SCS_UPLD_SEG_RES)
                 {
-                    if (pFragSize != 0)
                     {
                         ushort mbxHead0 = (ushort)(noExpdDgrm.MbxHead[0] + (noExpdDgrm.MbxHead[1] << 8));
 
                         if (mbxHead0 == SIZE_DGRAM_HEADER)
                         {
                             // Last frame size can be determined by Seg_Last bit
-                            pFragSize = (ushort)SDOC_GET_SEGS(noExpdDgrm.SdoCtl);
+                            pFragSize = (ushort)(7 - SDOC_GET_SEGS(noExpdDgrm.SdoCtl));
                         }
                         else
                         {
@@ -648,9 +643,8 @@ namespace ElvaVia.EtherCAT.CoeSDO
                     }
 
                     {
-                        IntPtr cmd = IntPtr.Zero;
-                        Marshal.StructureToPtr(noExpdDgrm, cmd, false);
-                        cmd += SIZE_DGRAM_HEADER;
+                        IntPtr cmd = pSrcFrmBuf;
+                        cmd += SIZE_MBX_HEADER + SIZE_COE_HEADER + 1;     // mailbox + CoE + sdoCtl
                         return cmd;
                     }
                 }
