@@ -68,6 +68,7 @@ namespace ElvaVia {
                 }
             } catch (Exception ex) {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "MxStop", ex));
+                return false;
             }
             return (errorCode == 0);
         }
@@ -127,6 +128,7 @@ namespace ElvaVia {
                 }
             } catch (Exception ex) {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "MxStopEmg", ex));
+                return false;
             }
             return (errorCode == 0);
         }
@@ -187,6 +189,7 @@ namespace ElvaVia {
                 }
             } catch (Exception ex) {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "MxIsDone", ex));
+                return false;
             }
             return (errorCode == 0);
         }
@@ -339,7 +342,7 @@ namespace ElvaVia {
                 return true;
             } catch (Exception ex) {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "GnSetEmergency", ex));
-                return true;
+                return false;
             }
         }
 
@@ -375,6 +378,7 @@ namespace ElvaVia {
                 }
             } catch (Exception ex) {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "ResetDevice", ex));
+                return false;
             }
             return (errorCode == 0);
         }
