@@ -116,8 +116,8 @@ namespace ElvaVia.GCode
         public Word XZplane = new Word("G18");
         public Word YZplane = new Word("G19");
 
-        public Word scale = new Word("G50");
-        public Word scaleCancel = new Word("G51");
+        public Word scale = new Word("G51");
+        public Word scaleCancel = new Word("G50");
 
         public Word localSpace = new Word("G52");
         public Word mechanicalSpace = new Word("G53");
