@@ -197,7 +197,7 @@ namespace ElvaVia.DX
         public static extern int DX_AdScanGetRange(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] ref Int32 Range);
 
         [DllImport("WelredexDxDll.dll")]
-        public static extern int DX_AdScanSetChannelList(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 numChannel, [MarshalAs(UnmanagedType.I4)] ref Int32[] pChanList);
+        public static extern int DX_AdScanSetChannelList(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 numChannel, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] ref Int32[] pChanList);
 
         [DllImport("WelredexDxDll.dll")]
         public static extern int DX_AdScanStart(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 ScanFreq, [MarshalAs(UnmanagedType.I4)] Int32 SampFreq, [MarshalAs(UnmanagedType.I4)] Int32 nBufSize, [MarshalAs(UnmanagedType.I4)] Int32 nTrsMethod, [MarshalAs(UnmanagedType.I4)] Int32 IsPauseAtFull);
@@ -445,7 +445,7 @@ namespace ElvaVia.DX
         [DllImport("WelredexDXDll.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int DX_LtcReadOneLatch(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 Channel, [MarshalAs(UnmanagedType.I4)] Int32 DataIdx, [MarshalAs(UnmanagedType.I4)] ref Int32 DataCount);
         [DllImport("WelredexDXDll.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int DX_LtcReadAllLatch(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 Channel, [MarshalAs(UnmanagedType.I4)] Int32 StartCnt, [MarshalAs(UnmanagedType.I4)] Int32 DataCount, [MarshalAs(UnmanagedType.I4)] ref Int32[] DataList);
+        public static extern int DX_LtcReadAllLatch(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 Channel, [MarshalAs(UnmanagedType.I4)] Int32 StartCnt, [MarshalAs(UnmanagedType.I4)] Int32 DataCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 3)] ref Int32[] DataList);
         #endregion
 
         #region DeviceID - Compare Output
@@ -462,7 +462,7 @@ namespace ElvaVia.DX
         public static extern int DX_CmpGetRegularData(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 Channel, [MarshalAs(UnmanagedType.I4)] ref Int32 IniPos, [MarshalAs(UnmanagedType.I4)] ref Int32 Interval, [MarshalAs(UnmanagedType.I4)] ref Int32 PlsCount, [MarshalAs(UnmanagedType.I4)] ref Int32 RepeatInterval, [MarshalAs(UnmanagedType.I4)] ref Int32 RepeatCount);
 
         [DllImport("WelredexDXDll.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int DX_CmpSetRandomData(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 Channel, [MarshalAs(UnmanagedType.I4)] Int32 DataCount, [MarshalAs(UnmanagedType.I4)] ref Int32[] DataList);
+        public static extern int DX_CmpSetRandomData(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 Channel, [MarshalAs(UnmanagedType.I4)] Int32 DataCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] ref Int32[] DataList);
         [DllImport("WelredexDXDll.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int DX_CmpGetRandomData(IntPtr hDevice, [MarshalAs(UnmanagedType.I4)] Int32 Channel, [MarshalAs(UnmanagedType.I4)] ref Int32 DataCount, [MarshalAs(UnmanagedType.I4)] ref Int32 DataList);
 
