@@ -613,8 +613,8 @@ namespace ElvaVia
 
 
         /// <summary>
-        /// 	  비대기 모드로 지정한 거리만큼 이동.
-        ///       이 함수로 본 SMC 유닛을 사용하는 모션제어기가 이동 완료 시까지 대기(Blocking)하지 않게 되므로
+        /// 	  isBlocking에 따라 대기 또는 비대기 모드로 지정한 거리만큼 이동.
+        ///       isBlocking이 0이면 본 SMC 유닛을 사용하는 모션제어기가 이동 완료 시까지 대기(Blocking)하지 않게 되므로
         ///       다수 유닛의 동시 동작 시에는 본 TxMove함수를 이용해야 함.
         ///       aiAxis : 유닛의 축 번호
         ///       aflDist : 이동거리. 단위 mm 또는 degree(회전 구동방식에 한함)
@@ -625,7 +625,7 @@ namespace ElvaVia
         /// <returns></returns>
         public bool SxMove(double distance, int isBlocking)
         {
-            return ZalmeRex.SxMove(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, distance, 0, ref this.errorCode);
+            return ZalmeRex.SxMove(motInfo.devInfo.DeviceIndex, info.nodeID, this.ID, distance, isBlocking, ref this.errorCode);
         }
 
         /// <summary>
