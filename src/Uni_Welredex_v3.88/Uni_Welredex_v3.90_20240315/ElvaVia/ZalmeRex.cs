@@ -252,6 +252,9 @@ namespace ElvaVia
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecmMxMotStart_Move",
                                     $"netID = {Devices[deviceIndex].ID}. numAxes = {numAxes}. axesList = {mxAxesList}. distList = {mxDistList}", errorCode, LogLevel.CMD));
 
+                        if (errorCode != 0)
+                            break;
+
                         if (isBlocking == 1)
                         {
                             EtherCAT.SafeNativeMethods.ecmMxSt_WaitCompt(Devices[deviceIndex].ID, numAxes, axesList, ref errorCode);
@@ -293,6 +296,7 @@ namespace ElvaVia
             catch (Exception e)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "MxMove", e));
+                return false;
             }
             return errorCode == 0;
         }
