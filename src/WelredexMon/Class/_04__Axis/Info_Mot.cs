@@ -339,7 +339,7 @@ namespace ElvaVia
                                         case 702: //Ex-Sigma5
                                             int dipvalone = 0;
                                             ElvaVia.EtherCAT.SafeNativeMethods.ecSlv_ReadEEPR_A(ID, i, 12, 4, ref dipvalone, ref errorCode);
-                                            string iddip = dipvalone.ToString("X");
+                                            string iddip = dipvalone.ToString("X4");
                                             induplicated = iddip.Substring(0, iddip.Length - 4).Replace("0", "").Length;
                                             this.axisCount += induplicated;
                                             slavecnt += induplicated;
