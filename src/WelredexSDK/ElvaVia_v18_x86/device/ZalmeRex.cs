@@ -102,6 +102,7 @@ namespace ElvaVia
                                 System.Threading.Thread.Sleep(2);
                                 ((dynamic)ax.outPDO).Control_Word |= 1 << 4;
                                 ax.WriteOutPDO();
+                                errorCode = 0;
                             }
                             Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecmSxMot_MoveToStart", string.Format("netID : {0}. axisID : {1}. Position : {2}", devices[deviceIndex].ID, axisID, position), errorCode, LogLevel.CMD));
                         }
