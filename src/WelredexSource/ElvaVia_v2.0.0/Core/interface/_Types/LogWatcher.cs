@@ -17,13 +17,13 @@ namespace ElvaVia
             this.Path = System.IO.Path.GetDirectoryName(filePath);
             this.NotifyFilter = NotifyFilters.Size | NotifyFilters.LastWrite;
             this.Filter = System.IO.Path.GetFileName(filePath);
-            this.EnableRaisingEvents = true;
             this.Changed += new FileSystemEventHandler(OnChanged);
 
             this.stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             this.reader = new StreamReader(stream);
             this.stream.Position = this.stream.Length;
             this.filePath = filePath;
+            this.EnableRaisingEvents = true;
         }
 
         public void ClearStreamPosition()
@@ -61,8 +61,8 @@ namespace ElvaVia
             base.Dispose(disposing);
             
             Changed -= new FileSystemEventHandler(OnChanged);
-            reader.Close();
-            stream.Close();
+            if (reader != null) reader.Close();
+            if (stream != null) stream.Close();
             disposed = true;
         }
     }
