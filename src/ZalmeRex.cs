@@ -75,6 +75,7 @@ namespace ElvaVia
             catch (Exception e)
             {
                 Log.Add(new LogInfo(mapIndex.ToString(), "IxLine", e));
+                return false;
             }
 
             return errorCode == 0;
@@ -165,6 +166,7 @@ namespace ElvaVia
             catch (Exception e)
             {
                 Log.Add(new LogInfo(mapIndex.ToString(), "IxLineStart", e));
+                return false;
             }
 
             return errorCode == 0;
@@ -235,6 +237,7 @@ namespace ElvaVia
             catch (Exception e)
             {
                 Log.Add(new LogInfo(mapIndex.ToString(), "IxLineTo", e));
+                return false;
             }
 
             return errorCode == 0;
@@ -325,6 +328,7 @@ namespace ElvaVia
             catch (Exception e)
             {
                 Log.Add(new LogInfo(mapIndex.ToString(), "IxLineToStart", e));
+                return false;
             }
 
             return errorCode == 0;
@@ -334,7 +338,7 @@ namespace ElvaVia
         #region SxMove
         public static bool SxMove(int axisID, double distance, ref int errorCode)
         {
-            return SxMove(0, 0, axisID, distance, 0, ref errorCode);
+            return SxMove(Device.DeviceIndex, 0, axisID, distance, 0, ref errorCode);
         }
 
         public static bool SxMove(int deviceIndex, int axisID, double distance, ref int errorCode)

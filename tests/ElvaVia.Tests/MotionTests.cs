@@ -222,12 +222,12 @@ namespace ElvaVia.Tests
             int e = 0, logs = Log.logList.Count;
             Assert.True(ZalmeRex.IxMapAxes(dev.DeviceIndex, 0, 0, 3, 0, ref e));
             double p = x.CommandPosition;
-            ZalmeRex.IxLine(ZalmeRex.Devices.Count, 0, 0, new double[] { 1, 1 }, ref e);
+            Assert.False(ZalmeRex.IxLine(ZalmeRex.Devices.Count, 0, 0, new double[] { 1, 1 }, ref e));
             Assert.Contains(Log.logList.Skip(logs), l => l.title == "IxLine" && l.errorCode == -80000);
             Boards.At(x, p);
         }
 
-        /// <summary>The short forms (no device index) of lines and speed patterns act on the selected device.</summary>
+        /// <summary>The short forms (no device index) of moves, lines and speed patterns act on the selected device.</summary>
         [Fact]
         public void ShortForms_ActOnTheSelectedDevice()
         {
@@ -245,6 +245,7 @@ namespace ElvaVia.Tests
             XY(ZalmeRex.IxLine(0, new double[] { 1, 2 }, ref e), 11, 2);
             XY(ZalmeRex.IxLineStart(0, new double[] { -1, -2 }, ref e), 10, 0);
             XY(ZalmeRex.IxLineToStart(0, new double[] { 3, 4 }, ref e), 3, 4);
+            XY(ZalmeRex.SxMove(ax.ID, 2, ref e), 5, 4);
             Assert.True(ZalmeRex.IxUnMapAxes(d, 0, ref e));
 
             Assert.True(ZalmeRex.SetSpeedPattern(ay.ID, 2, 170, 1700, 3400, 0, 0, ref e));
