@@ -78,26 +78,26 @@ namespace ElvaVia
                         break;
 
                     case DevType.RT_Slave:
-                        RTEX.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 1);
+                        errorCode = RTEX.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 1);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmGnAlarmReset", String.Format("deviceID : {0}, nodeID : {1}, axisID : {2} value : 1", Devices[deviceIndex].ID, nodeID, axisID), errorCode, LogLevel.CMD));
                         Thread.Sleep(100);
-                        RTEX.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 0);
+                        errorCode = RTEX.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 0);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmGnAlarmReset", String.Format("deviceID : {0}, nodeID : {1}, axisID : {2} value : 0", Devices[deviceIndex].ID, nodeID, axisID), errorCode, LogLevel.CMD));
                         break;
 
                     case DevType.ML2_Slave:
-                        MLink2.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 1);
+                        errorCode = MLink2.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 1);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmGnAlarmReset", String.Format("deviceID : {0}, nodeID : {1}, axisID : {2} value : 1", Devices[deviceIndex].ID, nodeID, axisID), errorCode, LogLevel.CMD));
                         Thread.Sleep(100);
-                        MLink2.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 0);
+                        errorCode = MLink2.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 0);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmGnAlarmReset", String.Format("deviceID : {0}, nodeID : {1}, axisID : {2} value : 0", Devices[deviceIndex].ID, nodeID, axisID), errorCode, LogLevel.CMD));
                         break;
 
                     case DevType.ML3_Slave:
-                        MLink3.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 1);
+                        errorCode = MLink3.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 1);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmGnAlarmReset", String.Format("deviceID : {0}, nodeID : {1}, axisID : {2} value : 1", Devices[deviceIndex].ID, nodeID, axisID), errorCode, LogLevel.CMD));
                         Thread.Sleep(100);
-                        MLink3.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 0);
+                        errorCode = MLink3.SafeNativeMethods.PmGnAlarmReset(Devices[deviceIndex].ID, nodeID, axisID, 0);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "PmGnAlarmReset", String.Format("deviceID : {0}, nodeID : {1}, axisID : {2} value : 0", Devices[deviceIndex].ID, nodeID, axisID), errorCode, LogLevel.CMD));
                         break;
                 }

@@ -35,6 +35,7 @@ namespace ElvaVia.Tests
             ax.IsServoOn = false;
             Assert.False(ZalmeRex.GetServoOn(d, Node, ax.ID, ref e));
             Assert.False(ax.IsServoOn);
+            e = -1;     // a code left from an earlier failure
             Assert.True(ZalmeRex.ResetAlarm(d, Node, ax.ID, ref e));
             ax.ResetAlarm();
             Assert.Equal(0, ax.errorCode);
