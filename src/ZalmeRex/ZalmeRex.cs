@@ -78,9 +78,9 @@ namespace ElvaVia
                     }
                     else
                     {
-                        CPSD.SafeNativeMethods.WELREDEX_DO_PutAllEx(Devices[deviceIndex].deviceHandle, 0, (int)(putMask & 0xFFFFFFFF));
+                        errorCode = CPSD.SafeNativeMethods.WELREDEX_DO_PutAllEx(Devices[deviceIndex].deviceHandle, 0, (int)(putMask & 0xFFFFFFFF));
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "WELREDEX_DO_PutAllEx", $"groupIdx = 0. state : 0x{(int)(putMask & 0xFFFFFFFF):X}", errorCode, LogLevel.CMD));
-                        CPSD.SafeNativeMethods.WELREDEX_DO_PutAllEx(Devices[deviceIndex].deviceHandle, 1, (int)(putMask >> 32 & 0xFFFFFFFF));
+                        errorCode = CPSD.SafeNativeMethods.WELREDEX_DO_PutAllEx(Devices[deviceIndex].deviceHandle, 1, (int)(putMask >> 32 & 0xFFFFFFFF));
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "WELREDEX_DO_PutAllEx", $"groupIdx = 1. state : 0x{(int)(putMask >> 32 & 0xFFFFFFFF):X}", errorCode, LogLevel.CMD));
                     }
                     break;
@@ -114,6 +114,7 @@ namespace ElvaVia
             }
             catch (Exception ex) {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "DoPutMulti", ex));
+                return false;
             }
             return errorCode == 0;
         }
@@ -136,6 +137,7 @@ namespace ElvaVia
             catch (Exception ex)
             {
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "DoPutMulti", ex));
+                return false;
             }
             return errorCode == 0;
         }
