@@ -562,6 +562,11 @@ namespace ElvaVia
                         int bitMask = 0;
                         bool isEnable = false;
                         EtherCAT.SafeNativeMethods.ecmSxDO_GetBitMask((uint)Devices[deviceIndex].ID, nodeID, ref isEnable, ref bitMask, ref errorCode);
+                        if (errorCode != 0)
+                        {
+                            Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(EtherCAT.SafeNativeMethods.ecmSxDO_GetBitMask), $"deviceID : {Devices[deviceIndex].ID}. nodeID : {nodeID}. isEnable : {isEnable}. bitmask : {bitMask}", errorCode, LogLevel.CMD));
+                            break;
+                        }
 
                         if (logic)
                             bitMask |= (1 << globalCh);
@@ -597,6 +602,7 @@ namespace ElvaVia
             }
             catch (Exception e)
             {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "SetDoLogicOne", e));
             }
             return errorCode == 0;
