@@ -107,6 +107,8 @@ namespace ElvaVia
                                 axis.connectState = 0;
                                 return false;
                             }
+                            if (errorCode != 0)
+                                return false;
                             workSpeed = value;
 
                             EtherCAT.EtherCAT_ref.ecSlv_ReadCoeSdo(Devices[deviceIndex].ID, axis.info.physAddr, 0x6083 + axis.IndexOnSlave * axis.PdoEntryOffset, 0, AppState.isComptAccess, 4, ref value, ref errorCode, LogLevel.ALL);
@@ -116,6 +118,8 @@ namespace ElvaVia
                                 axis.connectState = 0;
                                 return false;
                             }
+                            if (errorCode != 0)
+                                return false;
                             accel = value;
 
                             EtherCAT.EtherCAT_ref.ecSlv_ReadCoeSdo(Devices[deviceIndex].ID, axis.info.physAddr, 0x6084 + axis.IndexOnSlave * axis.PdoEntryOffset, 0, AppState.isComptAccess, 4, ref value, ref errorCode, LogLevel.ALL);
@@ -125,6 +129,8 @@ namespace ElvaVia
                                 axis.connectState = 0;
                                 return false;
                             }
+                            if (errorCode != 0)
+                                return false;
                             decel = value;
 
                             switch (axis.info.servoType)
