@@ -77,7 +77,7 @@ namespace ElvaVia
                 }
             }
             catch (Exception E)
-            { Log.Add(new LogInfo(mapIndex.ToString(), "IxMapAxes", E)); }
+            { Log.Add(new LogInfo(mapIndex.ToString(), "IxMapAxes", E)); return false; }
             return errorCode == 0;
         }
         public static bool IxUnMapAxes(int mapIndex, ref int errorCode)
@@ -135,7 +135,7 @@ namespace ElvaVia
                 }
             }
             catch (Exception E)
-            { Log.Add(new LogInfo(mapIndex.ToString(), "IxUnMapAxes", E)); }
+            { Log.Add(new LogInfo(mapIndex.ToString(), "IxUnMapAxes", E)); return false; }
             return errorCode == 0;
         }
 
@@ -264,7 +264,7 @@ namespace ElvaVia
                 }
             }
             catch (Exception E)
-            { Log.Add(new LogInfo(mapIndex.ToString(), "IxStop", E)); }
+            { Log.Add(new LogInfo(mapIndex.ToString(), "IxStop", E)); return false; }
             return (errorCode == 0);
         }
 
@@ -325,7 +325,7 @@ namespace ElvaVia
                 }
             }
             catch (Exception E)
-            { Log.Add(new LogInfo(mapIndex.ToString(), "IxStopEmg", E)); }
+            { Log.Add(new LogInfo(mapIndex.ToString(), "IxStopEmg", E)); return false; }
             return (errorCode == 0);
         }
 
@@ -378,7 +378,7 @@ namespace ElvaVia
                 }
             }
             catch (Exception E)
-            { Log.Add(new LogInfo(mapIndex.ToString(), "IxGetSpeedPattern", E)); }
+            { Log.Add(new LogInfo(mapIndex.ToString(), "IxGetSpeedPattern", E)); return false; }
             return (errorCode == 0);
         }
 
@@ -435,7 +435,7 @@ namespace ElvaVia
                 }
             }
             catch (Exception E)
-            { Log.Add(new LogInfo(mapIndex.ToString(), "IxSetSpeedPattern", E)); }
+            { Log.Add(new LogInfo(mapIndex.ToString(), "IxSetSpeedPattern", E)); return false; }
             return (errorCode == 0);
         }
         public static bool IxGetSpeedPattern(int mapIndex, ref int isVectorSpeed, ref int ixSpeedMode, ref double workSpeed, ref double accel, ref double decel, ref int errorCode)
