@@ -101,6 +101,7 @@ namespace ElvaVia
                             outPDO = ax.outPDO;
                             outPDO.Control_Word |= (1 << 4);
                             ax.WriteOutPDO();
+                            errorCode = 0;
                         }
                         break;
 

@@ -72,6 +72,7 @@ namespace ElvaVia
                             var tmp1 = slaveAxis.outPDO;
                             ((dynamic)tmp1).Control_Word |= (int)0x0100;
                             slaveAxis.WriteOutPDO();
+                            errorCode = 0;
                             Log.Add(new LogInfo(devices[deviceIndex].Name, "ecmSxMot_Stop"
                                     , $"netID : {devices[deviceIndex].ID}. axisID : {axisID}. isDecelStop = 1. isWaitComplete : {isWaitComplete}", errorCode, LogLevel.CMD));
                         }

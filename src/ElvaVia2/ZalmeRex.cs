@@ -116,6 +116,7 @@ namespace ElvaVia
                             Thread.Sleep(2);
                             axis.outPDO.Control_Word |= 16;
                             axis.WriteOutPDO();
+                            errorCode = 0;
 
                             Log.Add(new LogInfo(devices[deviceIndex].Name, "ecmSxMot_MoveTo",
                                 string.Format("netID : {0}. axisID : {1}. position : {2}",

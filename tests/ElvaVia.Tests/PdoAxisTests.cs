@@ -82,10 +82,11 @@ namespace ElvaVia.Tests
                 Await(ax, () => ax.FeedbackPosition == end && !ZalmeRex.SxIsBusy(d, ax.ID, ref e));
                 Assert.Equal(end, ax.CommandPosition);
             }
+            e = -1;     // a code left from an earlier failure: each move that reaches the drive clears it
             Moved(ZalmeRex.SxMove(d, ax.ID, 10, ref e), 10, true, p + 10);
-            Moved(ZalmeRex.SxMoveStart(d, ax.ID, -4, ref e), -4, true, p + 6);
-            Moved(ZalmeRex.SxMoveTo(d, ax.ID, 100, ref e), 100, false, 100);
-            Moved(ZalmeRex.SxMoveToStart(d, ax.ID, 50, ref e), 50, false, 50);
+            e = -1; Moved(ZalmeRex.SxMoveStart(d, ax.ID, -4, ref e), -4, true, p + 6);
+            e = -1; Moved(ZalmeRex.SxMoveTo(d, ax.ID, 100, ref e), 100, false, 100);
+            e = -1; Moved(ZalmeRex.SxMoveToStart(d, ax.ID, 50, ref e), 50, false, 50);
             Moved(ax.SxMove(7, 1), 7, true, 57);
             Moved(ax.SxMoveTo(-20, 1), -20, false, -20);
 

@@ -92,6 +92,7 @@ namespace ElvaVia {
                                 Thread.Sleep(2);
                                 axis.outPDO.Control_Word |= (1 << 4);//op//
                                 axis.WriteOutPDO();
+                                errorCode = 0;
                             }
                             Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecmSxMot_VMoveStart", 
                                 String.Format("netID : {0}. axisID : {1}. direction : {2}", devices[deviceIndex].ID, axisID, direction), errorCode, LogLevel.CMD));

@@ -91,6 +91,7 @@ namespace ElvaVia
                             }
 
                             axis.WriteOutPDO();
+                            errorCode = 0;
                         }
 
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecmSxCtl_SetSvon",
