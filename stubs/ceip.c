@@ -4,7 +4,7 @@
  * a 16-channel DO, an 8-channel AI (AI08A) and a 4-channel AO (AO04V) slave. Motion commands move command and feedback
  * positions at once (relative adds, absolute sets, arcs end at their end point); Set/Get pairs store and answer what was
  * stored; DO writes are stored and each DI reads the DO of the same channel; AI reads the AO of the same channel.
- * Declarations: src/cEIP/SafeNativeMethods.cs. */
+ * Declarations: src/ElvaVia/cEIP/SafeNativeMethods.cs. */
 #include "standin.h"
 
 /* --- the node that cemAdvGetAllNodeInformation describes (layout = SafeNativeMethods.TNodeInformation) --- */
