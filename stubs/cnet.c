@@ -8,7 +8,7 @@
 typedef struct { int nDevNumber, nDevInfo; } TCMNSlaveInfo;
 typedef struct { int nTotalDevNumber; TCMNSlaveInfo SlaveInfo[MAX_SLAVE_NUM]; } TCMNDevInfo;
 
-/* slave kind codes as CNetSlaveType (src/ZalmeRex.2.cs) keys them: 3 = "16-00 (DI)", 5 = "00-16 (DO)", 17 = "AI08A",
+/* slave kind codes as CNetSlaveType (src/ElvaVia/ZalmeRex.CNetSlaveType.cs) keys them: 3 = "16-00 (DI)", 5 = "00-16 (DO)", 17 = "AI08A",
  * 24 = "AO04V" */
 static const int slave_code[] = { 3, 5, 17, 24 };
 #define NUM_SLAVES ((int)(sizeof slave_code / sizeof slave_code[0]))

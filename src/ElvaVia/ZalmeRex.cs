@@ -1,524 +1,489 @@
+using ElvaVia;
 using System;
 using System.Collections.Generic;
-using ElvaVia.CMM;
-using ElvaVia.IO;
+using System.Text;
+using System.Diagnostics;
+using System.Threading;
+using System.Management;
 
 namespace ElvaVia
 {
     public static partial class ZalmeRex
     {
+        internal static List<Info_Dev> devices = new List<Info_Dev>();
 
-        #region I/O
-        //------------------------------------------------
-        // Analog Input/Output API
-        //------------------------------------------------
-        public static double GetAiValue(int deviceIndex, int globalCh)
+        static Info_Dev currentDevice;
+        static Info_Dev prvDevice;
+        public static List<string[]> installedDevList;
+        public static bool isDevNumberChanging = false;
+        public static class DeviceLoadOption
         {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aiList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            return (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AI).AiValue;
+            public static int isDeviceReset = 0;
+            public static int nodeCountForScan = 2;
+            public static uint nodeScanTimeOut = 80;
+            public static bool isAllNet = false;
+            public static bool isDioDevLoadOnPulse = true;
+            public static bool motionIoVisible = false;
+            public static bool isDioLoaded = false;
         }
-        public static int GetAiRangeMode(int deviceIndex, int globalCh)
+
+        #region library function
+
+        public static bool GnResetComm(int deviceIndex, ref int errorCode)
         {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aiList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            return (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AI).AiRangeMode;
+            try
+            {
+                switch (Devices[deviceIndex].DeviceType)
+                {
+                    case DevType.cEIP:
+                        break;
+                    case DevType.RTEX:
+                        errorCode = ElvaVia.RTEX.SafeNativeMethods.GnResetComm(Devices[deviceIndex].ID);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.GnResetComm), $"deviceID = {Devices[deviceIndex].ID}", errorCode));
+                        break;
+                    case DevType.MLink3:
+                        errorCode = ElvaVia.MLink3.SafeNativeMethods.GnResetComm(Devices[deviceIndex].ID);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.MLink3.SafeNativeMethods.GnResetComm), $"deviceID = {Devices[deviceIndex].ID}", errorCode));
+                        break;
+                    case DevType.SSCNET3:
+                        errorCode = ElvaVia.SSCNET3.SafeNativeMethods.GnResetComm(Devices[deviceIndex].ID);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.SSCNET3.SafeNativeMethods.GnResetComm), $"deviceID = {Devices[deviceIndex].ID}", errorCode));
+                        break;
+                    case DevType.MLink2:
+                        errorCode = ElvaVia.MLink2.SafeNativeMethods.GnResetComm(Devices[deviceIndex].ID);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.MLink2.SafeNativeMethods.GnResetComm), $"deviceID = {Devices[deviceIndex].ID}", errorCode));
+                        break;
+                    case DevType.EtherCAT:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.GnResetComm), ex));
+                return false;
+            }
+            return errorCode == 0 ? true : false;
         }
-        public static void SetAiRangeMode(int deviceIndex, int globalCh, int rangeMode)
+
+        public static bool GnResetFW(int deviceIndex, int isReset, ref int errorCode)
         {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aiList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AI).AiRangeMode = rangeMode;
+            try
+            {
+                switch (Devices[deviceIndex].DeviceType)
+                {
+                    case DevType.RTEX:
+                        errorCode = ElvaVia.RTEX.SafeNativeMethods.AdvFwSystemReset(Devices[deviceIndex].ID, isReset);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.AdvFwSystemReset), $"deviceID = {Devices[deviceIndex].ID}. isReset = {isReset}", errorCode));
+                        break;
+                    case DevType.MLink3:
+                        errorCode = ElvaVia.MLink3.SafeNativeMethods.AdvFwSystemReset(Devices[deviceIndex].ID, isReset);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.MLink3.SafeNativeMethods.AdvFwSystemReset), $"deviceID = {Devices[deviceIndex].ID}. isReset = {isReset}", errorCode));
+                        break;
+                    case DevType.SSCNET3:
+                        errorCode = ElvaVia.SSCNET3.SafeNativeMethods.AdvFwSystemReset(Devices[deviceIndex].ID, isReset);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.SSCNET3.SafeNativeMethods.AdvFwSystemReset), $"deviceID = {Devices[deviceIndex].ID}. isReset = {isReset}", errorCode));
+                        break;
+                    case DevType.MLink2:
+                        errorCode = ElvaVia.MLink2.SafeNativeMethods.AdvFwSystemReset(Devices[deviceIndex].ID, isReset);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.MLink2.SafeNativeMethods.AdvFwSystemReset), $"deviceID = {Devices[deviceIndex].ID}. isReset = {isReset}", errorCode));
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.AdvFwSystemReset), ex));
+                return false;
+            }
+            return errorCode == 0 ? true : false;
         }
-        public static int GetAoDigit(int deviceIndex, int globalCh, ref int errorCode)
+
+        public static int GnGetAxisCount(int deviceIndex)
         {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aoList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            return (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AO).AoDigit;
+            return devices[deviceIndex].motionList[0].AxisCount;
         }
-        public static void SetAoDigit(int deviceIndex, int globalCh, int aoDigit, ref int errorCode)
+
+        public static int GetGetAxisList(int deviceIndex, ref int[] axisList)
         {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aoList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AO).AoDigit = aoDigit;
+            List<int> data = new List<int>();
+            foreach (var item in devices[deviceIndex].motionList[0].axisList)
+                data.Add(item.ID);
+            axisList = data.ToArray();
+            return devices[deviceIndex].motionList[0].AxisCount;
         }
-        public static double GetAoVolt(int deviceIndex, int globalCh, ref int errorCode)
+
+
+        public static bool GnGetAxisMapMask(int deviceIndex, ref int axisMapMask, ref int errorCode)
         {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aoList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            return (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AO).AoVolt;
+            try
+            {
+                switch (Devices[deviceIndex].DeviceType)
+                {
+                    case DevType.RTEX:
+                        errorCode = ElvaVia.RTEX.SafeNativeMethods.GnGetAxisMap(Devices[deviceIndex].ID, ref axisMapMask);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.GnGetAxisMap), $"deviceID = {Devices[deviceIndex].ID}. axisMapMask = {axisMapMask}", errorCode));
+                        break;
+                    case DevType.MLink3:
+                        errorCode = ElvaVia.MLink3.SafeNativeMethods.GnGetAxisMap(Devices[deviceIndex].ID, ref axisMapMask);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.MLink3.SafeNativeMethods.GnGetAxisMap), $"deviceID = {Devices[deviceIndex].ID}. axisMapMask = {axisMapMask}", errorCode));
+                        break;
+                    case DevType.SSCNET3:
+                        errorCode = ElvaVia.SSCNET3.SafeNativeMethods.GnGetAxisMap(Devices[deviceIndex].ID, ref axisMapMask);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.SSCNET3.SafeNativeMethods.GnGetAxisMap), $"deviceID = {Devices[deviceIndex].ID}. axisMapMask = {axisMapMask}", errorCode));
+                        break;
+                    case DevType.MLink2:
+                        errorCode = ElvaVia.MLink2.SafeNativeMethods.GnGetAxisMap(Devices[deviceIndex].ID, ref axisMapMask);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.MLink2.SafeNativeMethods.GnGetAxisMap), $"deviceID = {Devices[deviceIndex].ID}. axisMapMask = {axisMapMask}", errorCode));
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.GnGetAxisMap), ex));
+                return false;
+            }
+            return errorCode == 0 ? true : false;
         }
-        public static void SetAoVolt(int deviceIndex, int globalCh, double aoVolt, ref int errorCode)
+
+        public static bool GnGetNodeInfo(int deviceIndex, int axisID, ref NEMO_Def.SafeNativeMethods.SlaveInfo slaveInfo, ref int errorCode)
         {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aoList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AO).AoVolt = aoVolt;
+            try
+            {
+                switch (Devices[deviceIndex].DeviceType)
+                {
+                    case DevType.RTEX:
+                        errorCode = ElvaVia.RTEX.SafeNativeMethods.GnGetNodeInfo(Devices[deviceIndex].ID, axisID, ref slaveInfo);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.GnGetNodeInfo), $"deviceID = {Devices[deviceIndex].ID}. slaveInfo.nNumModule = {slaveInfo.nNumModule}. slaveInfo.nSlaveType = {slaveInfo.nSlaveType}", errorCode, LogLevel.ERROR));
+                        break;
+                    case DevType.MLink3:
+                        errorCode = ElvaVia.MLink3.SafeNativeMethods.GnGetNodeInfo(Devices[deviceIndex].ID, axisID, ref slaveInfo);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.MLink3.SafeNativeMethods.GnGetNodeInfo), $"deviceID = {Devices[deviceIndex].ID}. slaveInfo.nNumModule = {slaveInfo.nNumModule}. slaveInfo.nSlaveType = {slaveInfo.nSlaveType}", errorCode, LogLevel.ERROR));
+                        break;
+                    case DevType.SSCNET3:
+                        errorCode = -1; //Not Supported
+                        break;
+                    case DevType.MLink2:
+                        errorCode = ElvaVia.MLink2.SafeNativeMethods.GnGetNodeInfo(Devices[deviceIndex].ID, axisID, ref slaveInfo);
+                        Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.MLink2.SafeNativeMethods.GnGetNodeInfo), $"deviceID = {Devices[deviceIndex].ID}. slaveInfo.nNumModule = {slaveInfo.nNumModule}. slaveInfo.nSlaveType = {slaveInfo.nSlaveType}", errorCode));
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Add(new LogInfo(Devices[deviceIndex].Name, nameof(ElvaVia.RTEX.SafeNativeMethods.GnGetNodeInfo), ex));
+                return false;
+            }
+            return errorCode == 0 ? true : false;
         }
-        public static double GetAoCurrent(int deviceIndex, int globalCh, ref int errorCode)
-        {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aoList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            return (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AO).AoCurrent;
-        }
-        public static void SetAoCurrent(int deviceIndex, int globalCh, double aoCurrent, ref int errorCode)
-        {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aoList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AO).AoCurrent = aoCurrent;
-        }
-        public static int GetAoRangeMode(int deviceIndex, int globalCh, ref int errorCode)
-        {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aoList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            return (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AO).AoRangeMode;
-        }
-        public static void SetAoRangeMode(int deviceIndex, int globalCh, int aoRangeMode, ref int errorCode)
-        {
-            DevInfo_IO ioInfo = Devices[deviceIndex].aoList.Find(x => x.chOffset <= globalCh && x.chOffset + x.chCount > globalCh);
-            (ioInfo.chList[globalCh - ioInfo.chOffset] as ChInfo_AO).AoRangeMode = aoRangeMode;
-        }
+
         #endregion
 
-        #region List Motion
-        //------------------------------------------------
-        // List Motion
-        //------------------------------------------------
-        public static bool LmxStart(int lmIndex, int axisMask, ref int errorCode)
+        #region events
+
+        public static event EventHandler deviceNumberChangeEvent;
+
+        #endregion
+
+        #region properties
+
+        public static List<DeviceLoadError> devLoadErrorList = new List<DeviceLoadError>();
+
+        public static Info_Dev Device_prv
         {
-            return LmxStart(Device.DeviceIndex, lmIndex, axisMask, ref errorCode);
+            get { return prvDevice; }
         }
-        public static bool LmxStart(int deviceIndex, int lmIndex, int axisMask, ref int errorCode)
+
+        public static List<Info_Dev> Devices
         {
-            try
+            get { return devices; }
+        }
+
+        public static Info_Dev Device
+        {
+            get { return currentDevice; }
+            set
             {
-                switch (Devices[deviceIndex].DeviceType)
+                Stopwatch sw = new Stopwatch();
+                sw.Start();
+                if (currentDevice == value)
+                    return;
+                prvDevice = currentDevice;
+                currentDevice = value;
+                if (devices.Count != 0)
                 {
-                    case DevType.PCI_Pulse:
-                        errorCode = SafeNativeMethods.cmmLmxStart(lmIndex, axisMask, 0);
-                        Log.Add(new LogInfo(Device.DeviceType, "cmmLmxStart", $"lmIndex = {lmIndex}. axisMask1 = {axisMask}. axisMask2 = 0", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.RTEX:
-                        errorCode = RTEX.SafeNativeMethods.LmxStart(Devices[deviceIndex].ID, lmIndex, 0, axisMask);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxStart", $"lmIndex = {lmIndex}. lmStartMode = 0. axisMask = {axisMask}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.MLink3:
-                        errorCode = MLink3.SafeNativeMethods.LmxStart(Devices[deviceIndex].ID, lmIndex, 0, axisMask);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxStart", $"lmIndex = {lmIndex}. lmStartMode = 0. axisMask = {axisMask}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.SSCNET3:
-                        errorCode = SSCNET3.SafeNativeMethods.LmxStart(Devices[deviceIndex].ID, lmIndex, 0, axisMask);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxStart", $"lmIndex = {lmIndex}. lmStartMode = 0. axisMask = {axisMask}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.MLink2:
-                        errorCode = MLink2.SafeNativeMethods.LmxStart(Devices[deviceIndex].ID, lmIndex, 0, axisMask);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxStart", $"lmIndex = {lmIndex}. lmStartMode = 0. axisMask = {axisMask}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCtl_Run(Devices[deviceIndex].ID, lmIndex, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCtl_Run", $"netID = {Devices[deviceIndex].ID}", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmxStart", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmxEnd(int lmIndex, ref int errorCode)
-        {
-            return LmxEnd(Device.DeviceIndex, lmIndex, ref errorCode);
-        }
-        public static bool LmxEnd(int deviceIndex, int lmIndex, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.PCI_Pulse:
-                        errorCode = SafeNativeMethods.cmmLmxEnd(lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "cmmLmxEnd", $"lmIndex = {lmIndex}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.RTEX:
-                        errorCode = RTEX.SafeNativeMethods.LmxEnd(Devices[deviceIndex].ID, lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxEnd", $"deviceIndex = {Devices[deviceIndex].ID}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.MLink3:
-                        errorCode = MLink3.SafeNativeMethods.LmxEnd(Devices[deviceIndex].ID, lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxEnd", $"deviceIndex = {Devices[deviceIndex].ID}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.SSCNET3:
-                        errorCode = SSCNET3.SafeNativeMethods.LmxEnd(Devices[deviceIndex].ID, lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxEnd", $"deviceIndex = {Devices[deviceIndex].ID}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.MLink2:
-                        errorCode = MLink2.SafeNativeMethods.LmxEnd(Devices[deviceIndex].ID, lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxEnd", $"deviceIndex = {Devices[deviceIndex].ID}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCtl_End(Devices[deviceIndex].ID, lmIndex, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCtl_End", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmxEnd", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmxGetStates(int lmIndex, int lmStatesId, ref int lmStatesVal, ref int errorCode)
-        {
-            return LmxGetStates(Device.DeviceIndex, lmIndex, lmStatesId, ref lmStatesVal, ref errorCode);
-        }
-        public static bool LmxGetStates(int deviceIndex, int lmIndex, int lmStatesId, ref int lmStatesVal, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.PCI_Pulse:
-                        errorCode = SafeNativeMethods.cmmLmxGetSts(lmIndex, lmStatesId, ref lmStatesVal);
-                        Log.Add(new LogInfo(Device.DeviceType, "cmmLmxGetSts", $"lmIndex = {lmIndex}. lmStatesId = {lmStatesId}. lmStatesVal = {lmStatesVal}", errorCode, LogLevel.ALL));
-                        break;
-                    case DevType.RTEX:
-                        errorCode = RTEX.SafeNativeMethods.LmxGetStates(Devices[deviceIndex].ID, lmIndex, lmStatesId, ref lmStatesVal);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxGetStates", $"lmIndex = {lmIndex}. lmStatesId = {lmStatesId}. lmStatesVal = {lmStatesVal}", errorCode, LogLevel.ALL));
-                        break;
-                    case DevType.MLink3:
-                        errorCode = MLink3.SafeNativeMethods.LmxGetStates(Devices[deviceIndex].ID, lmIndex, lmStatesId, ref lmStatesVal);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxGetStates", $"lmIndex = {lmIndex}. lmStatesId = {lmStatesId}. lmStatesVal = {lmStatesVal}", errorCode, LogLevel.ALL));
-                        break;
-                    case DevType.SSCNET3:
-                        errorCode = SSCNET3.SafeNativeMethods.LmxGetStates(Devices[deviceIndex].ID, lmIndex, lmStatesId, ref lmStatesVal);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxGetStates", $"lmIndex = {lmIndex}. lmStatesId = {lmStatesId}. lmStatesVal = {lmStatesVal}", errorCode, LogLevel.ALL));
-                        break;
-                    case DevType.MLink2:
-                        errorCode = MLink2.SafeNativeMethods.LmxGetStates(Devices[deviceIndex].ID, lmIndex, lmStatesId, ref lmStatesVal);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxGetStates", $"lmIndex = {lmIndex}. lmStatesId = {lmStatesId}. lmStatesVal = {lmStatesVal}", errorCode, LogLevel.ALL));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmxGetStates", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmxSetNextItemId(int lmIndex, int seqID, ref int errorCode)
-        {
-            return LmxSetNextItemId(Device.DeviceIndex, lmIndex, seqID, ref errorCode);
-        }
-        public static bool LmxSetNextItemId(int deviceIndex, int lmIndex, int seqID, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.PCI_Pulse:
-                        errorCode = SafeNativeMethods.cmmLmxSetNextItemId(lmIndex, seqID);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSetNextItemId", $"lmIndex = {lmIndex}. seqID = {seqID}", errorCode, LogLevel.SETUPCHANGE));
-                        break;
-                    case DevType.RTEX:
-                        errorCode = RTEX.SafeNativeMethods.LmxSetNextItemId(Devices[deviceIndex].ID, lmIndex, seqID);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSetNextItemId", $"lmIndex = {lmIndex}. seqID = {seqID}", errorCode, LogLevel.SETUPCHANGE));
-                        break;
-                    case DevType.MLink3:
-                        errorCode = MLink3.SafeNativeMethods.LmxSetNextItemId(Devices[deviceIndex].ID, lmIndex, seqID);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSetNextItemId", $"lmIndex = {lmIndex}. seqID = {seqID}", errorCode, LogLevel.SETUPCHANGE));
-                        break;
-                    case DevType.SSCNET3:
-                        errorCode = SSCNET3.SafeNativeMethods.LmxSetNextItemId(Devices[deviceIndex].ID, lmIndex, seqID);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSetNextItemId", $"lmIndex = {lmIndex}. seqID = {seqID}", errorCode, LogLevel.SETUPCHANGE));
-                        break;
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCfg_SetStepId(Devices[deviceIndex].ID, lmIndex, seqID, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSetNextItemId", $"lmIndex = {lmIndex}. seqID = {seqID}", errorCode, LogLevel.SETUPCHANGE));
-                        break;
-                    case DevType.MLink2:
-                        errorCode = MLink2.SafeNativeMethods.LmxSetNextItemId(Devices[deviceIndex].ID, lmIndex, seqID);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSetNextItemId", $"lmIndex = {lmIndex}. seqID = {seqID}", errorCode, LogLevel.SETUPCHANGE));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmxSetNextItemId", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmBeginList(int lmIndex, int axisMask, ref int errorCode)
-        {
-            return LmBeginList(Device.DeviceIndex, lmIndex, axisMask, ref errorCode);
-        }
-        public static bool LmBeginList(int deviceIndex, int lmIndex, int axisMask, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.PCI_Pulse:
-                        errorCode = SafeNativeMethods.cmmLmMapAxes(lmIndex, axisMask, 0);
-                        Log.Add(new LogInfo(Device.DeviceType, "cmmLmMapAxes", $"mapMask1 = {axisMask}. mapMask2 = 0", errorCode, LogLevel.CMD));
-                        errorCode = SafeNativeMethods.cmmLmBeginList(lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "cmmLmBeginList", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.cEIP:
-                        errorCode = cEIP.SafeNativeMethods.cemLmBeginList(lmIndex, lmIndex, axisMask);
-                        Log.Add(new LogInfo(Device.DeviceType, "cemLmBeginList", $"mapMask = {axisMask}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCtl_Begin(Devices[deviceIndex].ID, lmIndex, (uint)axisMask, 0, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCtl_Begin", $"netID = {lmIndex}. mapMask1 = {axisMask}. mapMask2 = 0", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmBeginList", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmClearQueue(int lmIndex, ref int errorCode)
-        {
-            return LmClearQueue(Device.DeviceIndex, lmIndex, ref errorCode);
-        }
-        public static bool LmClearQueue(int deviceIndex, int lmIndex, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCtl_ClearQue(Devices[deviceIndex].ID, lmIndex, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCtl_ClearQue", $"netID = {lmIndex}. LmMapIndex = {lmIndex}", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmClearQueue", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmSetQueDepth(int lmIndex, int queDepth, ref int errorCode)
-        {
-            return LmSetQueDepth(Device.DeviceIndex, lmIndex, queDepth, ref errorCode);
-        }
-        public static bool LmSetQueDepth(int deviceIndex, int lmIndex, int queDepth, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCfg_SetQueDepth(Devices[deviceIndex].ID, lmIndex, queDepth, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCfg_SetQueDepth", $"netID : {lmIndex}. LmMapIndex :{lmIndex}, QueDepth : {queDepth}", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmSetQueDepth", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static int LmGetQueDepth(int lmIndex, ref int errorCode)
-        {
-            return LmGetQueDepth(Device.DeviceIndex, lmIndex, ref errorCode);
-        }
-        public static int LmGetQueDepth(int deviceIndex, int lmIndex, ref int errorCode)
-        {
-            int value = 0;
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.EtherCAT:
-                        value = EtherCAT.SafeNativeMethods.ecmLmCfg_GetQueDepth(Devices[deviceIndex].ID, lmIndex, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCfg_GetQueDepth", $"netID : {lmIndex}. LmMapIndex :{lmIndex}, QueDepth : {value}", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmSetQueDepth", ex));
-            }
-            return value;
-        }
-        public static bool LmEndList(int lmIndex, ref int errorCode)
-        {
-            return LmEndList(Device.DeviceIndex, lmIndex, ref errorCode);
-        }
-        public static bool LmEndList(int deviceIndex, int lmIndex, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.PCI_Pulse:
-                        errorCode = SafeNativeMethods.cmmLmEndList(lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "cmmLmEndList", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.cEIP:
-                        errorCode = cEIP.SafeNativeMethods.cemLmEndList(lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "cemLmEndList", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCtl_End(Devices[deviceIndex].ID, lmIndex, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCtl_End", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmEndList", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmStart(int lmIndex, ref int errorCode)
-        {
-            return LmStart(Device.DeviceIndex, lmIndex, ref errorCode);
-        }
-        public static bool LmStart(int deviceIndex, int lmIndex, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.PCI_Pulse:
-                        errorCode = SafeNativeMethods.cmmLmStartMotion(lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "cmmLmStartMotion", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.cEIP:
-                        errorCode = cEIP.SafeNativeMethods.cemLmStart(lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "cemLmStart", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCtl_Run(Devices[deviceIndex].ID, lmIndex, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCtl_Run", $"netID = {Devices[deviceIndex].ID}", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmStart", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmDelay(int lmIndex, int delayTime_ms, ref int errorCode)
-        {
-            return LmDelay(Device.DeviceIndex, lmIndex, delayTime_ms, ref errorCode);
-        }
-        public static bool LmDelay(int deviceIndex, int lmIndex, int delayTime_ms, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCmd_Delay(Devices[deviceIndex].ID, lmIndex, delayTime_ms, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCmd_Delay", $"netID : {Devices[deviceIndex].ID}, lmIndex : {lmIndex}, delayTime_ms : {delayTime_ms}", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "LmStart", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmxPause(int lmIndex, ref int errorCode)
-        {
-            return LmxPause(Device.DeviceIndex, lmIndex, ref errorCode);
-        }
-        public static bool LmxPause(int deviceIndex, int lmIndex, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.PCI_Pulse:
-                        errorCode = SafeNativeMethods.cmmLmxPause(lmIndex);
-                        Log.Add(new LogInfo(Device.DeviceType, "cmmLmxPause", $"lmIndex = {lmIndex}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.RTEX:
-                        errorCode = RTEX.SafeNativeMethods.LmxSuspend(Devices[deviceIndex].ID, lmIndex, 1);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSuspend", "SuspendMode = 1", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.MLink2:
-                        errorCode = MLink2.SafeNativeMethods.LmxSuspend(Devices[deviceIndex].ID, lmIndex, 1);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSuspend", "SuspendMode = 1", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.MLink3:
-                        errorCode = MLink3.SafeNativeMethods.LmxSuspend(Devices[deviceIndex].ID, lmIndex, 1);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSuspend", "SuspendMode = 1", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.SSCNET3:
-                        errorCode = SSCNET3.SafeNativeMethods.LmxSuspend(Devices[deviceIndex].ID, lmIndex, 1);
-                        Log.Add(new LogInfo(Device.DeviceType, "LmxSuspend", "SuspendMode = 1", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCtl_Stop(Devices[deviceIndex].ID, lmIndex, true, 100, ref errorCode);
-                        Log.Add(new LogInfo(Device.DeviceType, "ecmLmCtl_Stop", $"IsComptCurStep = true, DecelTime = 0", errorCode, LogLevel.CMD));
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Add(new LogInfo(Device.DeviceType, "ListMotion Stop", ex));
-                return false;
-            }
-            return errorCode == 0;
-        }
-        public static bool LmxStop(int lmIndex, ref int errorCode)
-        {
-            return LmxStop(Device.DeviceIndex, lmIndex, ref errorCode);
-        }
-        public static bool LmxStop(int deviceIndex, int lmIndex, ref int errorCode)
-        {
-            try
-            {
-                switch (Devices[deviceIndex].DeviceType)
-                {
-                    case DevType.PCI_Pulse:
-                        errorCode = SafeNativeMethods.cmmLmAbortMotion(lmIndex);
-                        Log.Add(new LogInfo(deviceIndex, "cmmLmAbortMotion", $"lmIndex = {lmIndex}", errorCode, LogLevel.CMD));
-                        break;
-                    case DevType.RTEX:
-                    case DevType.MLink2:
-                    case DevType.MLink3:
-                    case DevType.SSCNET3:
-                        Motion.LmxEnd();
-                        break;
-                    case DevType.EtherCAT:
-                        EtherCAT.SafeNativeMethods.ecmLmCtl_Stop(Devices[deviceIndex].ID, lmIndex, false, 100, ref errorCode);
-                        if (canReset)
+                    AppState.IsLoading = true;
+                    isDevNumberChanging = true;
+                    Thread.Sleep(20);
+                    if (currentDevice.HasMotion)
+                    {
+                        if (currentDevice.Motion.AxisCount > 0)
                         {
-                            try
-                            {
-                                EtherCAT.SafeNativeMethods.ecmLmCtl_End(Devices[deviceIndex].ID, lmIndex, ref errorCode);
-                                EtherCAT.SafeNativeMethods.ecmLmResetAll(Devices[deviceIndex].ID, ref errorCode);
-                            }
-                            catch (DllNotFoundException)
-                            {
-                                canReset = false;
-                            }
+                            Axes.Axis = currentDevice.Motion[0];
+                            Axes.Axis_prv = null;
                         }
-                        break;
+                        switch (currentDevice.DeviceProperty)
+                        {
+                            case DeviceProperty.PULSE:
+                                Item.syncType = Item.syncType_P;
+                                Item.syncMethod = Item.syncMethod_P;
+                                Item.homeMode = Item.homeMode_P;
+                                break;
+                            case DeviceProperty.NEMO:
+                                Item.homeMode = Item.homeMode_N;
+                                break;
+                            case DeviceProperty.ETHERCAT:
+                                Item.syncType = Item.syncType_E;
+                                Item.syncMethod = Item.syncMethod_E;
+                                Item.homeMode = Item.homeMode_E;
+                                break;
+                        }
+                        Item.axisIndex = new string[currentDevice.Motion.AxisCount];
+                        int idx = 0;
+                        currentDevice.Motion.axisList.ForEach(x => Item.axisIndex[idx++] = x.ToString());
+                    }                    
                 }
+                if (deviceNumberChangeEvent != null)
+                    deviceNumberChangeEvent(null, null);
+                isDevNumberChanging = false;
+                AppState.IsLoading = false;
+                Debug.WriteLine($"Device Change Time : {sw.ElapsedMilliseconds}");
+            }
+        }
+
+        public static Info_Mot Motion
+        {
+            get
+            {
+                return currentDevice.Motion;
+            }
+        }
+
+        #endregion
+
+
+
+        private static bool canReset = true;
+        private static StringBuilder ixAxes = new StringBuilder();
+        private static int isBlocking = 1;
+        private static StringBuilder ixDist = new StringBuilder();
+        private static StringBuilder mxAxesList = new StringBuilder();
+        private static StringBuilder mxDistList = new StringBuilder();
+
+        #region Library Memory Map
+
+        private static void CreateMemoryMap()
+        { 
+        }
+
+        private static void ReadMemoryMap()
+        {
+        }
+        #endregion
+
+        #region install library
+        public static bool GetInstalledDeviceList()
+        {
+            devLoadErrorList.Clear();
+
+            ManagementObjectSearcher search = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_PnPEntity");
+
+            try
+            {
+                installedDevList = new List<string[]>();
+                string str = string.Empty, devType = string.Empty;
+
+                foreach (ManagementObject mo in search.Get())
+                {
+                    str = mo["DeviceID"].ToString();
+                    if (!str.Contains("SUBSYS_"))
+                    {
+                        continue;
+                    }
+                    if ((str.Length - str.IndexOf("SUBSYS_")) < 15)
+                    {
+                        continue;
+                    }
+                    devType = str.Substring(str.IndexOf("SUBSYS_") + 7, 8);
+                    string[] moduleInfo = List.moduleList.Find(x => x[0].Equals(devType));
+                    if (moduleInfo != null)
+                    {
+                        DevType devTypeTemp = DevType.NONE;
+                        bool isParsed = Enum.TryParse(moduleInfo[2], out devTypeTemp);
+                        if (!isParsed)
+                        {
+                            Log.Add(new LogInfo("DeviceManager", nameof(GetInstalledDeviceList), $"Can not parse the devType. type : {moduleInfo[2]}. Check the DeviceList.csv", LogLevel.ERROR));
+                            return false;
+                        }
+
+                        if (CheckDriverInstall(moduleInfo))
+                            installedDevList.Add(moduleInfo);                        
+                    }
+                }
+                GetDaemon_cEIP();
+                GetDaemon_SoftECat();
+                GetDaemon_StandAloneEtherCAT();
+                Log.Add(new LogInfo("DeviceManager", nameof(GetInstalledDeviceList)));
+                return true;
             }
             catch (Exception ex)
             {
-                Log.Add(new LogInfo(Device.DeviceType, "ListMotion Stop", ex));
+                Log.Add(new LogInfo("DeviceManager", nameof(GetInstalledDeviceList), ex));
                 return false;
             }
-            return errorCode == 0;
+            finally
+            {
+                search = null;
+            }
         }
-        public static bool LmxResume(int lmIndex, ref int errorCode)
+
+        private static bool CheckDriverInstall(string[] devInfo)
         {
-            return LmxResume(Device.DeviceIndex, lmIndex, ref errorCode);
+            SelectQuery sq = new SelectQuery("Win32_SystemDriver");
+            string[] drvInfo = List.infoList.Find(x => x[0].Equals(devInfo[2]));
+
+            if (drvInfo == null)
+            {
+                devLoadErrorList.Add(new DeviceLoadError(devInfo[2], DevLoadErrorEnum.INVALID_DRV_INFO, "") { devName = devInfo[1] });
+                return false;
+            }
+            string driverName = (drvInfo[1] ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
+            sq.Condition = $"Name = '{driverName}'";
+            ManagementObjectSearcher search = new ManagementObjectSearcher(sq);
+            ManagementObjectCollection drivers = search.Get();
+            if (drivers.Count == 0)
+            {
+                devLoadErrorList.Add(new DeviceLoadError(devInfo[2], DevLoadErrorEnum.DRV_NOT_INSTALLED, drvInfo[1] + ".sys") { devName = devInfo[1] });
+                return false;
+            }
+            return true;
+        }
+
+        private static bool GetDaemon_cEIP()
+        {
+            Process[] daemon = Process.GetProcessesByName("ceSDKDaemon");
+            if (daemon.Length != 0)
+                installedDevList.Add(new string[] { "", "", "cEIP" });
+
+            return daemon.Length != 0 ? true : false;
+        }
+
+        private static bool GetDaemon_SoftECat()
+        {
+            Process[] daemon = Process.GetProcessesByName("WelredexSWEcatDaemon");
+            if (daemon.Length != 0)
+                installedDevList.Add(new string[] { "", "", "Soft_EtherCAT" });
+
+            return daemon.Length != 0 ? true : false;
+        }
+
+        private static void GetDaemon_StandAloneEtherCAT()
+        {
+            Process[] daemon = Process.GetProcessesByName("WelredexSAEcatDaemon");
+            if (daemon.Length != 0)
+                installedDevList.Add(new string[] { "", "", DevType.EtherCAT.ToString() });
+        }
+
+        #endregion
+
+        #region device managing
+
+        public static bool DeviceLoad(DevType deviceType = DevType.ALL)
+        {
+            string[] diu;
+            if (List.infoList.Count == 0)
+            {
+                foreach (string item in List.infoListData)
+                    List.infoList.Add(item.Split(','));
+            }
+            if (List.moduleList.Count == 0)
+            {
+                foreach (string item in List.moduleListData)
+                    List.moduleList.Add(item.Split(','));
+            }
+            if (installedDevList == null)
+                GetInstalledDeviceList();
+
+            if (installedDevList == null) 
+            {
+                Stopwatch sw = new Stopwatch();
+                sw.Start();
+                installedDevList = new List<string[]>();
+            }
+            diu = installedDevList.Find(x => x[2].Equals(deviceType.ToString()));
+            if (deviceType != DevType.ALL && diu == null)
+            {
+                if (deviceType == DevType.Soft_EtherCAT || deviceType == DevType.cEIP)
+                    devLoadErrorList.Add(new DeviceLoadError(deviceType.ToString(), DevLoadErrorEnum.DAEMON_NOT_RUNNING, ""));
+                return false;
+            }
+            switch (deviceType)
+            {
+                case DevType.PCI_Pulse:
+                    DeviceLoad_Pulse.T.DeviceLoad();
+                    break;
+                case DevType.EtherCAT:
+                    DeviceLoad_ECAT.T.DeviceLoad();
+                    break;
+                case DevType.MLink2:
+                    DeviceLoad_Nemo.T.DeviceLoad(DevType.MLink2);
+                    break;
+                case DevType.MLink3:
+                    DeviceLoad_Nemo.T.DeviceLoad(DevType.MLink3);
+                    break;
+                case DevType.RTEX:
+                    DeviceLoad_Nemo.T.DeviceLoad(DevType.RTEX);
+                    break;
+                case DevType.SSCNET3:
+                    DeviceLoad_Nemo.T.DeviceLoad(DevType.SSCNET3);
+                    break;
+                case DevType.DAQ_LX:
+                    DeviceLoad_Daq.T.DeviceLoad(DevType.DAQ_LX);
+                    break;
+                case DevType.DAQ_SD:
+                    DeviceLoad_Daq.T.DeviceLoad(DevType.DAQ_SD);
+                    break;
+                case DevType.DAQ_DX:
+                    DeviceLoad_Daq.T.DeviceLoad(DevType.DAQ_DX);
+                    break;
+                case DevType.CNet:
+                    DeviceLoad_CNet.T.DeviceLoad();
+                    break;
+                case DevType.cEIP:
+                    DeviceLoad_Ceip.T.DeviceLoad(false);
+                    break;
+                case DevType.Soft_EtherCAT:
+                    DeviceLoad_SoftECAT.T.DeviceLoad();
+                    break;
+                case DevType.ALL:
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.PCI_Pulse.ToString())))
+                        DeviceLoad_Pulse.T.DeviceLoad();
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.EtherCAT.ToString())))
+                        DeviceLoad_ECAT.T.DeviceLoad();
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.MLink2.ToString())))
+                        DeviceLoad_Nemo.T.DeviceLoad(DevType.MLink2);
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.MLink3.ToString())))
+                        DeviceLoad_Nemo.T.DeviceLoad(DevType.MLink3);
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.RTEX.ToString())))
+                        DeviceLoad_Nemo.T.DeviceLoad(DevType.RTEX);
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.SSCNET3.ToString())))
+                        DeviceLoad_Nemo.T.DeviceLoad(DevType.SSCNET3);
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.DAQ_LX.ToString())))
+                        DeviceLoad_Daq.T.DeviceLoad(DevType.DAQ_LX);
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.DAQ_SD.ToString())))
+                        DeviceLoad_Daq.T.DeviceLoad(DevType.DAQ_SD);
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.DAQ_DX.ToString())))
+                        DeviceLoad_Daq.T.DeviceLoad(DevType.DAQ_DX);
+                    if (installedDevList.Exists(x => x[2].Equals(DevType.CNet.ToString())))
+                        DeviceLoad_CNet.T.DeviceLoad();
+                    DeviceLoad_Ceip.T.DeviceLoad(false);
+                    DeviceLoad_SoftECAT.T.DeviceLoad();
+                    break;
+            }
+            if(Devices.Count > 0)
+                Device = Devices[0];
+            return true;
         }
         #endregion
+
+
     }
 }

@@ -28,7 +28,7 @@ namespace ElvaVia.EtherCAT
             ecmMPID_SVOFF_MOVE_MODE
         }
 
-        /// <summary> 운전 모드. Info_Axis.6.cs 가 (ControlMode + 8) 로 변환한다: Position -> 8, Speed -> 9 </summary>
+        /// <summary> 운전 모드. Info_Axis.InputMode.cs 가 (ControlMode + 8) 로 변환한다: Position -> 8, Speed -> 9 </summary>
         public enum EEcmOperMode
         {
             /// <summary> Cyclic synchronous position </summary>

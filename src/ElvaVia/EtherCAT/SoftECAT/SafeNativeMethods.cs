@@ -58,7 +58,7 @@ namespace ElvaVia.EtherCAT.SoftECAT
 namespace ElvaVia.SoftECAT
 {
     /// <summary>
-    /// Soft EtherCAT 단일 DO 채널 함수 (ixlemex/Src/ElvaVia/ZalmeRex.cs 가 SoftECAT.SafeNativeMethods 로 부른다).
+    /// Soft EtherCAT 단일 DO 채널 함수 (ZalmeRex.DoOne.cs 가 SoftECAT.SafeNativeMethods 로 부른다).
     /// Same library as ElvaVia.EtherCAT.SoftECAT.SafeNativeMethods.
     /// </summary>
     [SuppressUnmanagedCodeSecurity]
