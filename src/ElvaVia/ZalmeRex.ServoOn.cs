@@ -66,11 +66,11 @@ namespace ElvaVia
                             switch (axisInfo.info.servoType)
                             {
                                 case Item.ServoType.ETS_MC02P:
-                                    dynamic planet = axisInfo.outPDO;
-                                    planet.Control_Word |= 0x80;
+                                    dynamic outPDO = axisInfo.outPDO;
+                                    outPDO.Control_Word |= 0x80;
                                     Thread.Sleep(2);
-                                    planet = axisInfo.outPDO;
-                                    planet.Control_Word &= ~(0x80);
+                                    outPDO = axisInfo.outPDO;
+                                    outPDO.Control_Word &= ~(0x80);
                                     break;
 
                             }

@@ -66,8 +66,8 @@ namespace ElvaVia
                         break;
                     case DevType.EtherCAT:
 
-                        int eip = devices[deviceIndex].motionList[0].axisToIndex[axisID];
-                        var axis = devices[deviceIndex].motionList[0].axisList[eip];
+                        int axisIndex = devices[deviceIndex].motionList[0].axisToIndex[axisID];
+                        var axis = devices[deviceIndex].motionList[0].axisList[axisIndex];
 
                         if (!axis.info.isSlave)
                         {
