@@ -242,15 +242,11 @@ namespace ElvaVia.GCode
         }
         public void Save(string filePath)
         {
-            try
+            BinaryFormatter serializer = new BinaryFormatter();
+            using (FileStream writer = new FileStream(filePath, System.IO.FileMode.Create))
             {
-                BinaryFormatter serializer = new BinaryFormatter();
-                using (FileStream writer = new FileStream(filePath, System.IO.FileMode.Create))
-                {
-                    serializer.Serialize(writer, this);
-                }
+                serializer.Serialize(writer, this);
             }
-            catch { throw; }
         }
         public GProject Load(string filePath)
         {
