@@ -440,14 +440,15 @@ namespace ElvaVia.EtherCAT.CoeSDO
         private Func<int, int> SDOC_GET_T = (SdoCtl) => (SdoCtl >> 4) & 0x01;
         private Func<int, int> SDOC_GET_CS = (SdoCtl) => (SdoCtl >> 5) & 0x07;
 
-        private Action<TCoeSdoHeader, int> SDOC_SET_SI = (header, d) => header.sdoCtl = (byte)((header.sdoCtl & 0xFE) | (d & 0x01));
-        private Action<TCoeSdoHeader, int> SDOC_SET_LAST = (header, d) => header.sdoCtl = (byte)((header.sdoCtl & 0xFE) | (d & 0x01));
-        private Action<TCoeSdoHeader, int> SDOC_SET_E = (header, d) => header.sdoCtl = (byte)((header.sdoCtl & 0xFD) | ((d & 0x01) << 1));
-        private Action<TCoeSdoHeader, int> SDOC_SET_SIZE = (header, d) => header.sdoCtl = (byte)((header.sdoCtl & 0XF3) | ((d & 0x03) << 2));
-        private Action<TCoeSdoHeader, int> SDOC_SET_SEGS = (header, d) => header.sdoCtl = (byte)((header.sdoCtl & 0xF1) | ((d & 0x7) << 1));
-        private Action<TCoeSdoHeader, int> SDOC_SET_CA = (header, d) => header.sdoCtl = (byte)((header.sdoCtl & 0xEF) | ((d & 0x01) << 4));
-        private Action<TCoeSdoHeader, int> SDOC_SET_T = (header, d) => header.sdoCtl = (byte)((header.sdoCtl & 0xEF) | ((d & 0x01) << 4));
-        private Action<TCoeSdoHeader, int> SDOC_SET_CS = (header, d) => header.sdoCtl = (byte)((header.sdoCtl & 0x1F) | ((d & 0x7) << 5));
+        delegate void SdoCtlSetter(ref TCoeSdoHeader header, int d);
+        private SdoCtlSetter SDOC_SET_SI = (ref TCoeSdoHeader header, int d) => header.sdoCtl = (byte)((header.sdoCtl & 0xFE) | (d & 0x01));
+        private SdoCtlSetter SDOC_SET_LAST = (ref TCoeSdoHeader header, int d) => header.sdoCtl = (byte)((header.sdoCtl & 0xFE) | (d & 0x01));
+        private SdoCtlSetter SDOC_SET_E = (ref TCoeSdoHeader header, int d) => header.sdoCtl = (byte)((header.sdoCtl & 0xFD) | ((d & 0x01) << 1));
+        private SdoCtlSetter SDOC_SET_SIZE = (ref TCoeSdoHeader header, int d) => header.sdoCtl = (byte)((header.sdoCtl & 0XF3) | ((d & 0x03) << 2));
+        private SdoCtlSetter SDOC_SET_SEGS = (ref TCoeSdoHeader header, int d) => header.sdoCtl = (byte)((header.sdoCtl & 0xF1) | ((d & 0x7) << 1));
+        private SdoCtlSetter SDOC_SET_CA = (ref TCoeSdoHeader header, int d) => header.sdoCtl = (byte)((header.sdoCtl & 0xEF) | ((d & 0x01) << 4));
+        private SdoCtlSetter SDOC_SET_T = (ref TCoeSdoHeader header, int d) => header.sdoCtl = (byte)((header.sdoCtl & 0xEF) | ((d & 0x01) << 4));
+        private SdoCtlSetter SDOC_SET_CS = (ref TCoeSdoHeader header, int d) => header.sdoCtl = (byte)((header.sdoCtl & 0x1F) | ((d & 0x7) << 5));
 
         #endregion
 
@@ -465,8 +466,8 @@ namespace ElvaVia.EtherCAT.CoeSDO
         {
             MemReset(ref sdoHead);
 
-            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0x1F) | ((CCS_DNLD_INI_REQ & 0x7) << 5));
-            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xEF) | (isComptAccess ? 0x10 : 0));
+            SDOC_SET_CS(ref sdoHead, CCS_DNLD_INI_REQ);
+            SDOC_SET_CA(ref sdoHead, isComptAccess ? 1 : 0);
 
             sdoHead.index[0] = (byte)(index & (0xFF));
             sdoHead.index[1] = (byte)((index >> 8) & (0xFF));
@@ -476,17 +477,17 @@ namespace ElvaVia.EtherCAT.CoeSDO
         void coeInitSdoHeader_DnldSeg(ref TCoeSdoHeader sdoHead, bool isLast, bool toggle, ushort index, byte subIdx)
         {
             MemReset(ref sdoHead);
-            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0x1F) | ((CCS_DNLD_SEG_REQ & 0x7) << 5));
-            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xFE) | (isLast ? 0x01 : 0));
-            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xEF) | (toggle ? 0x10 : 0));
+            SDOC_SET_CS(ref sdoHead, CCS_DNLD_SEG_REQ);
+            SDOC_SET_LAST(ref sdoHead, isLast ? 1 : 0);
+            SDOC_SET_T(ref sdoHead, toggle ? 1 : 0);
         }
 
         void coeInitSdoHeader_UpldIni(ref TCoeSdoHeader sdoHead, bool isComptAccess, ushort index, byte subIdx)
         {
             MemReset(ref sdoHead);
 
-            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0x1F) | ((CCS_UPLD_INI_REQ & 0x7) << 5));
-            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xEF) | (isComptAccess ? 0x10 : 0));
+            SDOC_SET_CS(ref sdoHead, CCS_UPLD_INI_REQ);
+            SDOC_SET_CA(ref sdoHead, isComptAccess ? 1 : 0);
 
             sdoHead.index[0] = (byte)(index & (0xFF));
             sdoHead.index[1] = (byte)((index >> 8) & (0xFF));
@@ -495,8 +496,8 @@ namespace ElvaVia.EtherCAT.CoeSDO
 
         void coeInitSdoHeader_UpldSeg(ref TCoeSdoHeader sdoHead, bool toggle, ushort index, byte subIdx)
         {
-            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0x1F) | ((CCS_UPLD_SEG_REQ & 0x7) << 5));
-            sdoHead.sdoCtl = (byte)((sdoHead.sdoCtl & 0xEF) | (toggle ? 0x10 : 0));
+            SDOC_SET_CS(ref sdoHead, CCS_UPLD_SEG_REQ);
+            SDOC_SET_T(ref sdoHead, toggle ? 1 : 0);
         }
 
         int coeSDO_Encode_UpldReq(ref TCoeSdoHeader sdoHead, IntPtr pDestBuf, ushort seqIdx)
