@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using ElvaVia.GCode;
 using Xunit;
@@ -120,6 +122,12 @@ namespace ElvaVia.Tests
             Assert.ThrowsAny<IOException>(() => project.Save(path));
             Assert.False(File.Exists(path));
             Assert.ThrowsAny<IOException>(() => project.Load(path));
+
+            // a file that holds anything but a project's types is refused before what it names is made
+            string other = Path.GetTempFileName();
+            using (FileStream f = File.Create(other)) new BinaryFormatter().Serialize(f, new Version(1, 2));
+            Assert.Throws<SerializationException>(() => project.Load(other));
+            File.Delete(other);
         }
 
         [Fact]

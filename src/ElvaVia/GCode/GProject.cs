@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace ElvaVia.GCode
@@ -251,6 +252,7 @@ namespace ElvaVia.GCode
         public GProject Load(string filePath)
         {
             BinaryFormatter serializer = new BinaryFormatter();
+            serializer.Binder = new ProjectTypeBinder();
             using (FileStream reader = new FileStream(filePath, System.IO.FileMode.Open))
             {
                 return (GProject)serializer.Deserialize(reader);
@@ -259,5 +261,31 @@ namespace ElvaVia.GCode
 
 
         public List<MCodeToIO> mCodeList;
+
+        /// <summary>
+        /// 프로젝트 파일에는 이 라이브러리의 형식과 값, 그 컬렉션만 들어 있다. A project file holds only this library's
+        /// types, plain values and the lists of them: any other type a file names is refused before it is made.
+        /// </summary>
+        sealed class ProjectTypeBinder : SerializationBinder
+        {
+            static readonly string[] collections = { "System.Collections.Generic.List`1", "System.Collections.Generic.Dictionary`2",
+                "System.Collections.Generic.KeyValuePair`2", "System.Collections.Generic.GenericEqualityComparer`1" };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsProjectType(type))
+                    throw new SerializationException(string.Format("A project file may not hold {0}", typeName));
+                return type;
+            }
+
+            static bool IsProjectType(Type type)
+            {
+                if (type.IsArray) return IsProjectType(type.GetElementType());
+                if (type.IsGenericType)
+                    return Array.IndexOf(collections, type.GetGenericTypeDefinition().FullName) >= 0 && Array.TrueForAll(type.GetGenericArguments(), IsProjectType);
+                return type.IsPrimitive || type == typeof(string) || type == typeof(System.Drawing.Color) || type.Assembly == typeof(GProject).Assembly;
+            }
+        }
     }
 }
