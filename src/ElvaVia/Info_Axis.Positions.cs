@@ -119,6 +119,11 @@ namespace ElvaVia
                                     WriteOutPDO();
                                 }
                             }
+                            else
+                            {
+                                EtherCAT.SafeNativeMethods.ecmSxSt_SetPosition(motInfo.ID, ID, value, ref result);
+                                Log.Add(new LogInfo(axisName, "ecmSxSt_SetPosition", string.Format("netID = {0}. feedbackPosition = {1}", motInfo.ID, value), result, LogLevel.ERROR));
+                            }
                             break;
                         case DevType.ML2_Slave:
                             result = MLink2.SafeNativeMethods.PmStSetPosition(motInfo.ID, info.nodeID, ID, 1, value);

@@ -237,6 +237,8 @@ namespace ElvaVia.Tests
             Assert.Equal(new[] { target, target, target, target, count, count, count, count },
                 new[] { ax.CommandPosition_Motor, ax.FeedbackPosition_Motor, ax.CommandPosition_preCorr, ax.FeedbackPosition_preCorr,
                         ax.CommandCount_Motor, ax.FeedbackCount_Motor, ax.CommandCount_preCorr, ax.FeedbackCount_preCorr });
+            ax.FeedbackPosition = target + 5;           // set on the board, not only in the library's copy
+            Assert.Equal(target + 5, ax.FeedbackPosition_Motor);
         }
 
         [Theory]
