@@ -225,11 +225,25 @@ namespace ElvaVia
                             String.Format("netID = {0}. numAxes = {1}. axesList = {2}. posList = {3}",
                             Devices[deviceIndex].ID, numAxes, mxAxesList, mxDistList),
                             errorCode, LogLevel.CMD));
-                        EtherCAT.SafeNativeMethods.ecmMxSt_WaitCompt(Devices[deviceIndex].ID, numAxes, axesList, ref errorCode);
-                        Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecmMxSt_WaitCompt",
-                             String.Format("netID = {0}. numAxes = {1}. axesList = {2}",
-                             Devices[deviceIndex].ID, numAxes, mxAxesList),
-                             errorCode, LogLevel.CMD));
+                        if (errorCode != 0)
+                            break;
+
+                        if (isBlocking == 1)
+                        {
+                            EtherCAT.SafeNativeMethods.ecmMxSt_WaitCompt(Devices[deviceIndex].ID, numAxes, axesList, ref errorCode);
+                            Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecmMxSt_WaitCompt",
+                                 String.Format("netID = {0}. numAxes = {1}. axesList = {2}",
+                                 Devices[deviceIndex].ID, numAxes, mxAxesList),
+                                 errorCode, LogLevel.CMD));
+                        }
+                        else
+                        {
+                            EtherCAT.SafeNativeMethods.ecmMxSt_WaitCompt_NB(Devices[deviceIndex].ID, numAxes, axesList, ref errorCode);
+                            Log.Add(new LogInfo(Devices[deviceIndex].Name, "ecmMxSt_WaitCompt_NB",
+                                 String.Format("netID = {0}. numAxes = {1}. axesList = {2}",
+                                 Devices[deviceIndex].ID, numAxes, mxAxesList),
+                                 errorCode, LogLevel.CMD));
+                        }
                         break;
                     #endregion
 
