@@ -102,6 +102,16 @@ namespace ElvaVia
                             outPDO.Control_Word |= (1 << 4);
                             ax.WriteOutPDO();
                             errorCode = 0;
+
+                            // 대기 모드: 드라이브가 목표 위치 도달을 알릴 때까지 기다린다 / blocking: wait until the drive reports the target reached
+                            if (isBlocking == 1)
+                            {
+                                do
+                                {
+                                    System.Threading.Thread.Sleep(1);
+                                    ax.ReadInPDO();
+                                } while (SxIsBusy(deviceIndex, nodeID, axisID, ref errorCode));
+                            }
                         }
                         break;
 

@@ -118,6 +118,16 @@ namespace ElvaVia
                             axis.WriteOutPDO();
                             errorCode = 0;
 
+                            // 대기 모드: 드라이브가 목표 위치 도달을 알릴 때까지 기다린다 / blocking: wait until the drive reports the target reached
+                            if (isBlocking == 1)
+                            {
+                                do
+                                {
+                                    Thread.Sleep(1);
+                                    axis.ReadInPDO();
+                                } while (SxIsBusy(deviceIndex, nodeID, axisID, ref errorCode));
+                            }
+
                             Log.Add(new LogInfo(devices[deviceIndex].Name, "ecmSxMot_MoveTo",
                                 string.Format("netID : {0}. axisID : {1}. position : {2}",
                                 devices[deviceIndex].ID, axisID, position), errorCode, LogLevel.CMD));

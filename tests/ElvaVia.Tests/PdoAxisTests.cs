@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Threading.Tasks;
 using ElvaVia.EtherCAT.Slave;
 using Xunit;
 
@@ -89,6 +90,15 @@ namespace ElvaVia.Tests
             e = -1; Moved(ZalmeRex.SxMoveToStart(d, ax.ID, 50, ref e), 50, false, 50);
             Moved(ax.SxMove(7, 1), 7, true, 57);
             Moved(ax.SxMoveTo(-20, 1), -20, false, -20);
+
+            // a blocking move returns once the drive reports the target reached: a run to the range's end, once halted
+            foreach (Func<bool> move in new Func<bool>[] { () => ax.SxMove(int.MaxValue, 1), () => ax.SxMoveTo(int.MaxValue, 1) })
+            {
+                Task<bool> run = Task.Run(move);
+                Assert.False(run.Wait(200));
+                Assert.True(ZalmeRex.SxStop(d, ax.ID, ref e));
+                Assert.True(run.Wait(5000) && run.Result);
+            }
 
             ax.FeedbackPosition = 0;                                        // the drive clears its position
             Assert.Equal(0x800, Sent(dev, ax).Control_Word & 0x800);
