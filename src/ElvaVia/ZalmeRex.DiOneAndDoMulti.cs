@@ -303,6 +303,7 @@ namespace ElvaVia
                 }
             }
             catch (Exception ex) {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "DoGetMulti", ex));
             }
             return ch_valueToRet;
@@ -327,6 +328,7 @@ namespace ElvaVia
             }
             catch (Exception ex)
             {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "DoGetMulti_L", ex));
             }
             return ch_valueToRet;
@@ -432,6 +434,7 @@ namespace ElvaVia
 
             }
             catch (Exception ex) {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "GetDIOne", ex));
             }
 
@@ -462,6 +465,7 @@ namespace ElvaVia
 
             }
             catch (Exception ex) {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "GetDIOne_L", ex));
             }
 
@@ -524,6 +528,7 @@ namespace ElvaVia
             }
             catch (Exception ex)
             {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "GetDiLogicOne}", ex));
             }
 

@@ -392,6 +392,7 @@ namespace ElvaVia
             }
             catch (Exception ex)
             {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "DiGetMulti", ex));
             }
             return state;
@@ -413,6 +414,7 @@ namespace ElvaVia
             }
             catch (Exception ex)
             {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "DiGetMulti", ex));
             }
             return state;

@@ -199,6 +199,7 @@ namespace ElvaVia
             }
             catch (Exception e)
             {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "GetDoOne", e));
             }
             return state == 1;
@@ -228,6 +229,7 @@ namespace ElvaVia
             }
             catch (Exception e)
             {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "GetDoOne_L", e));
             }
             return state == 1;
@@ -487,6 +489,7 @@ namespace ElvaVia
             }
             catch (Exception e)
             {
+                errorCode = -80000;
                 Log.Add(new LogInfo(Devices[deviceIndex].Name, "GetDoLogicOne", e));
             }
 
