@@ -61,6 +61,7 @@ namespace ElvaVia
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "cmmCfgSetSpeedRange", string.Format("maxSpeed : {0}", endSpeed), errorCode, LogLevel.SETUPCHANGE));
                         break;
                     case DevType.cEIP:
+                        errorCode = -1; //Not Supported
                         break;
                     case DevType.RTEX:
                         errorCode = RTEX.SafeNativeMethods.CfgSetSpeedPattern_T(Devices[deviceIndex].ID, axisID, speedMode, workSpeed, accelTime, decelTime, initSpeed, endSpeed);

@@ -183,6 +183,9 @@ namespace ElvaVia
                         errorCode = ElvaVia.CMM.SafeNativeMethods.cmmCfgGetSpeedRange(axisID, ref jerk, ref endSpeed);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "cmmCfgGetSpeedRange", string.Format("minSpeed : {0}. maxSpeed : {1}", jerk, endSpeed), errorCode, LogLevel.ALL));
                         break;
+                    case DevType.cEIP:
+                        errorCode = -1; //Not Supported
+                        break;
                     case DevType.RTEX:
                         errorCode = ElvaVia.RTEX.SafeNativeMethods.CfgGetSpeedPattern_T(Devices[deviceIndex].ID, axisID, ref speedMode, ref workSpeed, ref accelTime, ref decelTime, ref initSpeed, ref endSpeed);
                         Log.Add(new LogInfo(Devices[deviceIndex].Name, "CfgGetSpeedPattern_T", string.Format("deviceID : {0}. speedMode : {1}. workSpeed : {2}. accelTime : {3}. decelTime : {4}. init : {5}. end : {6}", Devices[deviceIndex].ID, speedMode, workSpeed, accelTime, decelTime, initSpeed, endSpeed), errorCode, LogLevel.ALL));

@@ -433,7 +433,7 @@ namespace ElvaVia.Tests
         [InlineData(DevType.MLink3)]
         [InlineData(DevType.SSCNET3)]
         [InlineData(DevType.EtherCAT)]
-        public void SpeedPatternT_TimesAreReadBack(DevType t)      // cEIP has no _T case
+        public void SpeedPatternT_TimesAreReadBack(DevType t)      // cEIP has none: see the next test
         {
             Info_Dev dev = Boards.Load(t);
             Info_Axis ax = dev.Motion[2];
@@ -452,6 +452,19 @@ namespace ElvaVia.Tests
             Assert.True(ZalmeRex.SetSpeedPattern_T(d, ax.ID, 2, 400, 0.2, 0.4, 0, 0, ref e));
             Assert.True(ZalmeRex.GetSpeedPattern_T(d, ax.ID, ref mode, ref w, ref at, ref dt, ref ini, ref end, ref e));
             Assert.Equal((2, 400.0, 0.2, 0.4), (mode, w, at, dt));
+        }
+
+        [Fact]
+        public void SpeedPatternT_OnCEip_IsReportedAsNotSupported()
+        {
+            Info_Dev dev = Boards.Load(DevType.cEIP);
+            int d = dev.DeviceIndex, id = dev.Motion[2].ID, e = 0, mode = 0;
+            double w = 0, at = 0, dt = 0, ini = 0, end = 0, jerk = 0;
+            Assert.False(ZalmeRex.SetSpeedPattern_T(d, 0, id, 1, 200, 0.5, 0.25, 0, 0, 0, ref e));
+            Assert.Equal(-1, e);
+            e = 0;
+            Assert.False(ZalmeRex.GetSpeedPattern_T(d, 0, id, ref mode, ref w, ref at, ref dt, ref ini, ref end, ref jerk, ref e));
+            Assert.Equal(-1, e);
         }
 
         /// <summary>The (deviceIndex, axisID) overloads take the axis from that device, not from the selected one.</summary>
