@@ -66,7 +66,7 @@ namespace ElvaVia.Tests
         }
 
         [Fact]
-        public void SingleAxis_MovesByAndTo_ReachTheDrive_AndThePositionIsReadBack()
+        public async Task SingleAxis_MovesByAndTo_ReachTheDrive_AndThePositionIsReadBack()
         {
             Info_Dev dev = Load();
             Info_Axis ax = dev.Motion[2], other = dev.Motion[3];
@@ -95,9 +95,10 @@ namespace ElvaVia.Tests
             foreach (Func<bool> move in new Func<bool>[] { () => ax.SxMove(int.MaxValue, 1), () => ax.SxMoveTo(int.MaxValue, 1) })
             {
                 Task<bool> run = Task.Run(move);
-                Assert.False(run.Wait(200));
+                Assert.NotSame(run, await Task.WhenAny(run, Task.Delay(200)));
                 Assert.True(ZalmeRex.SxStop(d, ax.ID, ref e));
-                Assert.True(run.Wait(5000) && run.Result);
+                Assert.Same(run, await Task.WhenAny(run, Task.Delay(5000)));
+                Assert.True(await run);
             }
 
             ax.FeedbackPosition = 0;                                        // the drive clears its position
